@@ -1,0 +1,4 @@
+using UnityEngine;
+
+namespace com.bribevex.Common {
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+using com.bribevex.Common;
+
+namespace com.bribevex.Context.Event {
+}

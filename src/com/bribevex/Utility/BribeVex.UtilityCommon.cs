@@ -1,0 +1,2 @@
+namespace com.bribevex.Utility {
+}
