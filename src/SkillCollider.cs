@@ -11,6 +11,7 @@ using com.bribevex.ManagerMediator;
 using DG.Tweening;
 using Wintellect.PowerCollections;
 using Animation = UnityEngine.Animation;
+using ManagerMediator = com.bribevex.ManagerMediator;
 
 /// <summary>
 /// Collects elements hit by the sphere's trigger, then strikes each with a lightning bolt and hurts
@@ -57,7 +58,7 @@ public class SkillCollider : MonoBehaviour {
 	
 		var element = other.GetComponent<Element>();
 		
-		if (element != null && element.Status == GameStates.Normal && CanHurt(element)) {
+		if (element != null && element.Status == ElementStatus.Normal && CanHurt(element)) {
 			switch (skill) {
 				case SkillEffect.Sphere:
 					elements.Add(element);

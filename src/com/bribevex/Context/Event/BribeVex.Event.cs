@@ -24,6 +24,7 @@ namespace com.bribevex.Context.Event {
         Game3D_SkillReorder = 14,
         Game3D_TargetClear = 15,
         Game3D_TargetClearButNeedWait = 16,
+        Idiom_StartGame_Set = 17,
 
         Game3D_GuideCheckOver = 50,
         Game3D_GuideUIChange = 51,
@@ -34,5 +35,7 @@ namespace com.bribevex.Context.Event {
 
         Game3D_Mission = 100,
         Game3D_Mission_Reward = 101,
+        Medal_UpdateMission = 102,
+        Game_Idiom_Normal_Mission_FinishEvent = 103,
     }
 }

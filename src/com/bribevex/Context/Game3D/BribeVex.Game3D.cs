@@ -93,6 +93,7 @@ namespace com.bribevex.Context.Game3D
         Combining = 1,
         Replaced= 1 << 1,
         Falling = 1 << 2,
+        UpdateTarget = 1 << 3,
     }
 
     /// <summary>
@@ -151,8 +152,10 @@ namespace com.bribevex.Context.Game3D
     /// </summary>
     public enum ElementColor
     {
+        None = -2,
         Random = -1,
         Basic = 0,
+        Unknow = 0,
         Red = 1,
         Yellow = 2,
         Blue = 3,

@@ -1,6 +1,7 @@
 using com.bribevex.Common;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
+using com.bribevex.ManagerMediator;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

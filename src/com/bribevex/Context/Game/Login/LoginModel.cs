@@ -7,6 +7,7 @@ using com.bribevex.Context.Game.NewerRedCoin;
 using com.bribevex.Context.Game3D;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK;
+using com.bribevex.ManagerMediator;
 using UnityEngine;
 using UnityEngine.iOS;
 using Random = System.Random;

@@ -8,6 +8,7 @@ using com.bribevex.Common;
 using com.bribevex.Context.Game.NewerRedCoin;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
+using com.bribevex.ManagerMediator;
 
 namespace com.bribevex.Context.Game.Login
 {
