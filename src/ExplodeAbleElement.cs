@@ -1,0 +1,43 @@
+using com.bribevex.Common;
+using com.bribevex.Context.Game3D;
+
+/// <summary>
+/// A special piece (bomb, horizontal or vertical missile, colour ball): a tap fires its skill,
+/// together with the specials next to it, and so does any hit it takes.
+/// </summary>
+public class ExplodeAbleElement : Brick, ITapAble
+{
+    protected override string GetTextureName()
+    {
+        switch (GetElementType())
+        {
+            case ElementType.Sphere:
+                return "Sphere_" + GetColorName();
+            case ElementType.Bomb:
+                return "Bomb";
+            case ElementType.MissileHorizon:
+                return "Missile_Horizon";
+            default:
+                return "Missile_Vertical";
+        }
+    }
+
+    public override bool CanEliminate()
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// Specials group only with specials (for the combined skills); a cage keeps them apart.
+    /// </summary>
+    public override bool GroupCompatibleWith(Element other)
+    {
+        return other is ExplodeAbleElement && !HaveCage() && !other.HaveCage();
+    }
+
+    public new void OnTap()
+    {
+        GameController controller = SingletonMonoBehaviour<GameController>.Instance;
+        controller.StartCoroutine(controller.SkillTrigger(Id));
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A piece that takes damage from clears and skills next to it.
+/// </summary>
+public interface IHurtAble
+{
+    void DoDamage();
+}

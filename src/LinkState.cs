@@ -1,0 +1,6 @@
+/// <summary>
+/// State of a recommended link.
+/// </summary>
+public enum LinkState {
+	Available
+}

@@ -1,0 +1,11 @@
+namespace com.bribevex.Common
+{
+    /// <summary>
+    /// Sorting layer names; ToString() gives the layer name.
+    /// </summary>
+    public enum SortingLayerType
+    {
+        Default,
+        DefaultPlus1
+    }
+}

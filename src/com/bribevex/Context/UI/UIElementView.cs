@@ -1,0 +1,27 @@
+using com.bribevex.SDK.UI;
+using UnityEngine;
+
+namespace com.bribevex.Context.UI
+{
+    /// <summary>
+    /// A part of a screen handled by a plain object: its [AutoUIInject] fields are filled from
+    /// the part's node tree, and its clickable nodes call the given delegate.
+    /// </summary>
+    public class UIElementView
+    {
+        public Transform Transform { get; }
+
+        public UIElementView(Transform elementViewTransform, EventTriggerListener.PointerDelegate onClickDelegate)
+        {
+            Transform = elementViewTransform;
+            AutoInjectUI.Inject(this, elementViewTransform);
+            if (onClickDelegate != null)
+            {
+                foreach (EventTriggerListener listener in elementViewTransform.GetComponentsInChildren<EventTriggerListener>(true))
+                {
+                    listener.OnClickDelegate = onClickDelegate;
+                }
+            }
+        }
+    }
+}

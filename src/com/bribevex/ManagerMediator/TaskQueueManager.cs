@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace com.bribevex.ManagerMediator
+{
+    /// <summary>
+    /// Delayed and repeated actions on the loop's time (Time.time). Tick must be called once per
+    /// frame; it runs every action whose time has come.
+    /// </summary>
+    public class TaskQueueManager
+    {
+        private class Entry
+        {
+            public Action Action;
+            public Func<float> Interval;
+            public string Group;
+            public float Due;
+        }
+
+        private static readonly List<Entry> entries = new List<Entry>();
+        private static float lastTickTime;
+
+        public static TaskQueue Create(string name)
+        {
+            return new TaskQueue(name);
+        }
+
+        public static void DelayAction(Action action, float delay)
+        {
+            DelayAction(action, delay, null);
+        }
+
+        /// <summary>
+        /// Runs the action once after delay seconds; a group lets StopGroup cancel it.
+        /// </summary>
+        public static void DelayAction(Action action, float delay, string group)
+        {
+            entries.Add(new Entry { Action = action, Group = group, Due = Time.time + delay });
+        }
+
+        /// <summary>
+        /// Runs the action every interval() seconds (at once first when immediately) until its
+        /// group is stopped.
+        /// </summary>
+        public static void LoopAction(Action action, Func<float> interval, bool immediately, string group)
+        {
+            var entry = new Entry { Action = action, Interval = interval, Group = group, Due = Time.time + interval() };
+            entries.Add(entry);
+            if (immediately)
+            {
+                action();
+            }
+        }
+
+        /// <summary>
+        /// Cancels every pending action and loop of the group, queues created with that name
+        /// included.
+        /// </summary>
+        public static void StopGroup(string group)
+        {
+            entries.RemoveAll(e => e.Group == group);
+        }
+
+        public static void Tick()
+        {
+            float now = Time.time;
+            // Time running backwards means the loop was restarted: what was pending belongs to the
+            // old run.
+            if (now < lastTickTime)
+            {
+                entries.Clear();
+            }
+            lastTickTime = now;
+
+            foreach (var entry in entries.ToArray())
+            {
+                // An action run earlier in this tick may have stopped this one. The small margin
+                // absorbs the rounding of summed frame times.
+                if (entry.Due > now + 0.0001f || !entries.Contains(entry))
+                {
+                    continue;
+                }
+
+                if (entry.Interval == null)
+                {
+                    entries.Remove(entry);
+                }
+                else
+                {
+                    entry.Due = now + entry.Interval();
+                }
+                entry.Action();
+            }
+        }
+    }
+}

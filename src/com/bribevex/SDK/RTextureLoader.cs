@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace com.bribevex.SDK
+{
+    /// <summary>
+    /// Loader of Textures from Resources.
+    /// </summary>
+    public class RTextureLoader : RSimpleResourceLoader<RTextureLoader, Texture>
+    {
+    }
+}

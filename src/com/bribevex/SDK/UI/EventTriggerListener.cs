@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace com.bribevex.SDK.UI
+{
+    /// <summary>
+    /// Clickable UI node: a click calls OnClickDelegate with this node.
+    /// </summary>
+    public class EventTriggerListener : MonoBehaviour
+    {
+        public delegate void PointerDelegate(GameObject go, PointerEventData eventData);
+
+        public PointerDelegate OnClickDelegate;
+
+        /// <summary>
+        /// A click on this node (the pointer's data is not kept, so it is passed as null); a node
+        /// that is not active in the scene takes no click.
+        /// </summary>
+        public void Click()
+        {
+            if (gameObject.activeInHierarchy)
+            {
+                OnClickDelegate?.Invoke(gameObject, null);
+            }
+        }
+    }
+}

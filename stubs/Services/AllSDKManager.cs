@@ -1,0 +1,37 @@
+// Stand-in for the channel SDK (store channel init, logout, analytics reports, vibration):
+// every call is recorded.
+using Stubs;
+
+namespace com.bribevex.ChannelSDK
+{
+    /// <summary>The channel SDK facade.</summary>
+    public static class AllSDKManager
+    {
+        public static void InitSDK()
+        {
+            ServiceLog.Record("AllSDKManager.InitSDK");
+        }
+
+        public static void Logout()
+        {
+            ServiceLog.Record("AllSDKManager.Logout");
+        }
+
+        /// <summary>Analytics report of a rewarded video.</summary>
+        public static void RewardReport(string a, string b)
+        {
+            ServiceLog.Record("AllSDKManager.RewardReport " + a + " " + b);
+        }
+
+        /// <summary>Analytics report of a full-screen (interstitial) ad.</summary>
+        public static void FullScreenReport(string a, string b)
+        {
+            ServiceLog.Record("AllSDKManager.FullScreenReport " + a + " " + b);
+        }
+
+        public static void Vibrate()
+        {
+            ServiceLog.Record("AllSDKManager.Vibrate");
+        }
+    }
+}
