@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -22,22 +21,20 @@ using UnityEngine.UI;
 /// </summary>
 public static class GameScene
 {
-    private static readonly List<GameObject> roots = new List<GameObject>();
-
     /// <summary>
     /// Builds the scene in the current world: camera, event system, entrance, the UI root with
-    /// LoginRoot and its login screen, IdiomRoot, and Game3D with its layers.
+    /// LoginRoot and its login screen, IdiomRoot, and Game3D with its layers; then runs the first
+    /// frame, which starts them.
     /// </summary>
     public static void Build()
     {
-        roots.Clear();
-        GameObject camera = Root("Main Camera");
+        GameObject camera = new GameObject("Main Camera");
         camera.transform.position = new Vector3(0, 0, -10);
         camera.AddComponent<Camera>();
-        Root("EventSystem").AddComponent<EventSystem>();
-        Root("GameEntrance").AddComponent<GameEntrance>();
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        new GameObject("GameEntrance").AddComponent<GameEntrance>();
 
-        GameObject ui = Root("UIRoot");
+        GameObject ui = new GameObject("UIRoot");
         ui.AddComponent<Canvas>();
         ui.AddComponent<UIManager>();
         GameObject login = new GameObject("LoginRoot");
@@ -45,9 +42,9 @@ public static class GameScene
         login.AddComponent<LoginRoot>();
         GameObject screen = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(UIDefine.PrefabFolder + UIDefine.Name.Login), login.transform);
         screen.name = UIDefine.Name.Login;
-        Root("IdiomRoot").AddComponent<IdiomRoot>();
+        new GameObject("IdiomRoot").AddComponent<IdiomRoot>();
 
-        GameObject game = Root("Game3D");
+        GameObject game = new GameObject("Game3D");
         Transform board = Layer(game.transform, "Root");
         Transform bricks = Layer(board, "Bricks");
         Transform bubbles = Layer(board, "Bubbles");
@@ -61,6 +58,7 @@ public static class GameScene
         controller.BubblesLayer = bubbles;
         controller.FramesLayer = frames;
         controller.EffectsLayer = effects;
+        Engine.Step();
     }
 
     /// <summary>
@@ -103,8 +101,12 @@ public static class GameScene
                 Engine.Step();
                 return "";
             case "event":
+                if (!Enum.TryParse(words[1], out EventName eventName))
+                {
+                    return "unknown event: " + words[1];
+                }
                 ArrayList args = words.Length > 2 ? new ArrayList(words.Skip(2).Select(ParseArg).ToArray()) : null;
-                Singleton<EventRouterSingle>.Instance.Trigger((EventName)Enum.Parse(typeof(EventName), words[1]), args);
+                Singleton<EventRouterSingle>.Instance.Trigger(eventName, args);
                 Engine.Step();
                 return "";
             default:
@@ -118,7 +120,7 @@ public static class GameScene
     public static Transform Find(string path)
     {
         string[] parts = path.Split(new[] { '/' }, 2);
-        GameObject root = roots.FirstOrDefault(r => r != null && r.name == parts[0]);
+        GameObject root = Engine.Roots.FirstOrDefault(r => r != null && r.name == parts[0]);
         if (root == null)
         {
             return null;
@@ -156,7 +158,7 @@ public static class GameScene
         StringBuilder text = new StringBuilder();
         if (path.Length == 0)
         {
-            foreach (GameObject root in roots.Where(r => r != null))
+            foreach (GameObject root in Engine.Roots.Where(r => r != null).ToArray())
             {
                 Print(root.transform, 0, text);
             }
@@ -208,13 +210,6 @@ public static class GameScene
         {
             Print(child, depth + 1, text);
         }
-    }
-
-    private static GameObject Root(string name)
-    {
-        GameObject go = new GameObject(name);
-        roots.Add(go);
-        return go;
     }
 
     private static Transform Layer(Transform parent, string name)

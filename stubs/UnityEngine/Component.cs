@@ -11,20 +11,17 @@ namespace UnityEngine
         [NonSerialized] internal GameObject go;
         [NonSerialized] internal HashSet<string> prefabSet;
 
-        public GameObject gameObject { get { return go; } }
-        public Transform transform { get { return go.transform; } }
-        public override string name { get { return go.name; } set { go.name = value; } }
+        public GameObject gameObject => go;
+        public Transform transform => go.transform;
+        public override string name { get => go.name; set => go.name = value; }
 
-        public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public bool TryGetComponent<T>(out T component) { return go.TryGetComponent(out component); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public Component GetComponent(Type type) => go.GetComponent(type);
+        public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
     }
 
     /// <summary>A component that can be enabled; enabling on an active object sends OnEnable, disabling OnDisable.</summary>
@@ -35,16 +32,14 @@ namespace UnityEngine
 
         public bool enabled
         {
-            get { return m_enabled; }
+            get => m_enabled;
             set
             {
                 if (m_enabled == value) return;
                 m_enabled = value;
-                if (go != null && !go.isAsset && go.activeInHierarchy) Engine.EnabledChanged(this);
+                if (!go.isAsset && go.activeInHierarchy) Engine.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return m_enabled && go.activeInHierarchy; } }
 
         /// <summary>Engine-side reaction to becoming enabled on an active object (Animation plays automatically).</summary>
         internal virtual void EngineEnabled() { }
@@ -56,21 +51,18 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool awoken, started;
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        /// <summary>Starts the IEnumerator method of that name (any access), passing value when it takes one argument.</summary>
-        public Coroutine StartCoroutine(string methodName, object value)
+        /// <summary>Starts the IEnumerator method of that name (any access).</summary>
+        public Coroutine StartCoroutine(string methodName)
         {
-            var m = Engine.FindMethod(GetType(), methodName, value != null ? 1 : 0);
-            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            var routine = (IEnumerator)m.Invoke(this, value != null ? new[] { value } : null);
-            return Coroutines.Start(this, routine, methodName);
+            var m = Engine.FindMethod(GetType(), methodName, 0);
+            if (m != null) return Coroutines.Start(this, (IEnumerator)m.Invoke(this, null), methodName);
+            Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+            return null;
         }
 
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(c => c.owner == this && c.root == routine); }
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(c => c == routine); }
         public void StopCoroutine(string methodName) { Coroutines.Stop(c => c.owner == this && c.method == methodName); }
         public void StopAllCoroutines() { Coroutines.Stop(c => c.owner == this); }
 
@@ -79,9 +71,5 @@ namespace UnityEngine
         {
             Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, due = Time.now + time, frame = Time.frameCount + 1 });
         }
-
-        public void CancelInvoke() { Engine.invokes.RemoveAll(p => p.owner == this); }
-        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.owner == this && p.method == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Exists(p => p.owner == this && p.method == methodName); }
     }
 }

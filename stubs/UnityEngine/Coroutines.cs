@@ -5,11 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Something a coroutine can yield. Subclasses outside the engine (DOTween's WaitForCompletion)
-    /// override KeepWaiting: the coroutine resumes on the first frame after the yield where it is false.</summary>
+    /// <summary>Something a coroutine can yield. Subclasses outside the engine (DOTween's WaitForCompletion) override
+    /// KeepWaiting: the coroutine resumes on the first frame after the yield on which it is false.</summary>
     public class YieldInstruction
     {
-        public virtual bool KeepWaiting { get { return false; } }
+        public virtual bool KeepWaiting => false;
     }
 
     /// <summary>Resumes once that many seconds of loop time have passed.</summary>
@@ -26,8 +26,8 @@ namespace UnityEngine
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
         public virtual void Reset() { }
     }
 
@@ -35,17 +35,10 @@ namespace UnityEngine
     {
         readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
+        public override bool keepWaiting => !predicate();
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
-    /// <summary>A running coroutine: a stack of enumerators (nested IEnumerators run to completion first).</summary>
+    /// <summary>A running coroutine: a stack of enumerators (a yielded IEnumerator runs to completion first).</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
@@ -57,7 +50,7 @@ namespace UnityEngine
         internal double until;
         internal int frame;
 
-        public override bool KeepWaiting { get { return !done; } }
+        public override bool KeepWaiting => !done;
     }
 
     /// <summary>The scheduler behind StartCoroutine.</summary>
@@ -85,14 +78,13 @@ namespace UnityEngine
             running.RemoveAll(c => c.done);
         }
 
-        /// <summary>Resumes every coroutine whose wait is over (endOfFrame: only those waiting for the end of frame).</summary>
+        /// <summary>Resumes every coroutine whose wait is over (endOfFrame: only those waiting for the end of the frame).</summary>
         internal static void Tick(bool endOfFrame)
         {
             foreach (Coroutine c in running.ToArray())
             {
-                if (c.done || c.owner.destroyed || Time.frameCount < c.frame || (c.wait is WaitForEndOfFrame) != endOfFrame) continue;
-                if (c.wait is WaitForSeconds && Time.now < c.until - 1e-5) continue;
-                if (c.wait is YieldInstruction y && !(c.wait is WaitForSeconds) && y.KeepWaiting) continue;
+                if (c.done || Time.frameCount < c.frame || (c.wait is WaitForEndOfFrame) != endOfFrame) continue;
+                if (c.wait is WaitForSeconds ? Time.now < c.until - 1e-5 : c.wait is YieldInstruction y && y.KeepWaiting) continue;
                 Advance(c);
             }
             running.RemoveAll(c => c.done);
@@ -109,15 +101,14 @@ namespace UnityEngine
                 if (!more)
                 {
                     c.stack.Pop();
-                    if (c.stack.Count == 0) c.done = true;
+                    c.done = c.stack.Count == 0;
                     continue;
                 }
                 object y = top.Current;
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.wait = y;
-                c.frame = Time.frameCount + 1;
+                c.frame = Time.frameCount + (y is WaitForEndOfFrame && Engine.inStep && !Engine.inEndOfFrame ? 0 : 1);
                 if (y is WaitForSeconds w) c.until = Time.now + w.seconds;
-                if (y is WaitForEndOfFrame && Engine.inStep && !Engine.inEndOfFrame) c.frame = Time.frameCount;
                 return;
             }
         }

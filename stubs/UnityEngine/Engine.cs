@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's player loop: the host API (Engine) that tests and the start program drive, plus Time and Input.
+// Stand-in for the Unity engine's player loop: the host API (Engine) that tests and the start program drive, plus Time, Input and Screen.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -21,7 +22,7 @@ namespace UnityEngine
         public static readonly List<Action> FrameHooks = new List<Action>();
 
         /// <summary>The scene's root objects, in creation order.</summary>
-        public static IReadOnlyList<GameObject> Roots { get { return roots; } }
+        public static IReadOnlyList<GameObject> Roots => roots;
 
         /// <summary>Empties the world: destroys every scene object, clears timers, input and loaded assets; Time back to 0.</summary>
         public static void Reset()
@@ -36,10 +37,11 @@ namespace UnityEngine
             Time.now = 0;
             Time.frameCount = 0;
             Time.deltaTime = 0f;
-            Input.Clear();
+            Input.pending = Input.down = false;
+            Input.mousePosition = Vector3.zero;
         }
 
-        /// <summary>A press at a screen point: Input.mousePosition moves there and GetMouseButtonDown(0) is true for the next frame.</summary>
+        /// <summary>A press at a screen point: Input.mousePosition moves there and GetMouseButtonDown(0) is true during the next frame.</summary>
         public static void Press(Vector3 screenPoint)
         {
             Input.mousePosition = screenPoint;
@@ -49,24 +51,24 @@ namespace UnityEngine
         /// <summary>Runs frames of dt seconds until that much loop time has passed.</summary>
         public static void Run(float seconds, float dt = 1f / 30f)
         {
-            int n = (int)Math.Ceiling(seconds / dt - 1e-4);
-            for (int i = 0; i < n; i++) Step(dt);
+            for (int i = (int)Math.Ceiling(seconds / dt - 1e-4); i > 0; i--) Step(dt);
         }
 
-        /// <summary>One frame: Start, triggers, Update, FrameHooks, Invoke, coroutines, animations, LateUpdate,
-        /// end-of-frame coroutines, then due destroys.</summary>
+        /// <summary>One frame: Start, trigger overlaps, Update, FrameHooks, Invoke, coroutines, animations, LateUpdate,
+        /// end-of-frame coroutines, then the destroys that are due.</summary>
         public static void Step(float dt = 1f / 30f)
         {
             inStep = true;
             Time.frameCount++;
             Time.deltaTime = dt;
             Time.now += dt;
-            Input.BeginFrame();
+            Input.down = Input.pending;
+            Input.pending = false;
             foreach (MonoBehaviour mb in Collect<MonoBehaviour>())
             {
                 if (mb.started || !mb.awoken || !Live(mb)) continue;
                 mb.started = true;
-                if (Call(mb, "Start", null, false, out object r) && r is System.Collections.IEnumerator e) Coroutines.Start(mb, e, "Start");
+                if (Call(mb, "Start", null, false, out object r) && r is IEnumerator e) Coroutines.Start(mb, e, "Start");
             }
             Physics2D.Simulate();
             Pass("Update");
@@ -77,26 +79,25 @@ namespace UnityEngine
             }
             foreach (Pending p in invokes.ToArray())
             {
-                if (p.due > Time.now + 1e-5 || p.frame > Time.frameCount || !invokes.Remove(p) || p.owner.destroyed) continue;
+                if (p.due > Time.now + 1e-5 || p.frame > Time.frameCount || !invokes.Remove(p)) continue;
                 if (!Call(p.owner, p.method, null, false, out _)) Debug.LogError("Trying to Invoke method: " + p.owner.GetType().Name + "." + p.method + " couldn't be called.");
             }
             Coroutines.Tick(false);
-            foreach (Animation a in Collect<Animation>()) if (a.enabled && !a.destroyed) a.Advance(dt);
+            foreach (Animation a in Collect<Animation>()) if (a.enabled) a.Advance(dt);
             Pass("LateUpdate");
             inEndOfFrame = true;
             Coroutines.Tick(true);
             inEndOfFrame = false;
-            for (int i = 0; i < destroyQueue.Count; i++)
+            foreach (var d in destroyQueue.ToArray())
             {
-                if (destroyQueue[i].Value > Time.now + 1e-5) continue;
-                Object o = destroyQueue[i].Key;
-                destroyQueue.RemoveAt(i--);
-                DestroyNow(o);
+                if (d.Value > Time.now + 1e-5) continue;
+                destroyQueue.Remove(d);
+                DestroyNow(d.Key);
             }
             inStep = false;
         }
 
-        static bool Live(Behaviour b) { return b.enabled && !b.destroyed && b.go.activeInHierarchy; }
+        static bool Live(Behaviour b) => b.enabled && !b.destroyed && b.go.activeInHierarchy;
 
         static void Pass(string message)
         {
@@ -106,6 +107,7 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Active scene objects, depth-first in hierarchy order.</summary>
         internal static List<GameObject> ActiveObjects()
         {
             var list = new List<GameObject>();
@@ -123,7 +125,7 @@ namespace UnityEngine
         internal static List<T> Collect<T>() where T : Component
         {
             var list = new List<T>();
-            foreach (GameObject go in ActiveObjects()) foreach (Component c in go.components) if (c is T t) list.Add(t);
+            foreach (GameObject go in ActiveObjects()) foreach (Component c in go.components) if (c is T t && !c.destroyed) list.Add(t);
             return list;
         }
 
@@ -138,12 +140,8 @@ namespace UnityEngine
         /// <summary>Awake (once) and OnEnable for the components of an object that just became active, then its active children.</summary>
         internal static void Activate(GameObject go)
         {
-            foreach (Component c in go.components.ToArray())
-            {
-                if (!go.activeInHierarchy) return;
-                if (!c.destroyed) Wake(c);
-            }
-            foreach (Transform t in go.transform.children.ToArray()) if (t.gameObject.activeSelf && go.activeInHierarchy) Activate(t.gameObject);
+            foreach (Component c in go.components.ToArray()) if (go.activeInHierarchy && !c.destroyed) Wake(c);
+            foreach (Transform t in go.transform.children.ToArray()) if (t.gameObject.activeInHierarchy) Activate(t.gameObject);
         }
 
         internal static void Wake(Component c)
@@ -172,11 +170,9 @@ namespace UnityEngine
         {
             var mb = c as MonoBehaviour;
             if (mb != null) Coroutines.Stop(co => co.owner == mb);
-            if (c is Behaviour b && b.enabledCalled)
-            {
-                b.enabledCalled = false;
-                if (mb != null) Call(mb, "OnDisable", null, false, out _);
-            }
+            if (!(c is Behaviour b) || !b.enabledCalled) return;
+            b.enabledCalled = false;
+            if (mb != null) Call(mb, "OnDisable", null, false, out _);
         }
 
         internal static void EnabledChanged(Behaviour b)
@@ -193,8 +189,8 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
-            if (obj is Transform) { Debug.LogError("Can't destroy Transform component of '" + obj.name + "'."); return; }
-            if (obj is GameObject go)
+            if (obj is Transform) Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
+            else if (obj is GameObject go)
             {
                 DestroyTree(go);
                 if (go.transform.parentField != null) go.transform.parentField.children.Remove(go.transform);
@@ -242,7 +238,7 @@ namespace UnityEngine
             return methods[key] = found;
         }
 
-        /// <summary>Calls a message on mb; exceptions are logged, as Unity does. False when mb has no such method.</summary>
+        /// <summary>Calls a message on mb (with arg when it takes one); exceptions are logged, as Unity does. False when there is no such method.</summary>
         internal static bool Call(MonoBehaviour mb, string name, object arg, bool hasArg, out object result)
         {
             result = null;
@@ -252,68 +248,41 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             return true;
         }
-
-        internal static bool Call(MonoBehaviour mb, string name, object arg, bool hasArg) { return Call(mb, name, arg, hasArg, out _); }
     }
 
     /// <summary>Loop time: advanced only by Engine.Step.</summary>
     public static class Time
     {
         internal static double now;
-        public static float time { get { return (float)now; } }
+        public static float time => (float)now;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float realtimeSinceStartup { get { return (float)now; } }
+        public static float realtimeSinceStartup => (float)now;
         public static int frameCount { get; internal set; }
     }
 
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-
-    /// <summary>The host's press, seen as a touch.</summary>
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
     }
 
-    /// <summary>Input set by Engine.Press: the press is down for one frame and up the frame after.</summary>
+    /// <summary>Input set by Engine.Press: the press is down during one frame.</summary>
     public static class Input
     {
-        internal static bool pending;
-        static bool down, up;
+        internal static bool pending, down;
 
         public static Vector3 mousePosition { get; internal set; }
-        public static int touchCount { get { return down ? 1 : 0; } }
+        public static int touchCount => down ? 1 : 0;
+        public static bool GetMouseButtonDown(int button) => button == 0 && down;
 
-        internal static void BeginFrame()
-        {
-            up = down;
-            down = pending;
-            pending = false;
-        }
-
-        internal static void Clear()
-        {
-            pending = down = up = false;
-            mousePosition = Vector3.zero;
-        }
-
-        public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-        public static bool GetMouseButton(int button) { return button == 0 && down; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-
-        /// <summary>The mouse press as touch 0 (also when touchCount is 0, so mouse-driven code asking for a touch goes on).</summary>
-        public static Touch GetTouch(int index)
-        {
-            return new Touch { fingerId = index, position = mousePosition, phase = up ? TouchPhase.Ended : TouchPhase.Began };
-        }
+        /// <summary>The mouse as touch 0 (also when touchCount is 0, so mouse-driven code asking for a touch goes on).</summary>
+        public static Touch GetTouch(int index) => new Touch { fingerId = index, position = mousePosition };
     }
 
     /// <summary>A portrait phone screen of 1080x1920 pixels.</summary>
     public sealed class Screen
     {
-        public static int width { get { return 1080; } }
-        public static int height { get { return 1920; } }
+        public static int width => 1080;
+        public static int height => 1920;
     }
 }

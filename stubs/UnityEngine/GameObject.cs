@@ -13,8 +13,6 @@ namespace UnityEngine
         internal bool activeSelfField = true;
         internal readonly bool isAsset;
 
-        public int layer { get; set; }
-
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
@@ -26,18 +24,14 @@ namespace UnityEngine
             foreach (Type t in components) AddComponent(t);
         }
 
-        public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
-
-        public bool activeSelf { get { return activeSelfField; } }
-
-        public bool activeInHierarchy
-        {
-            get { return activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-        }
+        public int layer { get; set; }
+        public Transform transform => (Transform)components[0];
+        public GameObject gameObject => this;
+        public bool activeSelf => activeSelfField;
+        public bool activeInHierarchy => activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         [Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+        public bool active { get => activeInHierarchy; set => SetActive(value); }
 
         /// <summary>Activation sends Awake/OnEnable, deactivation OnDisable and stops the coroutines, as in Unity.</summary>
         public void SetActive(bool value)
@@ -64,15 +58,15 @@ namespace UnityEngine
             old.destroyed = true;
         }
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        /// <summary>Adds a component; on an active scene object its Awake and OnEnable run at once.</summary>
+        /// <summary>Adds a component; on an active scene object its Awake and OnEnable run at once. UI components
+        /// and RectTransform turn the Transform into a RectTransform, as Unity's RequireComponent does.</summary>
         public Component AddComponent(Type componentType)
         {
-            bool ui = componentType.Namespace == "UnityEngine.UI" || componentType.Namespace == "UnityEngine.EventSystems" && componentType != typeof(EventSystems.EventSystem) || typeof(Canvas).IsAssignableFrom(componentType);
-            if ((ui || componentType == typeof(RectTransform)) && !(transform is RectTransform)) ReplaceTransform(new RectTransform());
-            if (componentType == typeof(RectTransform)) return transform;
-            if (componentType == typeof(Transform)) return transform;
+            bool ui = typeof(EventSystems.UIBehaviour).IsAssignableFrom(componentType) && !typeof(EventSystems.EventSystem).IsAssignableFrom(componentType);
+            if ((ui || componentType == typeof(Canvas) || componentType == typeof(RectTransform)) && !(transform is RectTransform)) ReplaceTransform(new RectTransform());
+            if (typeof(Transform).IsAssignableFrom(componentType)) return transform;
             Component c = Attach((Component)Activator.CreateInstance(componentType, true));
             if (!isAsset && activeInHierarchy) Engine.Wake(c);
             return c;
@@ -84,18 +78,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (Component c in components) if (c is T t && !c.destroyed) list.Add(t);
-            return list.ToArray();
-        }
+        public Component GetComponent(Type type) => components.Find(c => type.IsInstanceOfType(c) && !c.destroyed);
 
         public bool TryGetComponent<T>(out T component)
         {
@@ -103,15 +86,13 @@ namespace UnityEngine
             return component != null;
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
         /// <summary>Depth-first from this object, skipping inactive objects unless includeInactive.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -128,12 +109,12 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children) Collect(child.gameObject, includeInactive, list);
         }
 
+        /// <summary>This object's or the nearest active parent's component.</summary>
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
             {
-                if (!t.gameObject.activeInHierarchy) continue;
-                T c = t.gameObject.GetComponent<T>();
+                T c = t.gameObject.activeInHierarchy ? t.gameObject.GetComponent<T>() : default(T);
                 if (c != null) return c;
             }
             return default(T);
@@ -145,27 +126,9 @@ namespace UnityEngine
             bool received = false;
             foreach (Component c in components.ToArray())
             {
-                if (c is MonoBehaviour mb && !c.destroyed) received |= Engine.Call(mb, methodName, value, value != null);
+                if (c is MonoBehaviour mb && !c.destroyed) received |= Engine.Call(mb, methodName, value, value != null, out _);
             }
             if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        /// <summary>An active scene object by name, or by a path from a root ("a/b").</summary>
-        public static GameObject Find(string name)
-        {
-            int slash = name.IndexOf('/');
-            foreach (GameObject go in Engine.ActiveObjects())
-            {
-                if (slash < 0 && go.name == name) return go;
-                if (slash >= 0 && go.transform.parent == null && go.name == name.Substring(0, slash))
-                {
-                    Transform t = go.transform.Find(name.Substring(slash + 1));
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-            }
-            return null;
         }
     }
 }

@@ -18,52 +18,42 @@ namespace UnityEngine
         [NonSerialized] string m_name = "";
         [NonSerialized] readonly int id = ++nextId;
 
-        public virtual string name { get { return m_name; } set { m_name = value; } }
-
-        public int GetInstanceID() { return id; }
-
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
-        public override bool Equals(object other)
-        {
-            if (other != null && !(other is Object)) return false;
-            return Compare(this, other as Object);
-        }
-
-        public override int GetHashCode() { return id; }
+        public virtual string name { get => m_name; set => m_name = value; }
+        public int GetInstanceID() => id;
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+        public override bool Equals(object other) => (other == null || other is Object) && Compare(this, other as Object);
+        public override int GetHashCode() => id;
 
         static bool Compare(Object a, Object b)
         {
-            bool aNull = ReferenceEquals(a, null), bNull = ReferenceEquals(b, null);
-            if (aNull && bNull) return true;
-            if (bNull) return a.destroyed;
-            if (aNull) return b.destroyed;
+            if (a is null) return b is null || b.destroyed;
+            if (b is null) return a.destroyed;
             return ReferenceEquals(a, b);
         }
 
-        public static bool operator ==(Object x, Object y) { return Compare(x, y); }
-        public static bool operator !=(Object x, Object y) { return !Compare(x, y); }
-        public static implicit operator bool(Object exists) { return !Compare(exists, null); }
+        public static bool operator ==(Object x, Object y) => Compare(x, y);
+        public static bool operator !=(Object x, Object y) => !Compare(x, y);
+        public static implicit operator bool(Object exists) => !Compare(exists, null);
 
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
+        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
 
-        /// <summary>Copies original (a GameObject tree, a component's tree, or an asset) under parent, keeping local values.</summary>
+        /// <summary>Copies original (a GameObject's tree, a component's tree, or an asset) under parent, keeping local values;
+        /// the copies of scripts on active objects get Awake and OnEnable.</summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            if (original is GameObject || original is Component)
+            if (!(original is GameObject) && !(original is Component))
             {
-                GameObject src = original as GameObject ?? ((Component)(Object)original).gameObject;
-                var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-                GameObject copy = Cloner.CloneTree(src, map);
-                copy.name = src.name + "(Clone)";
-                copy.transform.SetParentCore(parent, false);
-                if (copy.activeInHierarchy) Engine.Activate(copy);
-                return (T)map[original];
+                var clone = (T)Cloner.Shallow(original);
+                clone.name = original.name + "(Clone)";
+                return clone;
             }
-            var clone = (T)Cloner.Shallow(original);
-            clone.destroyed = false;
-            clone.name = original.name + "(Clone)";
-            return clone;
+            GameObject src = original as GameObject ?? ((Component)(Object)original).gameObject;
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            GameObject copy = Cloner.CloneTree(src, map);
+            copy.name = src.name + "(Clone)";
+            copy.transform.SetParentCore(parent, false);
+            if (copy.activeInHierarchy) Engine.Activate(copy);
+            return (T)map[original];
         }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -71,39 +61,28 @@ namespace UnityEngine
         /// <summary>Destroys obj at the end of the frame in which t seconds have passed.</summary>
         public static void Destroy(Object obj, float t)
         {
-            if (ReferenceEquals(obj, null)) return;
-            Engine.destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.now + t));
+            if (!(obj is null)) Engine.destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.now + t));
         }
 
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
-        /// <summary>There are no scene loads here, so every object already survives them.</summary>
-        public static void DontDestroyOnLoad(Object target) { }
-
+        /// <summary>The first such object or component on an active scene object.</summary>
         public static T FindObjectOfType<T>() where T : Object
         {
-            T[] all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
             foreach (GameObject go in Engine.ActiveObjects())
             {
-                if (go is T g) list.Add(g);
-                foreach (Component c in go.components) if (c is T t) list.Add(t);
+                T c = go.GetComponent<T>();
+                if (c != null) return c;
             }
-            return list.ToArray();
+            return null;
         }
     }
 
-    /// <summary>Field copying for Instantiate: Unity's serialization rules, with references into the copied tree remapped.</summary>
+    /// <summary>Field copying for Instantiate: Unity's serialization rules (public or [SerializeField] fields of serializable
+    /// types; every field of engine types) plus the members a prefab description set; references into the copied tree are remapped.</summary>
     static class Cloner
     {
         static readonly MethodInfo memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        internal static object Shallow(object o) { return memberwise.Invoke(o, null); }
+        internal static object Shallow(object o) => memberwise.Invoke(o, null);
 
         internal static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
@@ -115,9 +94,7 @@ namespace UnityEngine
 
         static GameObject Build(GameObject src, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
         {
-            var go = new GameObject(src.name);
-            go.activeSelfField = src.activeSelfField;
-            go.layer = src.layer;
+            var go = new GameObject(src.name) { activeSelfField = src.activeSelfField, layer = src.layer };
             map[src] = go;
             if (src.transform is RectTransform) go.ReplaceTransform(new RectTransform());
             go.transform.SetParentCore(parent, false);
@@ -139,18 +116,20 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) continue;
-                    bool copy = engine || ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType));
-                    if (copy) f.SetValue(dst, Map(f.GetValue(src), map));
+                    if (engine || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType)) f.SetValue(dst, Map(f.GetValue(src), map));
                 }
             }
             if (src.prefabSet == null) return;
-            dst.prefabSet = new HashSet<string>(src.prefabSet);
+            dst.prefabSet = src.prefabSet;
             foreach (string member in src.prefabSet)
             {
                 FieldInfo f = PrefabParser.FindField(src.GetType(), member);
-                if (f != null) { f.SetValue(dst, Map(f.GetValue(src), map)); continue; }
-                PropertyInfo p = PrefabParser.FindProperty(src.GetType(), member);
-                p.SetValue(dst, Map(p.GetValue(src), map));
+                if (f != null) f.SetValue(dst, Map(f.GetValue(src), map));
+                else
+                {
+                    PropertyInfo p = PrefabParser.FindProperty(src.GetType(), member);
+                    p.SetValue(dst, Map(p.GetValue(src), map));
+                }
             }
         }
 
@@ -158,7 +137,7 @@ namespace UnityEngine
         {
             if (t.IsArray) return Serializable(t.GetElementType());
             if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]);
-            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsPointer) return false;
+            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface) return false;
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsDefined(typeof(SerializableAttribute), false);
         }
 
@@ -177,8 +156,8 @@ namespace UnityEngine
                 foreach (object e in list) copy.Add(Map(e, map));
                 return copy;
             }
-            if (v != null && !v.GetType().IsValueType && !(v is string) && v.GetType().IsDefined(typeof(SerializableAttribute), false) && !(v is Delegate)) return Shallow(v);
-            return v;
+            bool plain = v != null && !v.GetType().IsValueType && !(v is string) && !(v is Delegate);
+            return plain && v.GetType().IsDefined(typeof(SerializableAttribute), false) ? Shallow(v) : v;
         }
     }
 }

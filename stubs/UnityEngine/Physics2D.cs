@@ -9,11 +9,11 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
 
-        internal virtual bool Contains(Vector2 world) { return false; }
-        internal virtual Rect WorldBounds() { return new Rect(); }
+        internal virtual bool Contains(Vector2 world) => false;
+        internal virtual Rect WorldBounds() => new Rect();
     }
 
-    /// <summary>A box of size around offset, in the object's local space (position, rotation and scale apply).</summary>
+    /// <summary>A box of size around offset in the object's local space (position, rotation and scale apply).</summary>
     public sealed class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
@@ -29,7 +29,7 @@ namespace UnityEngine
             float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
             for (int i = 0; i < 4; i++)
             {
-                Vector3 c = transform.TransformPoint(new Vector3(offset.x + (i % 2 == 0 ? -1 : 1) * size.x / 2f, offset.y + (i < 2 ? -1 : 1) * size.y / 2f, 0f));
+                Vector3 c = transform.TransformPoint(new Vector3(offset.x + (i % 2 - 0.5f) * size.x, offset.y + (i / 2 - 0.5f) * size.y, 0f));
                 minX = Math.Min(minX, c.x); maxX = Math.Max(maxX, c.x);
                 minY = Math.Min(minY, c.y); maxY = Math.Max(maxY, c.y);
             }
@@ -42,36 +42,26 @@ namespace UnityEngine
         public Collider2D collider { get; set; }
         public Vector2 point { get; set; }
         public float distance { get; set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
+        public Transform transform => collider != null ? collider.transform : null;
 
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public static class Physics2D
     {
         internal static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        static List<Collider2D> Colliders(int layerMask)
-        {
-            var list = new List<Collider2D>();
-            foreach (Collider2D c in Engine.Collect<Collider2D>()) if (c.enabled && (layerMask & 1 << c.gameObject.layer) != 0) list.Add(c);
-            return list;
-        }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, Mathf.Infinity, -5); }
-
-        /// <summary>The nearest collider along the ray; a zero direction picks the collider under origin.</summary>
+        /// <summary>The nearest enabled collider on the layers of layerMask along the ray; a zero direction picks the collider under origin.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
-            var best = new RaycastHit2D();
-            float bestT = float.MaxValue;
+            var best = new RaycastHit2D { distance = float.MaxValue };
             Vector2 dir = direction.normalized;
-            foreach (Collider2D c in Colliders(layerMask))
+            foreach (Collider2D c in Engine.Collect<Collider2D>())
             {
-                float t;
-                if (dir.sqrMagnitude == 0f) { if (!c.Contains(origin)) continue; t = 0f; }
-                else if (!Enter(c.WorldBounds(), origin, dir, out t) || t > distance) continue;
-                if (t < bestT) { bestT = t; best = new RaycastHit2D { collider = c, point = origin + dir * t, distance = t }; }
+                if (!c.enabled || (layerMask & 1 << c.gameObject.layer) == 0) continue;
+                float t = 0f;
+                if (dir.sqrMagnitude == 0f ? !c.Contains(origin) : !Enter(c.WorldBounds(), origin, dir, out t) || t > distance) continue;
+                if (t < best.distance) best = new RaycastHit2D { collider = c, point = origin + dir * t, distance = t };
             }
             return best;
         }
@@ -79,24 +69,26 @@ namespace UnityEngine
         static bool Enter(Rect r, Vector2 o, Vector2 d, out float t)
         {
             float t0 = 0f, t1 = float.MaxValue;
-            t = 0f;
             for (int axis = 0; axis < 2; axis++)
             {
-                float oa = axis == 0 ? o.x : o.y, da = axis == 0 ? d.x : d.y;
-                float min = axis == 0 ? r.x : r.y, max = min + (axis == 0 ? r.width : r.height);
-                if (Math.Abs(da) < 1e-8f) { if (oa < min || oa > max) return false; continue; }
-                float a = (min - oa) / da, b = (max - oa) / da;
-                t0 = Math.Max(t0, Math.Min(a, b));
-                t1 = Math.Min(t1, Math.Max(a, b));
+                float oa = axis == 0 ? o.x : o.y, da = axis == 0 ? d.x : d.y, min = axis == 0 ? r.x : r.y, max = min + (axis == 0 ? r.width : r.height);
+                if (Math.Abs(da) < 1e-8f)
+                {
+                    if (oa < min || oa > max) t1 = -1f;
+                    continue;
+                }
+                t0 = Math.Max(t0, Math.Min((min - oa) / da, (max - oa) / da));
+                t1 = Math.Min(t1, Math.Max((min - oa) / da, (max - oa) / da));
             }
             t = t0;
             return t0 <= t1;
         }
 
-        /// <summary>Sends OnTriggerEnter2D(other) to both objects when two colliders start to overlap and one is a trigger.</summary>
+        /// <summary>Sends OnTriggerEnter2D(other) to both objects when two colliders (not one inside the other's object tree)
+        /// start to overlap and one of them is a trigger.</summary>
         internal static void Simulate()
         {
-            List<Collider2D> all = Colliders(-1);
+            List<Collider2D> all = Engine.Collect<Collider2D>().FindAll(c => c.enabled);
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
             {
@@ -112,11 +104,11 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (var pair in now)
+            foreach (var (a, b) in now)
             {
-                if (touching.Contains(pair)) continue;
-                if (!pair.Item1.destroyed && !pair.Item2.destroyed) pair.Item1.gameObject.SendMessage("OnTriggerEnter2D", pair.Item2, SendMessageOptions.DontRequireReceiver);
-                if (!pair.Item1.destroyed && !pair.Item2.destroyed) pair.Item2.gameObject.SendMessage("OnTriggerEnter2D", pair.Item1, SendMessageOptions.DontRequireReceiver);
+                if (touching.Contains((a, b))) continue;
+                if (!a.destroyed && !b.destroyed) a.gameObject.SendMessage("OnTriggerEnter2D", b, SendMessageOptions.DontRequireReceiver);
+                if (!a.destroyed && !b.destroyed) b.gameObject.SendMessage("OnTriggerEnter2D", a, SendMessageOptions.DontRequireReceiver);
             }
             touching.Clear();
             touching.UnionWith(now);

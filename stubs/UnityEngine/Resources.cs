@@ -10,13 +10,11 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        readonly byte[] m_bytes;
+        public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
+        internal TextAsset(byte[] bytes) { this.bytes = bytes; }
 
-        public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text); }
-        internal TextAsset(byte[] bytes) { m_bytes = bytes; }
-
-        public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
-        public byte[] bytes { get { return m_bytes; } }
+        public string text => Encoding.UTF8.GetString(bytes);
+        public byte[] bytes { get; }
     }
 
     /// <summary>Assets by path under Root (an extension on the path is ignored): &lt;path&gt;.prefab is a prefab description,
@@ -27,22 +25,17 @@ namespace UnityEngine
 
         public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-        public static Object Load(string path, Type systemTypeInstance)
+        internal static Object Load(string path, Type type)
         {
-            Type type = systemTypeInstance;
-            int dot = path.LastIndexOf('.');
-            if (dot > path.LastIndexOf('/')) path = path.Substring(0, dot);
+            if (path.LastIndexOf('.') > path.LastIndexOf('/')) path = path.Substring(0, path.LastIndexOf('.'));
             string full = Path.Combine(Root, path), name = Path.GetFileName(path);
-            if (type == typeof(TextAsset)) return Text(full, name);
             bool prefab = File.Exists(full + ".prefab");
-            if (type == typeof(Object) && !prefab && Text(full, name) != null) return Text(full, name);
-            if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            if (type == typeof(TextAsset) || type == typeof(Object) && !prefab && Text(full, name) != null) return Text(full, name);
+            if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject go = (GameObject)Cached(full + ".prefab", () => prefab ? PrefabParser.Load(full + ".prefab") : Asset(name));
+                var go = (GameObject)Cached(full + ".prefab", () => prefab ? PrefabParser.Load(full + ".prefab") : Asset(name));
                 if (!typeof(Component).IsAssignableFrom(type)) return go;
                 return go.GetComponent(type) ?? (prefab ? null : go.AddComponent(type));
             }
@@ -78,7 +71,8 @@ namespace UnityEngine
     }
 
     /// <summary>Reads a prefab description: one node per line, 2 spaces of indent per depth, segments split by " | ":
-    /// name, then inactive, pos=x,y,z, scale=x,y,z, rot=x,y,z, layer=N, or Component / Component(member=value; ...).</summary>
+    /// name, then inactive, pos=x,y,z, scale=x,y,z, rot=x,y,z, layer=N, or Component / Component(member=value; ...).
+    /// A node under a RectTransform gets a RectTransform too, as UI made in Unity has.</summary>
     static class PrefabParser
     {
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
@@ -100,10 +94,12 @@ namespace UnityEngine
                     if (depth > stack.Count || depth == 0 && stack.Count > 0) throw new FormatException(at + "bad indentation");
                     string[] segs = line.Trim().Split(" | ");
                     var go = new GameObject(segs[0].Trim());
+                    if (depth > 0 && stack[depth - 1] is RectTransform) go.ReplaceTransform(new RectTransform());
                     if (depth > 0) go.transform.SetParentCore(stack[depth - 1], false);
                     stack.RemoveRange(depth, stack.Count - depth);
                     stack.Add(go.transform);
                     for (int i = 1; i < segs.Length; i++) Segment(go, segs[i].Trim(), at, sets);
+                    stack[depth] = go.transform;
                 }
                 foreach (Action<Transform> set in sets) set(stack[0]);
                 return stack[0].gameObject;
@@ -203,7 +199,7 @@ namespace UnityEngine
             if (t == typeof(AnimationCurve))
             {
                 var curve = new AnimationCurve();
-                foreach (string k in parts) curve.AddKey(F(k.Split(':')[0]), F(k.Split(':')[1]));
+                foreach (string k in parts) curve.AddKey(new Keyframe(F(k.Split(':')[0]), F(k.Split(':')[1])));
                 return curve;
             }
             Type element = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
@@ -222,7 +218,7 @@ namespace UnityEngine
             {
                 Transform node = v == "." || v == root.name ? root : root.Find(v);
                 if (t == typeof(GameObject)) return node != null ? node.gameObject : Resources.Load<GameObject>(v);
-                return node == null ? null : node.GetComponent(t);
+                return node == null ? null : node.gameObject.GetComponent(t);
             }
             if (typeof(Object).IsAssignableFrom(t)) return Resources.Load(v, t);
             throw new FormatException("cannot read a " + t.Name + " from '" + v + "'");

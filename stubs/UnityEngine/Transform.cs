@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World = 0, Self = 1 }
-
     /// <summary>Position, rotation and scale of an object and its place in the hierarchy.</summary>
     public class Transform : Component, IEnumerable
     {
@@ -18,6 +16,7 @@ namespace UnityEngine
 
         internal Transform() { }
 
+        /// <summary>Takes the place of old (AddComponent of a RectTransform replaces the Transform).</summary>
         internal void CopyFrom(Transform old)
         {
             m_localPosition = old.m_localPosition;
@@ -29,33 +28,26 @@ namespace UnityEngine
             if (parentField != null) parentField.children[parentField.children.IndexOf(old)] = this;
         }
 
-        public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
-        public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
-        public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
-        public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
+        public Vector3 localPosition { get => m_localPosition; set => m_localPosition = value; }
+        public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value; }
+        public Vector3 localScale { get => m_localScale; set => m_localScale = value; }
+        public Vector3 localEulerAngles { get => m_localRotation.eulerAngles; set => m_localRotation = Quaternion.Euler(value); }
 
         public Vector3 position
         {
-            get { return parentField == null ? m_localPosition : parentField.TransformPoint(m_localPosition); }
-            set { m_localPosition = parentField == null ? value : parentField.InverseTransformPoint(value); }
+            get => parentField == null ? m_localPosition : parentField.TransformPoint(m_localPosition);
+            set => m_localPosition = parentField == null ? value : parentField.InverseTransformPoint(value);
         }
 
         public Quaternion rotation
         {
-            get { return parentField == null ? m_localRotation : parentField.rotation * m_localRotation; }
-            set { m_localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
+            get => parentField == null ? m_localRotation : parentField.rotation * m_localRotation;
+            set => m_localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
-        public Vector3 lossyScale
-        {
-            get { return parentField == null ? m_localScale : Vector3.Scale(parentField.lossyScale, m_localScale); }
-        }
-
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        public Vector3 lossyScale => parentField == null ? m_localScale : Vector3.Scale(parentField.lossyScale, m_localScale);
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -65,18 +57,11 @@ namespace UnityEngine
 
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            Vector3 q = parentField == null ? p : parentField.InverseTransformPoint(p);
-            q = Quaternion.Inverse(m_localRotation) * (q - m_localPosition);
+            Vector3 q = Quaternion.Inverse(m_localRotation) * ((parentField == null ? p : parentField.InverseTransformPoint(p)) - m_localPosition);
             return new Vector3(Div(q.x, m_localScale.x), Div(q.y, m_localScale.y), Div(q.z, m_localScale.z));
         }
 
-        static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
-
-        public void Translate(Vector3 translation) { position += rotation * translation; }
-        public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? rotation * translation : translation; }
-        public void Rotate(Vector3 eulers) { m_localRotation = m_localRotation * Quaternion.Euler(eulers); }
-
-        public void LookAt(Transform target) { LookAt(target.position); }
+        static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
         /// <summary>Turns the forward (z) axis towards worldPosition, keeping world up as up.</summary>
         public void LookAt(Vector3 worldPosition)
@@ -85,9 +70,7 @@ namespace UnityEngine
             if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir, Vector3.up);
         }
 
-        public Transform parent { get { return parentField; } set { SetParent(value, true); } }
-
-        public Transform root { get { return parentField == null ? this : parentField.root; } }
+        public Transform parent { get => parentField; set => SetParent(value, true); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
 
@@ -95,7 +78,7 @@ namespace UnityEngine
         {
             bool was = gameObject.activeInHierarchy;
             SetParentCore(p, worldPositionStays);
-            if (!gameObject.isAsset) Engine.ActivationChanged(gameObject, was);
+            Engine.ActivationChanged(gameObject, was);
         }
 
         internal void SetParentCore(Transform p, bool worldPositionStays)
@@ -114,9 +97,9 @@ namespace UnityEngine
             m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
         }
 
-        public int childCount { get { return children.Count; } }
+        public int childCount => children.Count;
 
-        public Transform GetChild(int index) { return children[index]; }
+        public Transform GetChild(int index) => children[index];
 
         /// <summary>The child with that name (first match, inactive ones too); "a/b" walks down the path.</summary>
         public Transform Find(string n)
@@ -124,10 +107,8 @@ namespace UnityEngine
             Transform t = this;
             foreach (string part in n.Split('/'))
             {
-                Transform found = null;
-                foreach (Transform c in t.children) if (c.gameObject.name == part) { found = c; break; }
-                if (found == null) return null;
-                t = found;
+                t = t.children.Find(c => c.gameObject.name == part);
+                if (t == null) return null;
             }
             return t;
         }
@@ -138,20 +119,15 @@ namespace UnityEngine
             return false;
         }
 
-        List<Transform> Siblings { get { return parentField != null ? parentField.children : null; } }
-
-        public int GetSiblingIndex() { return Siblings == null ? 0 : Siblings.IndexOf(this); }
-
         public void SetSiblingIndex(int index)
         {
-            List<Transform> s = Siblings;
-            if (s == null) return;
+            if (parentField == null) return;
+            List<Transform> s = parentField.children;
             s.Remove(this);
             s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
         }
 
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         /// <summary>Walks the children by index, as Unity's enumerator does.</summary>
         public IEnumerator GetEnumerator()
@@ -163,18 +139,9 @@ namespace UnityEngine
     /// <summary>Transform of a UI object; anchoredPosition is the local x/y (anchors at the parent's centre).</summary>
     public sealed class RectTransform : Transform
     {
-        Vector2 m_sizeDelta = new Vector2(100f, 100f);
-
         internal RectTransform() { }
 
-        public Vector2 anchoredPosition
-        {
-            get { return localPosition; }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
-
-        public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
-
-        public Rect rect { get { return new Rect(-m_sizeDelta.x / 2f, -m_sizeDelta.y / 2f, m_sizeDelta.x, m_sizeDelta.y); } }
+        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
     }
 }

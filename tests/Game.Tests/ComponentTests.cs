@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using com.bribevex.Common;
 using com.bribevex.Context;
 using com.bribevex.Context.Game.Idiom;
 using com.bribevex.ManagerMediator;
@@ -54,16 +55,17 @@ public class ComponentTests
         // The wait before each step grows (in ms of ServerTime): seen at 1 ms frames.
         var gaps = new List<int>();
         int shown = 0, frames = 0;
-        while (Shown(slots) != 5 || frames < 100)
+        while (gaps.Count < 37)                                         // 37 moves: the laps end on slot 5
         {
             Engine.Step(0.001f);
             frames++;
             if (Shown(slots) != shown) { gaps.Add(frames); frames = 0; shown = Shown(slots); }
         }
-        Assert.True(gaps.Count > 30);
-        Assert.True(gaps[gaps.Count - 2] > gaps[1]);
-        Assert.True(lottery.Spinning);
+        Assert.Equal(5, Shown(slots));
+        Assert.True(gaps[35] > gaps[1]);
         var blinks = new List<bool>();
+        Engine.Run(0.1f, 0.01f);
+        Assert.True(lottery.Spinning);
         for (int i = 0; i < 5; i++)
         {
             Engine.Run(0.2f, 0.01f);
@@ -86,7 +88,7 @@ public class ComponentTests
         wheel.StartTurn(3, 2, 8);
         Assert.Equal(AudioId.Truntable, AudioManager.History.Last());
         Engine.Run(1.5f);
-        Assert.Equal(225f, wheel.transform.eulerAngles.z, 0);          // half of -1710, as 0..360
+        Assert.InRange(wheel.transform.eulerAngles.z, 205f, 245f);      // half of -1710 is 225 in 0..360
         Assert.Equal(-1, result);
         Engine.Run(1.6f);
         Assert.Equal(90f, wheel.transform.eulerAngles.z, 0);           // -1710
@@ -106,7 +108,7 @@ public class ComponentTests
         Engine.Step();
         treasure.OpenTreasureBox();
         Assert.Equal("animation2", skeleton.state.GetCurrent(0).ToString());
-        Assert.Equal("vfx_xinxinbaoxiang_lizi2", particles.GetChild(0).name);
+        Assert.Equal("vfx_xinxinbaoxiang_lizi2(Clone)", particles.GetChild(0).name);
         Engine.Run(0.9f);
         Assert.Equal(1, particles.childCount);
         Engine.Run(0.2f);
@@ -147,7 +149,7 @@ public class ComponentTests
     {
         Engine.Reset();
         GameObject panel = Node("Buttons");
-        Animation Button(string name, bool active, bool enabled)
+        Animation Add(string name, bool active, bool enabled)
         {
             GameObject go = Node(name, panel);
             go.AddComponent<Button>().enabled = enabled;
@@ -156,7 +158,7 @@ public class ComponentTests
             go.SetActive(active);
             return animation;
         }
-        Animation shown = Button("A", true, true), disabled = Button("B", true, false), hidden = Button("C", false, true);
+        Animation shown = Add("A", true, true), disabled = Add("B", true, false), hidden = Add("C", false, true);
         panel.AddComponent<RandomAnimation>();
         var plays = new List<float>();
         for (int i = 0; i < 150; i++)

@@ -15,6 +15,7 @@ namespace com.bribevex.ManagerMediator
             public Action Action;
             public Func<float> Interval;
             public string Group;
+            public float Since;
             public float Due;
         }
 
@@ -36,7 +37,7 @@ namespace com.bribevex.ManagerMediator
         /// </summary>
         public static void DelayAction(Action action, float delay, string group)
         {
-            entries.Add(new Entry { Action = action, Group = group, Due = Time.time + delay });
+            entries.Add(new Entry { Action = action, Group = group, Since = Time.time, Due = Time.time + delay });
         }
 
         /// <summary>
@@ -45,7 +46,7 @@ namespace com.bribevex.ManagerMediator
         /// </summary>
         public static void LoopAction(Action action, Func<float> interval, bool immediately, string group)
         {
-            var entry = new Entry { Action = action, Interval = interval, Group = group, Due = Time.time + interval() };
+            var entry = new Entry { Action = action, Interval = interval, Group = group, Since = Time.time, Due = Time.time + interval() };
             entries.Add(entry);
             if (immediately)
             {
@@ -65,11 +66,11 @@ namespace com.bribevex.ManagerMediator
         public static void Tick()
         {
             float now = Time.time;
-            // Time running backwards means the loop was restarted: what was pending belongs to the
-            // old run.
+            // Time running backwards means the loop was restarted: what was scheduled after the
+            // new time belongs to the old run.
             if (now < lastTickTime)
             {
-                entries.Clear();
+                entries.RemoveAll(e => e.Since > now);
             }
             lastTickTime = now;
 
@@ -88,6 +89,7 @@ namespace com.bribevex.ManagerMediator
                 }
                 else
                 {
+                    entry.Since = now;
                     entry.Due = now + entry.Interval();
                 }
                 entry.Action();

@@ -36,7 +36,7 @@ namespace com.bribevex.Context.UI
         /// Closes the screen of that name if one is shown: OnHide, its mediator's OnRemove, then
         /// the screen is destroyed.
         /// </summary>
-        public static void Close(string uiName)
+        internal static void Close(string uiName)
         {
             if (!shownViews.TryGetValue(uiName, out UIView view))
             {

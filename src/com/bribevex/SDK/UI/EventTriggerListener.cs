@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 namespace com.bribevex.SDK.UI
 {
     /// <summary>
-    /// Clickable UI node: a click calls OnClickDelegate with this node.
+    /// Clickable UI node: a click calls OnClickDelegate with this node and the pointer's data.
     /// </summary>
     public class EventTriggerListener : MonoBehaviour
     {
@@ -12,15 +12,20 @@ namespace com.bribevex.SDK.UI
 
         public PointerDelegate OnClickDelegate;
 
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            OnClickDelegate?.Invoke(gameObject, eventData);
+        }
+
         /// <summary>
-        /// A click on this node (the pointer's data is not kept, so it is passed as null); a node
-        /// that is not active in the scene takes no click.
+        /// A click on this node, as the event system sends it; a node that is not active in the
+        /// scene takes no click.
         /// </summary>
         public void Click()
         {
             if (gameObject.activeInHierarchy)
             {
-                OnClickDelegate?.Invoke(gameObject, null);
+                OnPointerClick(new PointerEventData(EventSystem.current));
             }
         }
     }

@@ -19,13 +19,13 @@ namespace com.bribevex.SDK.UI
         private Action onComplete;
 
         /// <summary>
-        /// Starts typing the plot's first dialog line; onComplete runs when the line is fully
-        /// typed.
+        /// Starts typing the plot's dialog line (DialogContent[0] is the speaker's name);
+        /// onComplete runs when the line is fully typed.
         /// </summary>
         public void Play(TableTemplatePlot plot, Action onComplete)
         {
             label = GetComponent<Text>();
-            line = plot.DialogContent[0];
+            line = plot.DialogContent[1];
             elapsed = 0f;
             this.onComplete = onComplete;
             label.text = "";

@@ -247,8 +247,6 @@ namespace com.bribevex.Context.Game.Idiom
             int step = GuideStep;
             ManagerMediator.TaskQueueManager.DelayAction(() =>
             {
-                var guideSignal = Singleton<IdiomSignalManager>.Instance.ViewSignalManager.IdiomGuideSignal;
-                guideSignal.Dispatch(step - 1, true);
                 if (step >= guide.GIds.Length || guide.GIds[step] == null)
                 {
                     GuideInfo = null;
@@ -258,7 +256,6 @@ namespace com.bribevex.Context.Game.Idiom
                 var ids = new List<int>(guide.GIds[step - 1]);
                 ids.AddRange(guide.GIds[step]);
                 EventRouterSingle.Instance.Trigger(EventName.Game3D_GuideElementUpdate, new ArrayList { ids.ToArray() });
-                guideSignal.Dispatch(step, false);
             }, delay);
         }
 
