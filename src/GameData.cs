@@ -393,10 +393,11 @@ public class GameData : Singleton<GameData>
                 }
                 if (drop > 0)
                 {
+                    Vector3 from = element.transform.position;
                     RemoveFromCells(element);
                     element.Id = CoordToId(x, y - drop);
                     Place(element);
-                    element.transform.position = GetPosition(id, element.Side);
+                    element.transform.position = from;
                     ((IDropAble)element).DropTo(GetPosition(element));
                 }
             }

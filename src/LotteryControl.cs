@@ -34,8 +34,8 @@ public class LotteryControl : MonoBehaviour {
 
     public void StartTurn(int randomTime, int index)
     {
-        _index = index;
         if (Spinning) return;
+        _index = index;
         // Total steps are randomTime laps plus the offset to index, with one extra lap unless
         // already there. For example, 8 slots, current 2, target 5, randomTime 3 gives 8 + 24 + 5
         // - 2 = 35.

@@ -41,7 +41,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Engine-side reaction to becoming enabled on an active object (Animation plays automatically).</summary>
+        /// <summary>Engine-side reaction to being enabled on an active object.</summary>
         internal virtual void EngineEnabled() { }
     }
 

@@ -78,7 +78,7 @@ namespace UnityEngine
             running.RemoveAll(c => c.done);
         }
 
-        /// <summary>Resumes every coroutine whose wait is over (endOfFrame: only those waiting for the end of the frame).</summary>
+        /// <summary>Resumes the coroutines whose wait is over (endOfFrame: those waiting for the end of the frame).</summary>
         internal static void Tick(bool endOfFrame)
         {
             foreach (Coroutine c in running.ToArray())
@@ -107,7 +107,7 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.wait = y;
-                c.frame = Time.frameCount + (y is WaitForEndOfFrame && Engine.inStep && !Engine.inEndOfFrame ? 0 : 1);
+                c.frame = Time.frameCount + (y is WaitForEndOfFrame ? 0 : 1);
                 if (y is WaitForSeconds w) c.until = Time.now + w.seconds;
                 return;
             }

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    /// <summary>Headless host of the scene: the program or a test calls Step to run one frame; time comes only from here.</summary>
+    /// <summary>Headless host of the scene: each Step runs one frame; time comes only from here.</summary>
     public static class Engine
     {
         internal sealed class Pending { public MonoBehaviour owner; public string method; public double due; public int frame; }
@@ -15,7 +15,6 @@ namespace UnityEngine
         internal static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
         internal static readonly List<Pending> invokes = new List<Pending>();
         internal static int loadingAsset;
-        internal static bool inStep, inEndOfFrame;
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
         /// <summary>Called once per frame after the Update pass (DOTween's tick).</summary>
@@ -34,9 +33,7 @@ namespace UnityEngine
             Coroutines.running.Clear();
             Physics2D.touching.Clear();
             Resources.cache.Clear();
-            Time.now = 0;
-            Time.frameCount = 0;
-            Time.deltaTime = 0f;
+            Time.now = Time.deltaTime = Time.frameCount = 0;
             Input.pending = Input.down = false;
             Input.mousePosition = Vector3.zero;
         }
@@ -58,7 +55,6 @@ namespace UnityEngine
         /// end-of-frame coroutines, then the destroys that are due.</summary>
         public static void Step(float dt = 1f / 30f)
         {
-            inStep = true;
             Time.frameCount++;
             Time.deltaTime = dt;
             Time.now += dt;
@@ -85,16 +81,13 @@ namespace UnityEngine
             Coroutines.Tick(false);
             foreach (Animation a in Collect<Animation>()) if (a.enabled) a.Advance(dt);
             Pass("LateUpdate");
-            inEndOfFrame = true;
             Coroutines.Tick(true);
-            inEndOfFrame = false;
             foreach (var d in destroyQueue.ToArray())
             {
                 if (d.Value > Time.now + 1e-5) continue;
                 destroyQueue.Remove(d);
                 DestroyNow(d.Key);
             }
-            inStep = false;
         }
 
         static bool Live(Behaviour b) => b.enabled && !b.destroyed && b.go.activeInHierarchy;
@@ -137,7 +130,7 @@ namespace UnityEngine
             else Deactivate(go);
         }
 
-        /// <summary>Awake (once) and OnEnable for the components of an object that just became active, then its active children.</summary>
+        /// <summary>Awake (once) and OnEnable for an object that just became active and its active children.</summary>
         internal static void Activate(GameObject go)
         {
             foreach (Component c in go.components.ToArray()) if (go.activeInHierarchy && !c.destroyed) Wake(c);
@@ -223,7 +216,7 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
-        /// <summary>The instance method of that name and argument count, searched from the most derived type, any access.</summary>
+        /// <summary>The instance method of that name and argument count (any access), most derived first.</summary>
         internal static MethodInfo FindMethod(Type type, string name, int args)
         {
             string key = type.FullName + ":" + name + ":" + args;
@@ -238,7 +231,7 @@ namespace UnityEngine
             return methods[key] = found;
         }
 
-        /// <summary>Calls a message on mb (with arg when it takes one); exceptions are logged, as Unity does. False when there is no such method.</summary>
+        /// <summary>Calls a message on mb, logging exceptions as Unity does; false when mb has no such method.</summary>
         internal static bool Call(MonoBehaviour mb, string name, object arg, bool hasArg, out object result)
         {
             result = null;
@@ -275,7 +268,7 @@ namespace UnityEngine
         public static int touchCount => down ? 1 : 0;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
 
-        /// <summary>The mouse as touch 0 (also when touchCount is 0, so mouse-driven code asking for a touch goes on).</summary>
+        /// <summary>The mouse as touch 0, also when touchCount is 0 (so code asking for touch 0 on a click goes on).</summary>
         public static Touch GetTouch(int index) => new Touch { fingerId = index, position = mousePosition };
     }
 

@@ -156,8 +156,7 @@ namespace UnityEngine
                 foreach (object e in list) copy.Add(Map(e, map));
                 return copy;
             }
-            bool plain = v != null && !v.GetType().IsValueType && !(v is string) && !(v is Delegate);
-            return plain && v.GetType().IsDefined(typeof(SerializableAttribute), false) ? Shallow(v) : v;
+            return v;
         }
     }
 }

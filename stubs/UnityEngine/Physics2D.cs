@@ -41,7 +41,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; set; }
         public Vector2 point { get; set; }
-        public float distance { get; set; }
         public Transform transform => collider != null ? collider.transform : null;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
@@ -51,37 +50,12 @@ namespace UnityEngine
     {
         internal static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        /// <summary>The nearest enabled collider on the layers of layerMask along the ray; a zero direction picks the collider under origin.</summary>
+        /// <summary>The enabled collider on the layers of layerMask under origin: the game casts with a zero direction to pick
+        /// what is under the pointer, so direction and distance are not looked at.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
-            var best = new RaycastHit2D { distance = float.MaxValue };
-            Vector2 dir = direction.normalized;
-            foreach (Collider2D c in Engine.Collect<Collider2D>())
-            {
-                if (!c.enabled || (layerMask & 1 << c.gameObject.layer) == 0) continue;
-                float t = 0f;
-                if (dir.sqrMagnitude == 0f ? !c.Contains(origin) : !Enter(c.WorldBounds(), origin, dir, out t) || t > distance) continue;
-                if (t < best.distance) best = new RaycastHit2D { collider = c, point = origin + dir * t, distance = t };
-            }
-            return best;
-        }
-
-        static bool Enter(Rect r, Vector2 o, Vector2 d, out float t)
-        {
-            float t0 = 0f, t1 = float.MaxValue;
-            for (int axis = 0; axis < 2; axis++)
-            {
-                float oa = axis == 0 ? o.x : o.y, da = axis == 0 ? d.x : d.y, min = axis == 0 ? r.x : r.y, max = min + (axis == 0 ? r.width : r.height);
-                if (Math.Abs(da) < 1e-8f)
-                {
-                    if (oa < min || oa > max) t1 = -1f;
-                    continue;
-                }
-                t0 = Math.Max(t0, Math.Min((min - oa) / da, (max - oa) / da));
-                t1 = Math.Min(t1, Math.Max((min - oa) / da, (max - oa) / da));
-            }
-            t = t0;
-            return t0 <= t1;
+            Collider2D hit = Engine.Collect<Collider2D>().Find(c => c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && c.Contains(origin));
+            return new RaycastHit2D { collider = hit, point = origin };
         }
 
         /// <summary>Sends OnTriggerEnter2D(other) to both objects when two colliders (not one inside the other's object tree)

@@ -187,31 +187,13 @@ namespace UnityEngine
         {
             if (t == typeof(string)) return v;
             if (t == typeof(int)) return int.Parse(v, CultureInfo.InvariantCulture);
-            if (t == typeof(long)) return long.Parse(v, CultureInfo.InvariantCulture);
             if (t == typeof(float)) return F(v);
-            if (t == typeof(double)) return double.Parse(v, CultureInfo.InvariantCulture);
             if (t == typeof(bool)) return bool.Parse(v);
             if (t.IsEnum) return Enum.Parse(t, v, true);
             string[] parts = v.Split(',');
             if (t == typeof(Vector2)) return new Vector2(F(parts[0]), F(parts[1]));
             if (t == typeof(Vector3)) return new Vector3(F(parts[0]), F(parts[1]), parts.Length > 2 ? F(parts[2]) : 0f);
             if (t == typeof(Color)) return new Color(F(parts[0]), F(parts[1]), F(parts[2]), parts.Length > 3 ? F(parts[3]) : 1f);
-            if (t == typeof(AnimationCurve))
-            {
-                var curve = new AnimationCurve();
-                foreach (string k in parts) curve.AddKey(new Keyframe(F(k.Split(':')[0]), F(k.Split(':')[1])));
-                return curve;
-            }
-            Type element = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
-            if (element != null)
-            {
-                var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-                if (v.Length > 0) foreach (string part in parts) list.Add(Convert(part.Trim(), element, root));
-                if (!t.IsArray) return list;
-                Array a = Array.CreateInstance(element, list.Count);
-                list.CopyTo(a, 0);
-                return a;
-            }
             if (t == typeof(Shader)) return Shader.Find(v);
             if (t == typeof(AnimationClip)) return new AnimationClip { name = v };
             if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))

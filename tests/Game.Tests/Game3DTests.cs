@@ -96,9 +96,13 @@ public class Game3DTests
     {
         Play(1);
         Element lone = At(3, 0);
+        Vector3 home = lone.transform.position;
         Tap(3, 0);
+        Engine.Run(0.1f);
+        Assert.NotEqual(home, lone.transform.position);       // shaking
         Engine.Run(1f);
         Assert.Same(lone, At(3, 0));
+        Assert.Equal(home, lone.transform.position);
         Assert.Equal(20, IdiomModel.Instance.StepLeft);
         IdiomModel.Instance.StepLeft = 0;
         Element red = At(0, 0);

@@ -239,13 +239,13 @@ public class IdiomTests
 
         Engine.Run(1);
         Run("click UIRoot/Plot/Panel/Forward");
-        Engine.Run(2);
+        Engine.Run(3);
         Assert.False(Shown("Plot/Panel/Dialog/Dialog0"));
         Assert.True(Shown("Plot/Panel/Dialog/Dialog1"));
         Assert.Equal("小狗", TextAt("Plot/Panel/Dialog/Dialog1/NameText"));
 
         Run("click UIRoot/Plot/Panel/Forward");
-        Engine.Run(2);
+        Engine.Run(3);
         Assert.True(Shown("Plot/Panel/Dialog/Dialog0"));
         Assert.False(Shown("Plot/Panel/Dialog/Dialog1"));
         Run("click UIRoot/Plot/Panel/Forward");
