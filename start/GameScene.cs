@@ -129,7 +129,8 @@ public static class GameScene
     }
 
     /// <summary>
-    /// An argument as int, bool, int[] or bool[] (comma separated), else the word itself.
+    /// An argument as int, bool, a GodSkillEffect name, int[] or bool[] (comma separated), else the
+    /// word itself.
     /// </summary>
     private static object ParseArg(string word)
     {
@@ -140,6 +141,10 @@ public static class GameScene
         if (bool.TryParse(word, out bool flag))
         {
             return flag;
+        }
+        if (Enum.TryParse(word, out GodSkillEffect skill))
+        {
+            return skill;
         }
         string[] items = word.Split(',');
         if (items.Length > 1 && items.All(i => int.TryParse(i, out _)))

@@ -137,7 +137,7 @@ namespace UnityEngine
         {
             if (t.IsArray) return Serializable(t.GetElementType());
             if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]);
-            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface) return false;
+            if (typeof(Delegate).IsAssignableFrom(t) || typeof(ICollection).IsAssignableFrom(t) || t.IsInterface || t == typeof(object)) return false;
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsDefined(typeof(SerializableAttribute), false);
         }
 
