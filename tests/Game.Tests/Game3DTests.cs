@@ -22,7 +22,7 @@ public class Game3DTests
     /// <summary>The start scene, logged in (skills loaded), then `event Game3D_Start stage`; guideLevel is the level whose guide applies.</summary>
     internal static void Play(int stage, int guideLevel = 0)
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "h4-game3d-" + Environment.ProcessId));
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "game3d-" + Environment.ProcessId));
         Engine.Reset();
         UnityEngine.Random.InitState(stage);
         GameScene.Build();

@@ -21,7 +21,7 @@ public class GuideAndRedPacketTests
 
     static void Start()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "h5-guide-" + Guid.NewGuid()));
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "guide-" + Guid.NewGuid()));
         Engine.Reset();
         GameScene.Build();
         Engine.Step();
