@@ -31,10 +31,6 @@ public class Element : MonoBehaviour
     private ElementType type;
     private int dataHp;
     private SkillCollider lastSkill;
-    /// <summary>
-    /// How long the current drop takes; Delay waits for it.
-    /// </summary>
-    protected float settleTime;
 
     /// <summary>
     /// Cells along each side of the piece.
@@ -115,14 +111,6 @@ public class Element : MonoBehaviour
         yield return new WaitForSeconds(1f);
         Singleton<IdiomSignalManager>.Instance.ViewSignalManager.UpdateTargetIdNum.Dispatch(targetId);
         callback();
-    }
-
-    /// <summary>
-    /// Waits until the current drop has landed.
-    /// </summary>
-    protected virtual IEnumerator Delay()
-    {
-        yield return new WaitForSeconds(settleTime);
     }
 
     /// <summary>

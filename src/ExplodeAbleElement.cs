@@ -1,5 +1,6 @@
 using com.bribevex.Common;
 using com.bribevex.Context.Game3D;
+using Wintellect.PowerCollections;
 
 /// <summary>
 /// A special piece (bomb, horizontal or vertical missile, colour ball): a tap fires its skill,
@@ -33,6 +34,14 @@ public class ExplodeAbleElement : Brick, ITapAble
     public override bool GroupCompatibleWith(Element other)
     {
         return other is ExplodeAbleElement && !HaveCage() && !other.HaveCage();
+    }
+
+    /// <summary>
+    /// Clearing a special hurts only itself: its skill, not the brick rule, hits its neighbours.
+    /// </summary>
+    public override void BeforeEliminate(Set<Element> hurtList)
+    {
+        hurtList.Add(this);
     }
 
     public new void OnTap()

@@ -9,37 +9,34 @@ using UnityEngine;
 public class FallableElement : Element, IDropAble
 {
     private Vector3 dropTarget;
-    private int drops;
+    private float settleTime;
+    private IEnumerator landing;
 
     /// <summary>
     /// Moves down to position, taking longer the further it falls; the piece is Falling until
-    /// Delay has seen it land. A new piece also takes its guide look for its cell.
+    /// Delay has seen it land. A new drop replaces the landing of an earlier one.
     /// </summary>
     public void DropTo(Vector3 position, bool isNew = false)
     {
         settleTime = 0.05f + Vector3.Distance(transform.position, position) * 0.08f;
         dropTarget = position;
-        drops++;
         Status |= ElementStatus.Falling;
         transform.DOMove(position, settleTime);
-        if (isNew)
+        if (landing != null)
         {
-            InitGuide();
+            StopCoroutine(landing);
         }
-        StartCoroutine(Delay());
+        landing = Delay();
+        StartCoroutine(landing);
     }
 
     /// <summary>
-    /// Lands the piece unless a later drop has taken over.
+    /// Waits until the drop has landed, then stands the piece in its cell.
     /// </summary>
-    protected override IEnumerator Delay()
+    protected virtual IEnumerator Delay()
     {
-        int drop = drops;
-        yield return base.Delay();
-        if (drop == drops)
-        {
-            transform.position = dropTarget;
-            Status &= ~ElementStatus.Falling;
-        }
+        yield return new WaitForSeconds(settleTime);
+        transform.position = dropTarget;
+        Status &= ~ElementStatus.Falling;
     }
 }

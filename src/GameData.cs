@@ -96,11 +96,8 @@ public class GameData : Singleton<GameData>
     {
         elements.Clear();
         _bubbles.Clear();
-        groups.Clear();
         targets.Clear();
         savedPieces = null;
-        width = 0;
-        height = 0;
     }
 
     private void BuildFrames()
@@ -184,16 +181,12 @@ public class GameData : Singleton<GameData>
     }
 
     /// <summary>
-    /// Puts a piece on the board in its cells (a cover over its cell), replacing what was there.
+    /// Puts a piece on the board in its cells (a cover over its cell), replacing the piece there.
     /// </summary>
     public void Place(Element element)
     {
         if (element is Bubble || element is Cage)
         {
-            if (_bubbles.TryGetValue(element.Id, out Element old) && old != element)
-            {
-                Object.Destroy(old.gameObject);
-            }
             _bubbles[element.Id] = element;
         }
         else
@@ -201,7 +194,7 @@ public class GameData : Singleton<GameData>
             foreach (int cell in CellsOf(element))
             {
                 Element old = elements[cell];
-                if (old != null && old != element)
+                if (old != null)
                 {
                     RemoveFromBoard(old);
                     Object.Destroy(old.gameObject);
@@ -226,11 +219,6 @@ public class GameData : Singleton<GameData>
             }
         }
         return cells;
-    }
-
-    private bool IsOnBoard(Element element)
-    {
-        return element.Id >= 0 && GetElementAt(element.Id) == element;
     }
 
     /// <summary>
@@ -262,7 +250,7 @@ public class GameData : Singleton<GameData>
                 continue;
             }
             bool cover = element is Bubble || element is Cage;
-            if (cover ? !_bubbles.TryGetValue(element.Id, out Element own) || own != element : !IsOnBoard(element))
+            if (cover ? !_bubbles.TryGetValue(element.Id, out Element own) || own != element : GetElementAt(element.Id) != element)
             {
                 continue;
             }
@@ -346,13 +334,6 @@ public class GameData : Singleton<GameData>
                 return true;
             }
         }
-        foreach (Element cover in _bubbles.Values)
-        {
-            if (cover != null && cover.Status != ElementStatus.Normal)
-            {
-                return true;
-            }
-        }
         return false;
     }
 
@@ -364,8 +345,8 @@ public class GameData : Singleton<GameData>
     }
 
     /// <summary>
-    /// Pieces fall into the empty cells below them, new bricks drop into the columns' empty tops,
-    /// and the groups are rebuilt.
+    /// Pieces fall into the empty cells below them (a caged piece stays locked in its cell), new
+    /// bricks drop into the columns' empty tops, and the groups are rebuilt.
     /// </summary>
     public void ReBuildData()
     {
@@ -382,7 +363,7 @@ public class GameData : Singleton<GameData>
             {
                 int id = CoordToId(x, y);
                 Element element = elements[id];
-                if (element == null || element.Id != id || !(element is FallableElement))
+                if (element == null || element.Id != id || !(element is FallableElement) || element.HaveCage())
                 {
                     continue;
                 }

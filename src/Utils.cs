@@ -16,7 +16,7 @@ public static class Utils
     /// <summary>
     /// World position of the middle of the board.
     /// </summary>
-    public static Vector3 BoardCenter = new Vector3(0f, -1f, 0f);
+    private static readonly Vector3 BoardCenter = new Vector3(0f, -1f, 0f);
 
     public static GameObject[] SkillGo = new GameObject[10];
     public static GameObject[] GodSkillGo = new GameObject[5];

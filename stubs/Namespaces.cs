@@ -6,7 +6,6 @@ namespace UnityEngine.iOS { internal static class NamespaceMarker { } }
 namespace UnityEngine.Networking { internal static class NamespaceMarker { } }
 namespace UnityEngine.PlayerLoop { internal static class NamespaceMarker { } }
 namespace UnityEngine.SocialPlatforms { internal static class NamespaceMarker { } }
-namespace IFix { internal static class NamespaceMarker { } }
 namespace IFix.Core { internal static class NamespaceMarker { } }
 namespace Holoville.HOTween { internal static class NamespaceMarker { } }
 namespace Pathfinding.Serialization.JsonFx { internal static class NamespaceMarker { } }

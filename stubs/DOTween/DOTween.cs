@@ -17,10 +17,7 @@ namespace DG.Tweening
         private static int lastFrame;
         internal static bool callbacksOn = true;
 
-        public static Sequence Sequence()
-        {
-            return new Sequence();
-        }
+        public static Sequence Sequence() => new Sequence();
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
@@ -40,19 +37,10 @@ namespace DG.Tweening
             int count = 0;
             foreach (Tween t in running.ToArray())
             {
-                if (t.loops < 0 || t.isKilled)
-                {
-                    continue;
-                }
+                if (t.loops < 0 || t.isKilled) continue;
                 callbacksOn = withCallbacks;
-                try
-                {
-                    Finish(t);
-                }
-                finally
-                {
-                    callbacksOn = true;
-                }
+                try { Finish(t); }
+                finally { callbacksOn = true; }
                 count++;
             }
             return count;
@@ -60,18 +48,12 @@ namespace DG.Tweening
 
         internal static void Add(Tween t)
         {
-            if (!Engine.FrameHooks.Contains(tick))
-            {
-                Engine.FrameHooks.Add(tick);
-            }
+            if (!Engine.FrameHooks.Contains(tick)) Engine.FrameHooks.Add(tick);
             DropOldWorld();
             running.Add(t);
         }
 
-        internal static void Remove(Tween t)
-        {
-            running.Remove(t);
-        }
+        internal static void Remove(Tween t) => running.Remove(t);
 
         internal static void Kill(Tween t)
         {
@@ -82,10 +64,7 @@ namespace DG.Tweening
         /// <summary>After Engine.Reset (the frame count went back) the old world's tweens are dropped.</summary>
         private static void DropOldWorld()
         {
-            if (Time.frameCount < lastFrame)
-            {
-                running.Clear();
-            }
+            if (Time.frameCount < lastFrame) running.Clear();
             lastFrame = Time.frameCount;
         }
 
@@ -94,10 +73,7 @@ namespace DG.Tweening
             DropOldWorld();
             foreach (Tween t in running.ToArray())
             {
-                if (t.isKilled || !t.isPlaying)
-                {
-                    continue;
-                }
+                if (t.isKilled || !t.isPlaying) continue;
                 if (t.TargetDestroyed)
                 {
                     Kill(t);
@@ -115,10 +91,7 @@ namespace DG.Tweening
                     Kill(t);
                     continue;
                 }
-                if (done)
-                {
-                    Complete(t);
-                }
+                if (done) Complete(t);
             }
         }
 
@@ -133,10 +106,7 @@ namespace DG.Tweening
         {
             t.isComplete = true;
             Kill(t);
-            if (callbacksOn)
-            {
-                t.onComplete?.Invoke();
-            }
+            if (callbacksOn) t.onComplete?.Invoke();
         }
     }
 }

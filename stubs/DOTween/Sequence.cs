@@ -13,20 +13,14 @@ namespace DG.Tweening
         internal readonly List<float> starts = new List<float>();
         internal float lastAppend;
 
-        internal Sequence()
-        {
-            DOTween.Add(this);
-        }
+        internal Sequence() => DOTween.Add(this);
 
         internal Sequence Place(float at, Tween t)
         {
             DOTween.Remove(t);
             children.Add(t);
             starts.Add(at);
-            if (at + t.FullDuration > duration)
-            {
-                duration = at + t.FullDuration;
-            }
+            if (at + t.FullDuration > duration) duration = at + t.FullDuration;
             return this;
         }
 
@@ -46,23 +40,14 @@ namespace DG.Tweening
             for (int i = 0; i < children.Count; i++)
             {
                 Tween child = children[i];
-                if (p < starts[i] || child.TargetDestroyed)
-                {
-                    continue;
-                }
+                if (p < starts[i] || child.TargetDestroyed) continue;
                 bool done = child.Goto(p - starts[i]);
                 if (done && !child.isComplete)
                 {
                     child.isComplete = true;
-                    if (DOTween.callbacksOn)
-                    {
-                        child.onComplete?.Invoke();
-                    }
+                    if (DOTween.callbacksOn) child.onComplete?.Invoke();
                 }
-                else if (!done)
-                {
-                    child.isComplete = false;
-                }
+                else if (!done) child.isComplete = false;
             }
         }
     }

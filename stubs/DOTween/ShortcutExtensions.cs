@@ -70,10 +70,7 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
-        }
+        public static Tweener DOScale(this Transform target, float endValue, float duration) => target.DOScale(new Vector3(endValue, endValue, endValue), duration);
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
@@ -141,9 +138,6 @@ namespace DG.Tweening
             });
         }
 
-        private static Color Lerp(Color a, Color b, float f)
-        {
-            return new Color(a.r + (b.r - a.r) * f, a.g + (b.g - a.g) * f, a.b + (b.b - a.b) * f, a.a + (b.a - a.a) * f);
-        }
+        private static Color Lerp(Color a, Color b, float f) => new Color(a.r + (b.r - a.r) * f, a.g + (b.g - a.g) * f, a.b + (b.b - a.b) * f, a.a + (b.a - a.a) * f);
     }
 }

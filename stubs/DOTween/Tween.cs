@@ -11,7 +11,6 @@ namespace DG.Tweening
         internal float duration;
         internal int loops = 1;
         internal LoopType loopType;
-        internal Ease ease;
         internal TweenCallback onComplete;
         internal bool isPlaying = true;
         internal bool isComplete;
@@ -27,17 +26,11 @@ namespace DG.Tweening
         internal bool Goto(float t)
         {
             bool atEnd = t >= FullDuration;
-            if (atEnd)
-            {
-                t = FullDuration;
-            }
+            if (atEnd) t = FullDuration;
             float pos = t - delay;
             if (pos < 0)
             {
-                if (begun)
-                {
-                    Apply(0);
-                }
+                if (begun) Apply(0);
                 return false;
             }
             int loop = duration > 0 ? (int)(pos / duration) : 0;
@@ -47,10 +40,7 @@ namespace DG.Tweening
                 loop = loops - 1;
                 p = duration;
             }
-            if (loopType == LoopType.Yoyo && loop % 2 == 1)
-            {
-                p = duration - p;
-            }
+            if (loopType == LoopType.Yoyo && loop % 2 == 1) p = duration - p;
             Apply(p);
             return atEnd;
         }

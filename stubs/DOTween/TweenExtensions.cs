@@ -21,12 +21,8 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Kept but ignored: the stand-in is linear.</summary>
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween
-        {
-            t.ease = ease;
-            return t;
-        }
+        /// <summary>Ignored: the stand-in is linear.</summary>
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween => t;
 
         /// <summary>loops -1 repeats forever; Yoyo plays every second loop backwards.</summary>
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
@@ -54,15 +50,9 @@ namespace DG.Tweening
             return s.Place(s.duration, t);
         }
 
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            return s.Place(s.lastAppend, t);
-        }
+        public static Sequence Join(this Sequence s, Tween t) => s.Place(s.lastAppend, t);
 
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t)
-        {
-            return s.Place(atPosition, t);
-        }
+        public static Sequence Insert(this Sequence s, float atPosition, Tween t) => s.Place(atPosition, t);
 
         public static Sequence AppendInterval(this Sequence s, float interval)
         {
@@ -71,19 +61,13 @@ namespace DG.Tweening
         }
 
         /// <summary>A yield instruction that waits until the tween completes or is killed.</summary>
-        public static YieldInstruction WaitForCompletion(this Tween t)
-        {
-            return new WaitForTween(t);
-        }
+        public static YieldInstruction WaitForCompletion(this Tween t) => new WaitForTween(t);
 
         private sealed class WaitForTween : YieldInstruction
         {
             private readonly Tween tween;
 
-            public WaitForTween(Tween tween)
-            {
-                this.tween = tween;
-            }
+            public WaitForTween(Tween tween) => this.tween = tween;
 
             public override bool KeepWaiting => !tween.isComplete && !tween.isKilled;
         }

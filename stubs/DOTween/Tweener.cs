@@ -22,10 +22,7 @@ namespace DG.Tweening
 
         internal override void Apply(float p)
         {
-            if (TargetDestroyed)
-            {
-                return;
-            }
+            if (TargetDestroyed) return;
             if (!begun)
             {
                 begun = true;

@@ -14,15 +14,9 @@ namespace Wintellect.PowerCollections
 
         public int Count => items.Count;
 
-        public void Add(T item)
-        {
-            items.Add(item);
-        }
+        public void Add(T item) => items.Add(item);
 
-        public void Clear()
-        {
-            items.Clear();
-        }
+        public void Clear() => items.Clear();
 
         public T[] ToArray()
         {
@@ -31,15 +25,9 @@ namespace Wintellect.PowerCollections
             return array;
         }
 
-        public List<T> ToList()
-        {
-            return new List<T>(items);
-        }
+        public List<T> ToList() => new List<T>(items);
 
-        public IEnumerator<T> GetEnumerator()
-        {
-            return items.GetEnumerator();
-        }
+        public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator()
         {

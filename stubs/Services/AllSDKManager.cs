@@ -7,31 +7,16 @@ namespace com.bribevex.ChannelSDK
     /// <summary>The channel SDK facade.</summary>
     public static class AllSDKManager
     {
-        public static void InitSDK()
-        {
-            ServiceLog.Record("AllSDKManager.InitSDK");
-        }
+        public static void InitSDK() => ServiceLog.Record("AllSDKManager.InitSDK");
 
-        public static void Logout()
-        {
-            ServiceLog.Record("AllSDKManager.Logout");
-        }
+        public static void Logout() => ServiceLog.Record("AllSDKManager.Logout");
 
         /// <summary>Analytics report of a rewarded video.</summary>
-        public static void RewardReport(string a, string b)
-        {
-            ServiceLog.Record("AllSDKManager.RewardReport " + a + " " + b);
-        }
+        public static void RewardReport(string a, string b) => ServiceLog.Record("AllSDKManager.RewardReport " + a + " " + b);
 
         /// <summary>Analytics report of a full-screen (interstitial) ad.</summary>
-        public static void FullScreenReport(string a, string b)
-        {
-            ServiceLog.Record("AllSDKManager.FullScreenReport " + a + " " + b);
-        }
+        public static void FullScreenReport(string a, string b) => ServiceLog.Record("AllSDKManager.FullScreenReport " + a + " " + b);
 
-        public static void Vibrate()
-        {
-            ServiceLog.Record("AllSDKManager.Vibrate");
-        }
+        public static void Vibrate() => ServiceLog.Record("AllSDKManager.Vibrate");
     }
 }

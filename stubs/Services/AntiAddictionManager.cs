@@ -8,9 +8,6 @@ namespace com.bribevex.SDK
     {
         public static AntiAddictionManager Instance { get; } = new AntiAddictionManager();
 
-        public void Init()
-        {
-            ServiceLog.Record("AntiAddictionManager.Init");
-        }
+        public void Init() => ServiceLog.Record("AntiAddictionManager.Init");
     }
 }

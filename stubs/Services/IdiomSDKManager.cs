@@ -1,6 +1,6 @@
-// Stand-in for the ad network (rewarded video, interstitial and native ads): a video plays
-// to its end at once when one is ready (VideoReady, true unless a test says otherwise); the
-// interstitial is always ready and closes at once; no native ad shows.
+// Stand-in for the ad network (rewarded video, interstitial and native ads): a video is always
+// ready and plays to its end at once; the interstitial is always ready and closes at once; no
+// native ad shows.
 using System;
 using Stubs;
 
@@ -9,40 +9,21 @@ namespace com.bribevex.ChannelSDK
     /// <summary>The ad network facade.</summary>
     public static class IdiomSDKManager
     {
-        /// <summary>Whether a rewarded video is loaded (stand-in control).</summary>
-        public static bool VideoReady = true;
-
         /// <summary>Whether a native ad is showing.</summary>
         public static bool isShowNative;
 
-        public static bool isVideoReady(bool flag)
-        {
-            return VideoReady;
-        }
+        public static bool isVideoReady(bool flag) => true;
 
-        /// <summary>Plays a rewarded video: onSuccess when one is ready, otherwise onFail.</summary>
+        /// <summary>Plays a rewarded video to its end: onSuccess.</summary>
         public static void showVideo(Action onSuccess, Action onFail)
         {
             ServiceLog.Record("IdiomSDKManager.showVideo");
-            if (VideoReady)
-            {
-                onSuccess?.Invoke();
-            }
-            else
-            {
-                onFail?.Invoke();
-            }
+            onSuccess?.Invoke();
         }
 
-        public static void reloadVideo()
-        {
-            ServiceLog.Record("IdiomSDKManager.reloadVideo");
-        }
+        public static void reloadVideo() => ServiceLog.Record("IdiomSDKManager.reloadVideo");
 
-        public static bool readyInterstitialAd()
-        {
-            return true;
-        }
+        public static bool readyInterstitialAd() => true;
 
         /// <summary>Shows the interstitial; onClose runs when it is closed.</summary>
         public static void showInterstitialAd(Action onClose)
@@ -57,10 +38,7 @@ namespace com.bribevex.ChannelSDK
             onLoaded?.Invoke();
         }
 
-        public static void loadNative()
-        {
-            ServiceLog.Record("IdiomSDKManager.loadNative");
-        }
+        public static void loadNative() => ServiceLog.Record("IdiomSDKManager.loadNative");
 
         public static void cleanNative()
         {

@@ -4,9 +4,6 @@ namespace com.bribevex.nativecode
     /// <summary>The native bridge's build flags.</summary>
     public static class NativeCodeGlobalInterface
     {
-        public static bool IsDebug()
-        {
-            return false;
-        }
+        public static bool IsDebug() => false;
     }
 }

@@ -8,9 +8,6 @@ namespace com.bribevex.Context.Game.NewerRedCoin
     {
         public static NewerRedCoinMessage Instance { get; } = new NewerRedCoinMessage();
 
-        public void SendLoginMsg()
-        {
-            ServiceLog.Record("NewerRedCoinMessage.SendLoginMsg");
-        }
+        public void SendLoginMsg() => ServiceLog.Record("NewerRedCoinMessage.SendLoginMsg");
     }
 }

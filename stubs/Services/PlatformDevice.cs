@@ -8,9 +8,6 @@ namespace com.bribevex.SDK
     /// <summary>The device: the app's quit request.</summary>
     public class PlatformDevice : MonoBehaviour
     {
-        public void QuitApp()
-        {
-            ServiceLog.Record("PlatformDevice.QuitApp");
-        }
+        public void QuitApp() => ServiceLog.Record("PlatformDevice.QuitApp");
     }
 }

@@ -19,15 +19,9 @@ namespace com.bribevex.SDK.RedPacket
         public Text cashNum = new Text { text = "0" };
 
         /// <summary>Opens the withdrawal flow.</summary>
-        public void GetCashHandler()
-        {
-            ServiceLog.Record("RedPacketManager.GetCashHandler");
-        }
+        public void GetCashHandler() => ServiceLog.Record("RedPacketManager.GetCashHandler");
 
         /// <summary>Opens the watch-a-video-for-cash flow.</summary>
-        public void GetADHandler(bool flag)
-        {
-            ServiceLog.Record("RedPacketManager.GetADHandler " + flag);
-        }
+        public void GetADHandler(bool flag) => ServiceLog.Record("RedPacketManager.GetADHandler " + flag);
     }
 }

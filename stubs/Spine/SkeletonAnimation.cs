@@ -7,26 +7,13 @@ namespace Spine.Unity
 {
     /// <summary>
     /// Skeleton component whose state keeps the animation each track plays. Every component (a
-    /// copy too) has its own state.
+    /// copy too: Instantiate skips the [NonSerialized] field) has its own state.
     /// </summary>
-    public class SkeletonAnimation : SkeletonRenderer
+    public class SkeletonAnimation : MonoBehaviour
     {
         [NonSerialized]
         private AnimationState animationState;
-        [NonSerialized]
-        private SkeletonAnimation owner;
 
-        public AnimationState state
-        {
-            get
-            {
-                if (animationState == null || !ReferenceEquals(owner, this))
-                {
-                    animationState = new AnimationState();
-                    owner = this;
-                }
-                return animationState;
-            }
-        }
+        public AnimationState state => animationState ??= new AnimationState();
     }
 }

@@ -8,14 +8,8 @@ namespace Spine
     {
         private readonly string animationName;
 
-        public TrackEntry(string animationName)
-        {
-            this.animationName = animationName;
-        }
+        public TrackEntry(string animationName) => this.animationName = animationName;
 
-        public override string ToString()
-        {
-            return animationName;
-        }
+        public override string ToString() => animationName;
     }
 }

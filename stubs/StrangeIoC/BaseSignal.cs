@@ -16,30 +16,18 @@ namespace strange.extensions.signal.impl
         private readonly Type[] types;
         internal CommandBinding binding;
 
-        protected BaseSignal(params Type[] types)
-        {
-            this.types = types;
-        }
+        protected BaseSignal(params Type[] types) => this.types = types;
 
         protected void Listen(Delegate callback)
         {
-            if (!listeners.Contains(callback))
-            {
-                listeners.Add(callback);
-            }
+            if (!listeners.Contains(callback)) listeners.Add(callback);
         }
 
-        protected void Unlisten(Delegate callback)
-        {
-            listeners.Remove(callback);
-        }
+        protected void Unlisten(Delegate callback) => listeners.Remove(callback);
 
         protected void Send<TCallback>(Action<TCallback> call, params object[] args) where TCallback : Delegate
         {
-            foreach (Delegate callback in listeners.ToArray())
-            {
-                call((TCallback)callback);
-            }
+            foreach (Delegate callback in listeners.ToArray()) call((TCallback)callback);
             binding?.Run(types, args);
         }
     }

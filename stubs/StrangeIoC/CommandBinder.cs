@@ -13,18 +13,12 @@ namespace strange.extensions.command.impl
     {
         private readonly InjectionBinder injectionBinder;
 
-        public CommandBinder(InjectionBinder injectionBinder)
-        {
-            this.injectionBinder = injectionBinder;
-        }
+        public CommandBinder(InjectionBinder injectionBinder) => this.injectionBinder = injectionBinder;
 
-        public ICommandBinding Bind(object key)
+        public CommandBinding Bind(object key)
         {
             BaseSignal signal = (BaseSignal)key;
-            if (signal.binding == null || signal.binding.InjectionBinder != injectionBinder)
-            {
-                signal.binding = new CommandBinding(injectionBinder);
-            }
+            if (signal.binding == null || signal.binding.InjectionBinder != injectionBinder) signal.binding = new CommandBinding(injectionBinder);
             return signal.binding;
         }
     }

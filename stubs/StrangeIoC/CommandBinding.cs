@@ -1,7 +1,6 @@
 // Stand-in for StrangeIoC's command binding (strange.extensions.command.impl).
 using System;
 using System.Collections.Generic;
-using strange.extensions.command.api;
 using strange.extensions.injector.impl;
 
 namespace strange.extensions.command.impl
@@ -10,18 +9,15 @@ namespace strange.extensions.command.impl
     /// The commands of one signal. On dispatch each runs as a new instance whose [Inject]
     /// members get the signal's arguments (by type, in order) and the injection bindings.
     /// </summary>
-    public class CommandBinding : ICommandBinding
+    public class CommandBinding
     {
         private readonly List<Type> commands = new List<Type>();
 
-        internal CommandBinding(InjectionBinder injectionBinder)
-        {
-            InjectionBinder = injectionBinder;
-        }
+        internal CommandBinding(InjectionBinder injectionBinder) => InjectionBinder = injectionBinder;
 
         internal InjectionBinder InjectionBinder { get; }
 
-        public ICommandBinding To<T>()
+        public CommandBinding To<T>()
         {
             commands.Add(typeof(T));
             return this;
@@ -31,7 +27,7 @@ namespace strange.extensions.command.impl
         {
             foreach (Type type in commands.ToArray())
             {
-                ICommand command = (ICommand)Activator.CreateInstance(type);
+                var command = (Command)Activator.CreateInstance(type);
                 InjectionBinder.Inject(command, types, args);
                 command.Execute();
             }

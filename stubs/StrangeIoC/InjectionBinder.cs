@@ -21,10 +21,7 @@ namespace strange.extensions.injector.impl
         }
 
         /// <summary>Fills target's [Inject] members from the bindings; unbound ones stay as they are.</summary>
-        public void Inject(object target)
-        {
-            Inject(target, Type.EmptyTypes, Array.Empty<object>());
-        }
+        public void Inject(object target) => Inject(target, Type.EmptyTypes, Array.Empty<object>());
 
         /// <summary>
         /// Fills target's [Inject] members (the class's own first, then its bases'): each takes the
@@ -39,35 +36,17 @@ namespace strange.extensions.injector.impl
                 foreach (MemberInfo member in type.GetMembers(Members))
                 {
                     Type memberType = (member as PropertyInfo)?.PropertyType ?? (member as FieldInfo)?.FieldType;
-                    if (memberType == null || !member.IsDefined(typeof(Inject), true))
-                    {
-                        continue;
-                    }
+                    if (memberType == null || !member.IsDefined(typeof(Inject), true)) continue;
                     int index = -1;
                     for (int i = 0; i < 2 * types.Length && index < 0; i++)
                     {
-                        if ((i >= types.Length || !used[i]) && memberType.IsAssignableFrom(types[i % types.Length]))
-                        {
-                            index = i % types.Length;
-                        }
+                        if ((i >= types.Length || !used[i]) && memberType.IsAssignableFrom(types[i % types.Length])) index = i % types.Length;
                     }
-                    if (index < 0 && !bindings.ContainsKey(memberType))
-                    {
-                        continue;
-                    }
+                    if (index < 0 && !bindings.ContainsKey(memberType)) continue;
                     object value = index >= 0 ? values[index] : bindings[memberType].Value;
-                    if (index >= 0)
-                    {
-                        used[index] = true;
-                    }
-                    if (member is PropertyInfo property)
-                    {
-                        property.SetValue(target, value);
-                    }
-                    else
-                    {
-                        ((FieldInfo)member).SetValue(target, value);
-                    }
+                    if (index >= 0) used[index] = true;
+                    if (member is PropertyInfo property) property.SetValue(target, value);
+                    else ((FieldInfo)member).SetValue(target, value);
                 }
             }
         }

@@ -19,8 +19,7 @@ namespace UnityEngine
         public Component GetComponent(Type type) => go.GetComponent(type);
         public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
     }
 
@@ -51,20 +50,18 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool awoken, started;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
 
         /// <summary>Starts the IEnumerator method of that name (any access).</summary>
         public Coroutine StartCoroutine(string methodName)
         {
             var m = Engine.FindMethod(GetType(), methodName, 0);
-            if (m != null) return Coroutines.Start(this, (IEnumerator)m.Invoke(this, null), methodName);
+            if (m != null) return Coroutines.Start(this, (IEnumerator)m.Invoke(this, null));
             Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return null;
         }
 
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(c => c.owner == this && c.root == routine); }
-        public void StopCoroutine(string methodName) { Coroutines.Stop(c => c.owner == this && c.method == methodName); }
-        public void StopAllCoroutines() { Coroutines.Stop(c => c.owner == this); }
 
         /// <summary>Calls the named method after time seconds of loop time.</summary>
         public void Invoke(string methodName, float time)

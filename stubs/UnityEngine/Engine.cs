@@ -64,7 +64,7 @@ namespace UnityEngine
             {
                 if (mb.started || !mb.awoken || !Live(mb)) continue;
                 mb.started = true;
-                if (Call(mb, "Start", null, false, out object r) && r is IEnumerator e) Coroutines.Start(mb, e, "Start");
+                if (Call(mb, "Start", null, false, out object r) && r is IEnumerator e) Coroutines.Start(mb, e);
             }
             Physics2D.Simulate();
             Pass("Update");
@@ -256,7 +256,6 @@ namespace UnityEngine
     public struct Touch
     {
         public int fingerId { get; set; }
-        public Vector2 position { get; set; }
     }
 
     /// <summary>Input set by Engine.Press: the press is down during one frame.</summary>
@@ -265,11 +264,10 @@ namespace UnityEngine
         internal static bool pending, down;
 
         public static Vector3 mousePosition { get; internal set; }
-        public static int touchCount => down ? 1 : 0;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
 
-        /// <summary>The mouse as touch 0, also when touchCount is 0 (so code asking for touch 0 on a click goes on).</summary>
-        public static Touch GetTouch(int index) => new Touch { fingerId = index, position = mousePosition };
+        /// <summary>The mouse as touch index, also with no touch down (so code asking for touch 0 on a click goes on).</summary>
+        public static Touch GetTouch(int index) => new Touch { fingerId = index };
     }
 
     /// <summary>A portrait phone screen of 1080x1920 pixels.</summary>

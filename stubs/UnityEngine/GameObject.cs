@@ -13,8 +13,6 @@ namespace UnityEngine
         internal bool activeSelfField = true;
         internal readonly bool isAsset;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -91,8 +89,6 @@ namespace UnityEngine
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
-
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
         /// <summary>Depth-first from this object, skipping inactive objects unless includeInactive.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive)

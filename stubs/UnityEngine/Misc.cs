@@ -63,9 +63,8 @@ namespace UnityEngine
             catch (Exception e) { task = Task.FromException<byte[]>(e); }
         }
 
-        public bool isDone => task.IsCompleted;
-        public override bool keepWaiting => !isDone;
+        public override bool keepWaiting => !task.IsCompleted;
         public string error => task.IsFaulted ? task.Exception.GetBaseException().Message : null;
-        public string text => isDone && !task.IsFaulted ? System.Text.Encoding.UTF8.GetString(task.Result) : "";
+        public string text => task.IsCompleted && !task.IsFaulted ? System.Text.Encoding.UTF8.GetString(task.Result) : "";
     }
 }

@@ -6,20 +6,15 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    /// <summary>Marks a private field as copied by Instantiate, as in Unity.</summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
     /// <summary>Base of everything the engine knows; destroyed objects compare equal to null.</summary>
     public class Object
     {
         static int nextId;
         [NonSerialized] internal bool destroyed;
         [NonSerialized] string m_name = "";
-        [NonSerialized] readonly int id = ++nextId;
+        [NonSerialized] internal readonly int id = ++nextId;
 
         public virtual string name { get => m_name; set => m_name = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
         public override bool Equals(object other) => (other == null || other is Object) && Compare(this, other as Object);
         public override int GetHashCode() => id;
@@ -76,7 +71,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Field copying for Instantiate: Unity's serialization rules (public or [SerializeField] fields of serializable
+    /// <summary>Field copying for Instantiate: Unity's serialization rules (public fields of serializable
     /// types; every field of engine types) plus the members a prefab description set; references into the copied tree are remapped.</summary>
     static class Cloner
     {
@@ -116,7 +111,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) continue;
-                    if (engine || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType)) f.SetValue(dst, Map(f.GetValue(src), map));
+                    if (engine || f.IsPublic && Serializable(f.FieldType)) f.SetValue(dst, Map(f.GetValue(src), map));
                 }
             }
             if (src.prefabSet == null) return;

@@ -40,7 +40,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; set; }
-        public Vector2 point { get; set; }
         public Transform transform => collider != null ? collider.transform : null;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
@@ -55,7 +54,7 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             Collider2D hit = Engine.Collect<Collider2D>().Find(c => c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && c.Contains(origin));
-            return new RaycastHit2D { collider = hit, point = origin };
+            return new RaycastHit2D { collider = hit };
         }
 
         /// <summary>Sends OnTriggerEnter2D(other) to both objects when two colliders (not one inside the other's object tree)
@@ -72,10 +71,7 @@ namespace UnityEngine
                     if (!a.isTrigger && !b.isTrigger || a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform)) continue;
                     Rect ra = a.WorldBounds(), rb = b.WorldBounds();
                     const float e = 1e-4f;
-                    if (ra.x < rb.x + rb.width - e && rb.x < ra.x + ra.width - e && ra.y < rb.y + rb.height - e && rb.y < ra.y + ra.height - e)
-                    {
-                        now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
-                    }
+                    if (ra.x < rb.x + rb.width - e && rb.x < ra.x + ra.width - e && ra.y < rb.y + rb.height - e && rb.y < ra.y + ra.height - e) now.Add(a.id < b.id ? (a, b) : (b, a));
                 }
             }
             foreach (var (a, b) in now)

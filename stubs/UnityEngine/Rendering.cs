@@ -53,44 +53,25 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material(Shader shader) { this.shader = shader; }
-        Material() { }
-
         public Shader shader { get; set; }
     }
 
     public sealed class Shader : Object
     {
-        Shader() { }
-
         /// <summary>A shader placeholder carrying that name.</summary>
         public static Shader Find(string name) => new Shader { name = name };
     }
 
-    public class Texture : Object
-    {
-        protected Texture() { }
-    }
+    public class Texture : Object { }
 
-    public sealed class Texture2D : Texture
-    {
-        Texture2D() { }
-    }
+    public sealed class Texture2D : Texture { }
 
     public sealed class Sprite : Object
     {
-        Sprite() { }
-
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; } = new Rect(0f, 0f, 100f, 100f);
 
         /// <summary>A sprite over that part of the texture, named after it.</summary>
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
-    }
-
-    public sealed class AudioClip : Object
-    {
-        AudioClip() { }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { rect = rect, name = texture != null ? texture.name : "" };
     }
 
     public sealed class AnimationClip : Object
@@ -98,46 +79,36 @@ namespace UnityEngine
         public float length { get; set; }
     }
 
-    /// <summary>Legacy animation: plays its clip for length seconds (its own, else the clip's; on enable when playAutomatically) and calls each
+    /// <summary>Legacy animation: plays its clip for length seconds (its own, else the clip's; from enable on) and calls each
     /// event's method by name on its own GameObject when the play time reaches the event's time.</summary>
     public sealed class Animation : Behaviour
     {
-        [SerializeField] AnimationClip clipField;
-        [SerializeField] float length;
-        [SerializeField] string events;
-        [SerializeField] bool loop;
+        float length;
+        string events;
         [NonSerialized] float time;
         [NonSerialized] int nextEvent;
-        [NonSerialized] bool playing;
 
-        public AnimationClip clip { get => clipField; set => clipField = value; }
-        public bool playAutomatically { get; set; } = true;
-        public bool isPlaying => playing;
+        public AnimationClip clip { get; set; }
+        [field: NonSerialized] public bool isPlaying { get; private set; }
 
         public bool Play()
         {
-            playing = clipField != null;
             time = 0f;
             nextEvent = 0;
-            return playing;
+            return isPlaying = clip != null;
         }
 
-        internal override void EngineEnabled() { if (playAutomatically) Play(); }
+        internal override void EngineEnabled() { Play(); }
 
         internal void Advance(float dt)
         {
-            if (!playing) return;
+            if (!isPlaying) return;
             time += dt;
             var evs = new List<KeyValuePair<float, string>>();
-            if (!string.IsNullOrEmpty(events))
-            {
-                foreach (string e in events.Split(',')) evs.Add(new KeyValuePair<float, string>(float.Parse(e.Split(':')[0], CultureInfo.InvariantCulture), e.Split(':')[1].Trim()));
-            }
+            if (!string.IsNullOrEmpty(events)) foreach (string e in events.Split(',')) evs.Add(new KeyValuePair<float, string>(float.Parse(e.Split(':')[0], CultureInfo.InvariantCulture), e.Split(':')[1].Trim()));
             evs.Sort((a, b) => a.Key.CompareTo(b.Key));
-            while (playing && !destroyed && nextEvent < evs.Count && evs[nextEvent].Key <= time + 1e-5f) gameObject.SendMessage(evs[nextEvent++].Value);
-            if (time < (length > 0f ? length : clipField.length)) return;
-            if (loop) Play();
-            else playing = false;
+            while (isPlaying && !destroyed && nextEvent < evs.Count && evs[nextEvent].Key <= time + 1e-5f) gameObject.SendMessage(evs[nextEvent++].Value);
+            if (time >= (length > 0f ? length : clip.length)) isPlaying = false;
         }
     }
 }

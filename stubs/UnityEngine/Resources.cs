@@ -10,11 +10,11 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
+        readonly byte[] bytes;
+
         internal TextAsset(byte[] bytes) { this.bytes = bytes; }
 
         public string text => Encoding.UTF8.GetString(bytes);
-        public byte[] bytes { get; }
     }
 
     /// <summary>Assets by path under Root (an extension on the path is ignored): &lt;path&gt;.prefab is a prefab description,
@@ -23,7 +23,7 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-        public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static string Root { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 

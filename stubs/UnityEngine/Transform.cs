@@ -29,7 +29,6 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get => m_localPosition; set => m_localPosition = value; }
-        public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value; }
         public Vector3 localScale { get => m_localScale; set => m_localScale = value; }
         public Vector3 localEulerAngles { get => m_localRotation.eulerAngles; set => m_localRotation = Quaternion.Euler(value); }
 
@@ -67,12 +66,10 @@ namespace UnityEngine
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 dir = worldPosition - position;
-            if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir, Vector3.up);
+            if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir);
         }
 
         public Transform parent { get => parentField; set => SetParent(value, true); }
-
-        public void SetParent(Transform p) { SetParent(p, true); }
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -119,15 +116,12 @@ namespace UnityEngine
             return false;
         }
 
-        public void SetSiblingIndex(int index)
+        public void SetAsLastSibling()
         {
             if (parentField == null) return;
-            List<Transform> s = parentField.children;
-            s.Remove(this);
-            s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
+            parentField.children.Remove(this);
+            parentField.children.Add(this);
         }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         /// <summary>Walks the children by index, as Unity's enumerator does.</summary>
         public IEnumerator GetEnumerator()

@@ -11,21 +11,12 @@ namespace UnityEngine
 
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-
-        public Vector2 position { get; set; }
+        public PointerEventData(EventSystem eventSystem) { }
     }
 
     public abstract class UIBehaviour : MonoBehaviour { }
-
-    public abstract class BaseRaycaster : UIBehaviour { }
 
     /// <summary>Source of UI pointer events. The headless screen has no laid-out UI to hit, so the pointer is never over it.</summary>
     public class EventSystem : UIBehaviour
@@ -53,37 +44,26 @@ namespace UnityEngine.UI
     /// <summary>Something drawn on a canvas.</summary>
     public class Graphic : UIBehaviour
     {
-        Color m_color = Color.white;
-
-        public virtual Color color { get => m_color; set => m_color = value; }
-
-        /// <summary>Sizes the rect to the content's own size; a plain graphic has none.</summary>
-        public virtual void SetNativeSize() { }
+        public Color color { get; set; } = Color.white;
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite { get; set; }
 
         /// <summary>The rect takes the sprite's size.</summary>
-        public override void SetNativeSize()
+        public void SetNativeSize()
         {
             if (sprite != null) ((RectTransform)transform).sizeDelta = sprite.rect.size;
         }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
-        string m_text = "";
-
-        public virtual string text { get => m_text; set => m_text = value; }
+        public string text { get; set; } = "";
     }
 
-    public class Selectable : UIBehaviour { }
+    public class Button : UIBehaviour { }
 
-    public class Button : Selectable { }
-
-    public class GraphicRaycaster : BaseRaycaster { }
+    public class GraphicRaycaster : UIBehaviour { }
 }

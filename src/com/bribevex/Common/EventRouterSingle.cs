@@ -23,14 +23,6 @@ namespace com.bribevex.Common
             list.Add(handler);
         }
 
-        public void Unlisten(EventName eventName, Action<ArrayList> handler)
-        {
-            if (listeners.TryGetValue(eventName, out var list))
-            {
-                list.Remove(handler);
-            }
-        }
-
         /// <summary>
         /// Calls every listener of the event; listeners whose owner object was destroyed are
         /// dropped instead.

@@ -10,7 +10,7 @@ namespace com.bribevex.Common
         /// </summary>
         public static T GetParam<T>(this object[] args, int index, T defaultValue)
         {
-            if (args == null || index < 0 || index >= args.Length || !(args[index] is T))
+            if (args == null || index >= args.Length || !(args[index] is T))
             {
                 return defaultValue;
             }

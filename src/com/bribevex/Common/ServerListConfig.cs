@@ -17,8 +17,6 @@ namespace com.bribevex.Common
         {
             public int Id;
             public int GroupId;
-            public string Name;
-            public string Address;
             /// <summary>
             /// A hidden server is listed in its group but never offered to the player.
             /// </summary>

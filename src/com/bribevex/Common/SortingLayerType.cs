@@ -5,7 +5,6 @@ namespace com.bribevex.Common
     /// </summary>
     public enum SortingLayerType
     {
-        Default,
         DefaultPlus1
     }
 }

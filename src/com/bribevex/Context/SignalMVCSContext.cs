@@ -18,16 +18,10 @@ namespace com.bribevex.Context
 
         public SignalMVCSContext(MonoBehaviour view)
         {
-            ContextView = view;
             CommandBinder = new CommandBinder(injectionBinder);
             MapBindings();
             startSignal.Dispatch();
         }
-
-        /// <summary>
-        /// The scene object that owns this context.
-        /// </summary>
-        public MonoBehaviour ContextView { get; }
 
         public ICommandBinder CommandBinder { get; }
 

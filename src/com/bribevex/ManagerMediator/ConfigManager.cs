@@ -22,10 +22,9 @@ namespace com.bribevex.ManagerMediator
             get { return serverListConfig ?? (serverListConfig = Load<ServerListConfig>("Config/ServerList")); }
         }
 
-        private static T Load<T>(string path) where T : new()
+        private static T Load<T>(string path)
         {
-            var text = Resources.Load<TextAsset>(path);
-            return text == null ? new T() : JsonConvert.DeserializeObject<T>(text.text);
+            return JsonConvert.DeserializeObject<T>(Resources.Load<TextAsset>(path).text);
         }
     }
 }

@@ -30,11 +30,6 @@ namespace com.bribevex.ManagerMediator
         {
             var rows = new Dictionary<int, object>();
             var text = Resources.Load<TextAsset>("Tables/" + typeof(T).Name);
-            if (text == null)
-            {
-                return rows;
-            }
-
             var idField = typeof(T).GetField("Id");
             foreach (var row in JsonConvert.DeserializeObject<List<T>>(text.text))
             {

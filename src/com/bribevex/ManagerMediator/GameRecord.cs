@@ -4,8 +4,7 @@ using UnityEngine;
 namespace com.bribevex.ManagerMediator
 {
     /// <summary>
-    /// Save record facade. Inside this class the name System is the member below, so framework
-    /// types are written global::System.
+    /// Save record facade.
     /// </summary>
     public class GameRecord
     {
@@ -16,15 +15,7 @@ namespace com.bribevex.ManagerMediator
         /// </summary>
         public static SystemRecord System
         {
-            get
-            {
-                if (system == null)
-                {
-                    var text = Resources.Load<TextAsset>("Config/AccountRecord");
-                    system = text == null ? new SystemRecord() : JsonConvert.DeserializeObject<SystemRecord>(text.text);
-                }
-                return system;
-            }
+            get { return system ?? (system = JsonConvert.DeserializeObject<SystemRecord>(Resources.Load<TextAsset>("Config/AccountRecord").text)); }
         }
     }
 }

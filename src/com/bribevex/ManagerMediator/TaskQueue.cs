@@ -9,14 +9,8 @@ namespace com.bribevex.ManagerMediator
     /// </summary>
     public class TaskQueue
     {
-        private readonly string name;
         private readonly List<KeyValuePair<Action, float>> steps = new List<KeyValuePair<Action, float>>();
         private Action onFinish;
-
-        public TaskQueue(string name)
-        {
-            this.name = name;
-        }
 
         public TaskQueue AddTaskQueue(Action action, float delay)
         {
@@ -25,8 +19,7 @@ namespace com.bribevex.ManagerMediator
         }
 
         /// <summary>
-        /// Runs the first step at once; the rest follow on TaskQueueManager's tick, in the group
-        /// named after the queue.
+        /// Runs the first step at once; the rest follow on TaskQueueManager's tick.
         /// </summary>
         public void Start(Action onFinish)
         {
@@ -38,12 +31,12 @@ namespace com.bribevex.ManagerMediator
         {
             if (index >= steps.Count)
             {
-                onFinish?.Invoke();
+                onFinish();
                 return;
             }
 
-            steps[index].Key?.Invoke();
-            TaskQueueManager.DelayAction(() => RunStep(index + 1), steps[index].Value, name);
+            steps[index].Key();
+            TaskQueueManager.DelayAction(() => RunStep(index + 1), steps[index].Value);
         }
     }
 }

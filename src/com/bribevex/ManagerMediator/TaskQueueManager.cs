@@ -22,41 +22,33 @@ namespace com.bribevex.ManagerMediator
         private static readonly List<Entry> entries = new List<Entry>();
         private static float lastTickTime;
 
+        /// <summary>
+        /// A new queue; the name is taken for the callers.
+        /// </summary>
         public static TaskQueue Create(string name)
         {
-            return new TaskQueue(name);
+            return new TaskQueue();
         }
 
+        /// <summary>
+        /// Runs the action once after delay seconds.
+        /// </summary>
         public static void DelayAction(Action action, float delay)
         {
-            DelayAction(action, delay, null);
+            entries.Add(new Entry { Action = action, Since = Time.time, Due = Time.time + delay });
         }
 
         /// <summary>
-        /// Runs the action once after delay seconds; a group lets StopGroup cancel it.
-        /// </summary>
-        public static void DelayAction(Action action, float delay, string group)
-        {
-            entries.Add(new Entry { Action = action, Group = group, Since = Time.time, Due = Time.time + delay });
-        }
-
-        /// <summary>
-        /// Runs the action every interval() seconds (at once first when immediately) until its
-        /// group is stopped.
+        /// Runs the action every interval() seconds until its group is stopped; the callers start
+        /// it with immediately false.
         /// </summary>
         public static void LoopAction(Action action, Func<float> interval, bool immediately, string group)
         {
-            var entry = new Entry { Action = action, Interval = interval, Group = group, Since = Time.time, Due = Time.time + interval() };
-            entries.Add(entry);
-            if (immediately)
-            {
-                action();
-            }
+            entries.Add(new Entry { Action = action, Interval = interval, Group = group, Since = Time.time, Due = Time.time + interval() });
         }
 
         /// <summary>
-        /// Cancels every pending action and loop of the group, queues created with that name
-        /// included.
+        /// Cancels every pending loop of the group.
         /// </summary>
         public static void StopGroup(string group)
         {

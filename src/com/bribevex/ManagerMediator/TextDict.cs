@@ -13,16 +13,15 @@ namespace com.bribevex.ManagerMediator
         private static Dictionary<string, string> texts;
 
         /// <summary>
-        /// The text of the type, or the type's name when the dictionary has none.
+        /// The text of the type.
         /// </summary>
         public static string GetString(TextDictType type)
         {
             if (texts == null)
             {
-                var text = Resources.Load<TextAsset>("Config/TextDict");
-                texts = text == null ? new Dictionary<string, string>() : JsonConvert.DeserializeObject<Dictionary<string, string>>(text.text);
+                texts = JsonConvert.DeserializeObject<Dictionary<string, string>>(Resources.Load<TextAsset>("Config/TextDict").text);
             }
-            return texts.TryGetValue(type.ToString(), out var value) ? value : type.ToString();
+            return texts[type.ToString()];
         }
     }
 }

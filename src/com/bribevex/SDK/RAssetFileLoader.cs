@@ -15,7 +15,7 @@ namespace com.bribevex.SDK
         public static void Load(string path, Action<bool, UnityEngine.Object> callback, bool unload = false, LoaderMode mode = LoaderMode.Sync)
         {
             T asset = Resources.Load<T>(path);
-            callback?.Invoke(asset != null, asset);
+            callback(asset != null, asset);
         }
     }
 }

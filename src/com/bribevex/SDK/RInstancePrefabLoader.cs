@@ -9,23 +9,13 @@ namespace com.bribevex.SDK
     public class RInstancePrefabLoader
     {
         /// <summary>
-        /// With resetTransform the copy keeps the prefab's local position, rotation and scale
-        /// under parent; otherwise it keeps the prefab's world placement.
+        /// The copy keeps the prefab's local position, rotation and scale under parent (the
+        /// callers all ask for resetTransform).
         /// </summary>
         public static void Load(string path, bool resetTransform, Transform parent, Action<bool, UnityEngine.Object> callback)
         {
-            GameObject prefab = Resources.Load<GameObject>(path);
-            if (prefab == null)
-            {
-                callback?.Invoke(false, null);
-                return;
-            }
-            GameObject go = UnityEngine.Object.Instantiate(prefab, parent);
-            if (!resetTransform)
-            {
-                go.transform.position = prefab.transform.position;
-            }
-            callback?.Invoke(true, go);
+            GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path), parent);
+            callback(true, go);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace com.bribevex.SDK
         public static void Load(string path, Action<bool, TAsset> callback, bool unload = false)
         {
             TAsset asset = Resources.Load<TAsset>(path);
-            callback?.Invoke(asset != null, asset);
+            callback(asset != null, asset);
         }
     }
 }

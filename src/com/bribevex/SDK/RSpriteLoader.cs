@@ -8,7 +8,7 @@ namespace com.bribevex.SDK
     /// </summary>
     public static class RSpriteLoader
     {
-        public const string SpriteFolder = "UI/Sprites/";
+        private const string SpriteFolder = "UI/Sprites/";
 
         public static Sprite Load(string spriteName)
         {

@@ -9,13 +9,12 @@ namespace com.bribevex.SDK
     /// </summary>
     public static class SpriteExtensions
     {
+        /// <summary>
+        /// nativeSize is taken for the callers, which all pass false and size the image themselves.
+        /// </summary>
         public static void SetSprite(this Image image, string spriteName, bool nativeSize)
         {
             RSpriteLoader.SetSprite(image, spriteName);
-            if (nativeSize)
-            {
-                image.SetNativeSize();
-            }
         }
 
         /// <summary>

@@ -6,25 +6,23 @@ using UnityEngine.UI;
 namespace com.bribevex.Context.UI
 {
     /// <summary>
-    /// Opens the message box under the UI root: Content shows the content arguments; its
-    /// Confirm, Cancel and Close buttons (those it has) run their action and close the box.
+    /// Opens the message box under the UI root: Content shows the content arguments; its Confirm
+    /// button closes the box and runs the ok action.
     /// </summary>
     public class OpenMessageBoxCommand : CommandBase
     {
+        /// <summary>
+        /// The box kind and the cancel and close actions are taken for the callers; the box has
+        /// only a confirm button.
+        /// </summary>
         public class CommandParam
         {
-            public MessageBoxDictType Type;
             public Action OkAction;
-            public Action CancelAction;
-            public Action CloseAction;
             public object[] ContentArgs;
 
             public CommandParam(MessageBoxDictType type, Action okAction, Action cancelAction, Action closeAction, params object[] contentArgs)
             {
-                Type = type;
                 OkAction = okAction;
-                CancelAction = cancelAction;
-                CloseAction = closeAction;
                 ContentArgs = contentArgs;
             }
         }
@@ -38,22 +36,10 @@ namespace com.bribevex.Context.UI
             GameObject box = UnityEngine.Object.Instantiate(prefab, UIManager.Instance.transform);
             box.name = UIDefine.Name.MessageBox;
             box.transform.Find("Content").GetComponent<Text>().text = string.Join("\n", Param.ContentArgs);
-            Hook(box, "Confirm", Param.OkAction);
-            Hook(box, "Cancel", Param.CancelAction);
-            Hook(box, "Close", Param.CloseAction);
-        }
-
-        private static void Hook(GameObject box, string buttonName, Action action)
-        {
-            Transform button = box.transform.Find(buttonName);
-            if (button == null)
-            {
-                return;
-            }
-            button.GetComponent<EventTriggerListener>().OnClickDelegate = (go, data) =>
+            box.transform.Find("Confirm").GetComponent<EventTriggerListener>().OnClickDelegate = (go, data) =>
             {
                 UnityEngine.Object.Destroy(box);
-                action?.Invoke();
+                Param.OkAction();
             };
         }
     }

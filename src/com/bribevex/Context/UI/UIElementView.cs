@@ -5,7 +5,8 @@ namespace com.bribevex.Context.UI
 {
     /// <summary>
     /// A part of a screen handled by a plain object: its [AutoUIInject] fields are filled from
-    /// the part's node tree, and its clickable nodes call the given delegate.
+    /// the part's node tree. The callers pass no click delegate; they hook their buttons
+    /// themselves.
     /// </summary>
     public class UIElementView
     {
@@ -15,13 +16,6 @@ namespace com.bribevex.Context.UI
         {
             Transform = elementViewTransform;
             AutoInjectUI.Inject(this, elementViewTransform);
-            if (onClickDelegate != null)
-            {
-                foreach (EventTriggerListener listener in elementViewTransform.GetComponentsInChildren<EventTriggerListener>(true))
-                {
-                    listener.OnClickDelegate = onClickDelegate;
-                }
-            }
         }
     }
 }

@@ -13,7 +13,7 @@ namespace com.bribevex.Context.UI
         /// <summary>
         /// How long a prompt stays on screen, in seconds.
         /// </summary>
-        public float PromptTime = 2f;
+        private const float PromptTime = 2f;
 
         protected override void Awake()
         {
@@ -45,7 +45,7 @@ namespace com.bribevex.Context.UI
             GameObject prompt = new GameObject("Prompt");
             prompt.transform.SetParent(Instance.transform, false);
             prompt.AddComponent<Text>().text = text;
-            Destroy(prompt, Instance.PromptTime);
+            Destroy(prompt, PromptTime);
         }
     }
 }

@@ -12,11 +12,6 @@ namespace com.bribevex.SDK.UI
 
         public PointerDelegate OnClickDelegate;
 
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            OnClickDelegate?.Invoke(gameObject, eventData);
-        }
-
         /// <summary>
         /// A click on this node, as the event system sends it; a node that is not active in the
         /// scene takes no click.
@@ -25,7 +20,7 @@ namespace com.bribevex.SDK.UI
         {
             if (gameObject.activeInHierarchy)
             {
-                OnPointerClick(new PointerEventData(EventSystem.current));
+                OnClickDelegate?.Invoke(gameObject, new PointerEventData(EventSystem.current));
             }
         }
     }

@@ -11,7 +11,7 @@ namespace com.bribevex.SDK.UI
     /// </summary>
     public class TrendsText : MonoBehaviour
     {
-        public float CharInterval = 0.05f;
+        private const float CharInterval = 0.05f;
 
         private Text label;
         private string line;

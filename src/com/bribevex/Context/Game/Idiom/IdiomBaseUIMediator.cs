@@ -3,14 +3,9 @@ using com.bribevex.Context.UI;
 namespace com.bribevex.Context.Game.Idiom
 {
     /// <summary>
-    /// Base idiom mediator, injected with the shared idiom model and signal manager.
+    /// Base idiom mediator.
     /// </summary>
     public abstract class IdiomBaseUIMediator : UIMediator
     {
-        [Inject]
-        public IdiomModel Model { get; set; }
-
-        [Inject]
-        public IdiomSignalManager SignalManager { get; set; }
     }
 }

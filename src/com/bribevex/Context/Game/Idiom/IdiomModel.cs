@@ -170,7 +170,6 @@ namespace com.bribevex.Context.Game.Idiom
 
         public void SaveData()
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(SavePath));
             File.WriteAllText(SavePath, JsonConvert.SerializeObject(this));
         }
 
@@ -294,7 +293,6 @@ namespace com.bribevex.Context.Game.Idiom
         /// </summary>
         public void CurrentLevel(Action onLoaded)
         {
-            CurScore = 0;
             EventRouterSingle.Instance.Trigger(EventName.Game3D_Start, new ArrayList { RealLevel });
             ContextEntranceUtils.StaticStartCoroutine(WaitLevelLoaded(onLoaded));
         }
