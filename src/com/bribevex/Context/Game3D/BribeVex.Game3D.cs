@@ -148,7 +148,8 @@ namespace com.bribevex.Context.Game3D
 
     /// <summary>
     /// Random at -1 is a request for a colour to be chosen, not a colour itself. Basic is 0 and is
-    /// the default. Real colours are 1 to 6.
+    /// the default. Real colours are 1 to 6. None is a skill's "any colour"; Unknow, declared after
+    /// Basic so that 0 still prints "Basic", means no colour.
     /// </summary>
     public enum ElementColor
     {
