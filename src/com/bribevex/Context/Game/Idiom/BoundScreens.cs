@@ -8,11 +8,9 @@ namespace com.bribevex.Context.Game.Idiom
     public class IdiomLoadingUIMediator : IdiomBaseUIMediator { }
 
     /// <summary>Main screen: the level map.</summary>
-    public class IdiomMainUIView : IdiomBaseUIView { }
     public class IdiomMainUIMediator : IdiomBaseUIMediator { }
 
     /// <summary>Play screen shown over the board while a level is played.</summary>
-    public class IdiomFillInTheBlankUIView : IdiomBaseUIView { }
     public class IdiomFillInTheBlankUIMediator : IdiomBaseUIMediator { }
 
     /// <summary>Purchase screen.</summary>
@@ -60,7 +58,6 @@ namespace com.bribevex.Context.Game.Idiom
     public class TurnTableUIMediator : IdiomBaseUIMediator { }
 
     /// <summary>Red-packet withdrawal screen.</summary>
-    public class RedPacketTiXianUIView : IdiomBaseUIView { }
     public class RedPacketTiXianUIMediator : IdiomBaseUIMediator { }
 
     /// <summary>Idiom settings screen.</summary>
@@ -76,7 +73,6 @@ namespace com.bribevex.Context.Game.Idiom
     public class IdiomGiftUIMediator : IdiomBaseUIMediator { }
 
     /// <summary>Watch-a-video-for-energy-or-items screen.</summary>
-    public class VideoForItemUIView : IdiomBaseUIView { }
     public class VideoForItemUIMediator : IdiomBaseUIMediator { }
 
     /// <summary>Achievements screen.</summary>
