@@ -36,22 +36,19 @@ public class LinkBoard {
 	}
 
 	public bool isCanLink(LinkPoint p1, LinkPoint p2) {
-		return findPath (p1, p2) != null;
+		return findPath (p1, p2);
 	}
 
 	/// <summary>
 	/// Removes both tiles when they can link. Returns null and changes nothing otherwise.
 	/// </summary>
 	public LinkDesc link(LinkPoint p1, LinkPoint p2) {
-		LinkPoint[] points = findPath (p1, p2);
-		if (points == null) {
+		if (!findPath (p1, p2)) {
 			return null;
 		}
 		cells [p1.x + 1, p1.y + 1] = EMPTY;
 		cells [p2.x + 1, p2.y + 1] = EMPTY;
-		LinkDesc desc = new LinkDesc ();
-		desc.points = points;
-		return desc;
+		return new LinkDesc ();
 	}
 
 	/// <summary>
@@ -82,21 +79,20 @@ public class LinkBoard {
 	}
 
 	/// <summary>
-	/// Corner points of a path with the fewest turns from p1 to p2, or null when the tiles differ or
-	/// need more than maxDegree turns. Breadth first by segments: each round runs straight lines
-	/// from the cells the previous round reached, and a cell remembers the corner its line left.
+	/// Whether a path with at most maxDegree turns joins two tiles of the same item. Breadth first
+	/// by segments: each round runs straight lines from the cells the previous round reached.
 	/// </summary>
-	private LinkPoint[] findPath(LinkPoint p1, LinkPoint p2) {
+	private bool findPath(LinkPoint p1, LinkPoint p2) {
 		int item = cells [p1.x + 1, p1.y + 1];
 		if (item == EMPTY || item != cells [p2.x + 1, p2.y + 1] || (p1.x == p2.x && p1.y == p2.y)) {
-			return null;
+			return false;
 		}
 		int width = cells.GetLength (0);
 		int height = cells.GetLength (1);
-		LinkPoint[,] corner = new LinkPoint[width, height];
+		bool[,] reachedBefore = new bool[width, height];
 		List<LinkPoint> frontier = new List<LinkPoint> ();
 		frontier.Add (new LinkPoint (p1.x + 1, p1.y + 1));
-		corner [p1.x + 1, p1.y + 1] = frontier [0];
+		reachedBefore [p1.x + 1, p1.y + 1] = true;
 		int[] dx = { 1, -1, 0, 0 };
 		int[] dy = { 0, 0, 1, -1 };
 		for (int segment = 0; segment <= maxDegree && frontier.Count > 0; segment++) {
@@ -107,13 +103,13 @@ public class LinkBoard {
 					int y = from.y + dy [d];
 					for (; x >= 0 && y >= 0 && x < width && y < height; x += dx [d], y += dy [d]) {
 						if (x == p2.x + 1 && y == p2.y + 1) {
-							return pathTo (corner, from, p2);
+							return true;
 						}
 						if (cells [x, y] != EMPTY) {
 							break;
 						}
-						if (corner [x, y] == null) {
-							corner [x, y] = from;
+						if (!reachedBefore [x, y]) {
+							reachedBefore [x, y] = true;
 							reached.Add (new LinkPoint (x, y));
 						}
 					}
@@ -121,18 +117,6 @@ public class LinkBoard {
 			}
 			frontier = reached;
 		}
-		return null;
-	}
-
-	private LinkPoint[] pathTo(LinkPoint[,] corner, LinkPoint last, LinkPoint p2) {
-		List<LinkPoint> points = new List<LinkPoint> ();
-		points.Add (p2);
-		for (LinkPoint p = last; ; p = corner [p.x, p.y]) {
-			points.Insert (0, new LinkPoint (p.x - 1, p.y - 1));
-			if (corner [p.x, p.y] == p) {
-				break;
-			}
-		}
-		return points.ToArray ();
+		return false;
 	}
 }

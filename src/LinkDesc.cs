@@ -1,6 +1,5 @@
 /// <summary>
-/// The result of a link: the path's corner points, from the first cell to the second.
+/// The result of a link; nothing in this fragment reads more than that one was made.
 /// </summary>
 public class LinkDesc {
-	public LinkPoint[] points;
 }

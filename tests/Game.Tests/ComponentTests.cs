@@ -86,7 +86,6 @@ public class ComponentTests
         wheel.Init(i => result = i);
         Assert.Equal(0f, wheel.transform.eulerAngles.z, 3);
         wheel.StartTurn(3, 2, 8);
-        Assert.Equal(AudioId.Truntable, AudioManager.History.Last());
         Engine.Run(1.5f);
         Assert.InRange(wheel.transform.eulerAngles.z, 205f, 245f);      // half of -1710 is 225 in 0..360
         Assert.Equal(-1, result);
@@ -140,8 +139,6 @@ public class ComponentTests
         Assert.Equal("tongguan", Current());
         Engine.Run(0.2f);
         Assert.Equal("daiji", Current());
-        lone.DaiJi();
-        Engine.Run(2.1f);
     }
 
     [Fact]

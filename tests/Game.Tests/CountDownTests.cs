@@ -49,13 +49,10 @@ public class CountDownTests
         Assert.Equal(new[] { 0 }, reports);
         Assert.Equal(-1, timer.GetCalcTime("z"));
 
-        // Generated keys are new each call; the enum overloads use the member's name.
+        // Generated keys are new each call.
         string k1 = timer.AddEveryDelegateToTimeCalc(4f), k2 = timer.AddEveryDelegateToTimeCalc(4f);
         Assert.NotEqual(k1, k2);
         Assert.Equal(0f, timer.GetCalcTime(k1), 1);
         Assert.True(timer.RemoveFromTimeCalc(k1) && timer.RemoveFromTimeCalc(k2));
-        Assert.True(timer.AddEveryDelegateToTimeCalc(CountDownTimeDefine.CountDownType.EnergyInfinity, 4f));
-        Assert.True(timer.GetCalcTime("EnergyInfinity") >= 0);
-        Assert.True(timer.RemoveFromTimeCalc(CountDownTimeDefine.CountDownType.EnergyInfinity));
     }
 }

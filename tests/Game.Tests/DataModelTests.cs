@@ -9,9 +9,7 @@ public class DataModelTests
     [Fact]
     public void LoadDataReadsTheFileWhenItExists()
     {
-        string data = Path.Combine(Path.GetTempPath(), "datamodel-tests");
-        Directory.CreateDirectory(data);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", data);
+        TestData.Use("datamodel");
         string path = DataModel.dataPath;
         File.Delete(path);
         DataModel.LoadData();                                           // no file: nothing read

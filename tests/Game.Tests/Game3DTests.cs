@@ -22,7 +22,7 @@ public class Game3DTests
     /// <summary>The start scene, logged in (skills loaded), then `event Game3D_Start stage`; guideLevel is the level whose guide applies.</summary>
     internal static void Play(int stage, int guideLevel = 0)
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "game3d-" + Environment.ProcessId));
+        TestData.Use("game3d");
         Engine.Reset();
         UnityEngine.Random.InitState(stage);
         GameScene.Build();
@@ -179,6 +179,7 @@ public class Game3DTests
         Assert.True(At(0, 0).guideElement);
         Assert.False(At(3, 0).guideElement);
         Assert.Equal(2, Controller.CheckGuideById(0, At(0, 0).transform));
+        Assert.Equal(Camera.main.WorldToScreenPoint(At(0, 0).transform.position), IdiomModel.Instance.FingerPos);
         Assert.Equal(1, Controller.CheckGuideById(1, At(1, 0).transform));
         Assert.Equal(0, Controller.CheckGuideById(9, At(3, 1).transform));
         Element blue = At(1, 1);

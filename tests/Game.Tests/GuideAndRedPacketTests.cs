@@ -21,7 +21,7 @@ public class GuideAndRedPacketTests
 
     static void Start()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "guide-" + Guid.NewGuid()));
+        TestData.Use("guide-" + Guid.NewGuid());
         Engine.Reset();
         GameScene.Build();
         Engine.Step();
@@ -81,43 +81,6 @@ public class GuideAndRedPacketTests
         Model.CurrentLevel(() => { });
         Engine.Run(3);
         return GameController.Instance;
-    }
-
-    [Fact]
-    public void BoardGuideTakesOnlyItsElementsAndEndsOnTheTarget()
-    {
-        GameController controller = StartStage1();
-        Assert.True(controller.transform.Find("Mask").gameObject.activeSelf);
-        Assert.True(GameData.Instance.elements[2].guideElement);
-        Assert.False(GameData.Instance.elements[3].guideElement);
-
-        Tap(GameData.Instance.elements[20]);
-        Assert.Equal(20, Model.StepLeft);
-
-        Tap(GameData.Instance.elements[0]);
-        Assert.Equal(19, Model.StepLeft);
-        Assert.Equal(1, Model.GuideStep);
-        Engine.Run(0.5f);
-        Assert.False(controller.transform.Find("Mask").gameObject.activeSelf);
-        Assert.Null(controller.GuideInfo);
-        Assert.Null(Model.GuideInfo);
-    }
-
-    static void Tap(Element element)
-    {
-        Engine.Press(Camera.main.WorldToScreenPoint(element.transform.position));
-        Engine.Step();
-    }
-
-    [Fact]
-    public void CheckGuideByIdAnswersTargetAreaOrNothing()
-    {
-        GameController controller = StartStage1();
-        Transform target = GameData.Instance.elements[0].transform;
-        Assert.Equal(2, controller.CheckGuideById(0, target));
-        Assert.Equal(Camera.main.WorldToScreenPoint(target.position), Model.FingerPos);
-        Assert.Equal(1, controller.CheckGuideById(2, target));
-        Assert.Equal(0, controller.CheckGuideById(9, target));
     }
 
     [Fact]

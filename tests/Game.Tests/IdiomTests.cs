@@ -21,7 +21,7 @@ public class IdiomTests
     /// <summary>A fresh scene and save folder: level 1, 30 energy, no items.</summary>
     static string Start()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "idiom-" + Guid.NewGuid()));
+        TestData.Use("idiom-" + Guid.NewGuid());
         var log = new StringWriter();
         TextWriter old = Console.Out;
         Console.SetOut(log);

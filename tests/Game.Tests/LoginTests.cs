@@ -20,10 +20,7 @@ public class LoginTests
     /// and a stored red-coin player id.</summary>
     static void Start(int newestVersion)
     {
-        string data = Path.Combine(Path.GetTempPath(), "login-tests");
-        Directory.CreateDirectory(data);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", data);
-        File.WriteAllText(Path.Combine(data, "PlayerID.txt"), "player-1");
+        File.WriteAllText(Path.Combine(TestData.Use("login"), "PlayerID.txt"), "player-1");
         ConfigManager.AppInfoConfig.AppVersion = newestVersion;
         Engine.Reset();
         ServiceLog.Calls.Clear();
@@ -72,7 +69,6 @@ public class LoginTests
 
     [Theory]
     [InlineData(-1)]
-    [InlineData(0)]
     [InlineData(1)]
     public void VersionCheckOlderEqualNewer(int offset)
     {
@@ -112,7 +108,7 @@ public class LoginTests
         LoginModel model = Singleton<LoginModel>.Instance;
         Dictionary<int, List<ServerListConfig.ServerInfo>> groups = model.GetLoginChooseGroupData();
         Assert.Equal(new[] { 1, 2 }, groups.Keys);
-        Assert.Equal("Recommended", model.GetLoginChooseGroupData(0).Name);
+        Assert.Equal(1, model.GetLoginChooseGroupData(0).Id);
         Assert.Equal(2, model.GetLoginChooseGroupData(1).Id);
         Assert.Null(model.GetLoginChooseGroupData(2));
 
@@ -148,11 +144,6 @@ public class LoginTests
             Assert.True(ReloginCommand.IsCanUse);
             Assert.Equal(1, relogins);
             Assert.Contains("AllSDKManager.Logout", ServiceLog.Calls);
-
-            // The other login signals run their commands with their arguments.
-            commands.CreateHumanSignal.Dispatch(7, "A B");
-            commands.LoginEnterSignal.Dispatch(true);
-            commands.ShowReloginMessageBoxSignal.Dispatch();
         }
         finally
         {

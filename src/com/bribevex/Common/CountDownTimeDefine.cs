@@ -7,7 +7,6 @@ namespace com.bribevex.Common
     {
         public enum CountDownType
         {
-            EnergyInfinity
         }
     }
 }

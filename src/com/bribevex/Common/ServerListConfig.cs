@@ -10,7 +10,6 @@ namespace com.bribevex.Common
         public class GroupInfo
         {
             public int Id;
-            public string Name;
         }
 
         public class ServerInfo

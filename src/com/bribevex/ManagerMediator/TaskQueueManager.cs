@@ -15,12 +15,10 @@ namespace com.bribevex.ManagerMediator
             public Action Action;
             public Func<float> Interval;
             public string Group;
-            public float Since;
             public float Due;
         }
 
         private static readonly List<Entry> entries = new List<Entry>();
-        private static float lastTickTime;
 
         /// <summary>
         /// A new queue; the name is taken for the callers.
@@ -35,7 +33,7 @@ namespace com.bribevex.ManagerMediator
         /// </summary>
         public static void DelayAction(Action action, float delay)
         {
-            entries.Add(new Entry { Action = action, Since = Time.time, Due = Time.time + delay });
+            entries.Add(new Entry { Action = action, Due = Time.time + delay });
         }
 
         /// <summary>
@@ -44,7 +42,7 @@ namespace com.bribevex.ManagerMediator
         /// </summary>
         public static void LoopAction(Action action, Func<float> interval, bool immediately, string group)
         {
-            entries.Add(new Entry { Action = action, Interval = interval, Group = group, Since = Time.time, Due = Time.time + interval() });
+            entries.Add(new Entry { Action = action, Interval = interval, Group = group, Due = Time.time + interval() });
         }
 
         /// <summary>
@@ -58,14 +56,6 @@ namespace com.bribevex.ManagerMediator
         public static void Tick()
         {
             float now = Time.time;
-            // Time running backwards means the loop was restarted: what was scheduled after the
-            // new time belongs to the old run.
-            if (now < lastTickTime)
-            {
-                entries.RemoveAll(e => e.Since > now);
-            }
-            lastTickTime = now;
-
             foreach (var entry in entries.ToArray())
             {
                 // An action run earlier in this tick may have stopped this one. The small margin
@@ -81,7 +71,6 @@ namespace com.bribevex.ManagerMediator
                 }
                 else
                 {
-                    entry.Since = now;
                     entry.Due = now + entry.Interval();
                 }
                 entry.Action();

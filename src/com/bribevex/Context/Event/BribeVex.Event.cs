@@ -2,8 +2,8 @@ using UnityEngine;
 
 namespace com.bribevex.Context.Event {
     /// <summary>
-    /// The numbers are grouped by purpose: 1 to 3 for board play, 4 to 16 for the 3D game, 50
-    /// onward for guide and rebuild events, 100 onward for missions. New events should take the
+    /// The numbers are grouped by purpose: 1 to 3 for board play, 4 to 16 for the 3D game, 17 for
+    /// the idiom shell, 50 onward for guide and rebuild events, 100 onward for missions. New events should take the
     /// next free number in their own group rather than renumbering.
     /// </summary>
     public enum EventName{

@@ -19,7 +19,6 @@ namespace com.bribevex.Context.UI
             public const string Plot = "Plot";
             public const string VideoForItem = "VideoForItem";
             public const string BrickUpdateVersion = "BrickUpdateVersion";
-            public const string RedPacketTiXianJiLu = "RedPacketTiXianJiLu";
         }
     }
 }

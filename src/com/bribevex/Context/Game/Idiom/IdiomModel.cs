@@ -97,7 +97,6 @@ namespace com.bribevex.Context.Game.Idiom
         public bool[] SelectItems { get; set; } = new bool[3];
         public bool IsAllNotHave { get; set; }
         public bool IsNeedShowNative { get; set; }
-        public long RedPackageCheckTime { get; private set; }
         public TableTemplateGuide GuideInfo { get; set; }
         public int GuideStep { get; set; }
 
@@ -280,11 +279,10 @@ namespace com.bribevex.Context.Game.Idiom
         }
 
         /// <summary>
-        /// Restarts the red-packet check period from now.
+        /// Called when a level ends; nothing in this fragment reads the red-packet check period.
         /// </summary>
         public void RestartCheckRedPackageTime()
         {
-            RedPackageCheckTime = ManagerMediator.SystemTimeManager.ServerTime;
         }
 
         /// <summary>
