@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using com.bribevex.Common;
 using com.bribevex.Context;
@@ -11,7 +12,9 @@ using com.bribevex.Context.Game.Login;
 using com.bribevex.Context.Game3D;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK.UI;
+using Newtonsoft.Json;
 using Spine.Unity;
+using strange.extensions.signal.impl;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -62,7 +65,8 @@ public static class GameScene
     }
 
     /// <summary>
-    /// Runs one typed command (wait, tap, click, show, open, event) and returns what it prints.
+    /// Runs one typed command (wait, tap, click, show, open, event, call, signal) and returns what
+    /// it prints.
     /// </summary>
     public static string Execute(string line)
     {
@@ -109,6 +113,16 @@ public static class GameScene
                 Singleton<EventRouterSingle>.Instance.Trigger(eventName, args);
                 Engine.Step();
                 return "";
+            case "call":
+                bool hasPath = words[1].Contains('/') || !words[1].Contains('.');
+                return Call(hasPath ? words[1] : null, words[hasPath ? 2 : 1], words.Skip(hasPath ? 3 : 2).ToArray());
+            case "signal":
+                object signal = FindSignal(words[1]);
+                if (signal == null)
+                {
+                    return "unknown signal: " + words[1];
+                }
+                return Invoke(signal, signal.GetType(), "Dispatch", words.Skip(2).ToArray());
             default:
                 return "unknown command: " + words[0];
         }
@@ -158,6 +172,150 @@ public static class GameScene
         return word;
     }
 
+    /// <summary>
+    /// Calls TYPE.METHOD on the component of that type at a scene path, or without a path on the
+    /// class's singleton (its own static Instance, else Singleton&lt;T&gt;).
+    /// </summary>
+    private static string Call(string path, string typeAndMethod, string[] args)
+    {
+        string[] parts = typeAndMethod.Split('.');
+        Type type = typeof(GameEntrance).Assembly.GetTypes().FirstOrDefault(t => t.Name == parts[0]);
+        if (type == null || parts.Length != 2)
+        {
+            return "unknown type or method: " + typeAndMethod;
+        }
+        object target;
+        if (path != null)
+        {
+            target = Find(path)?.GetComponent(type);
+            if (target == null)
+            {
+                return "no " + type.Name + " at " + path;
+            }
+        }
+        else
+        {
+            target = SingletonOf(type);
+        }
+        return Invoke(target, type, parts[1], args);
+    }
+
+    /// <summary>
+    /// The class's singleton: the static Instance it or a base class declares, else
+    /// Singleton&lt;T&gt;'s; null for a class that can have neither.
+    /// </summary>
+    private static object SingletonOf(Type type)
+    {
+        for (Type t = type; t != null; t = t.BaseType)
+        {
+            PropertyInfo own = t.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+            if (own != null && type.IsAssignableFrom(own.PropertyType))
+            {
+                return own.GetValue(null);
+            }
+        }
+        if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null)
+        {
+            return null;
+        }
+        return typeof(Singleton<>).MakeGenericType(type).GetProperty("Instance").GetValue(null);
+    }
+
+    /// <summary>
+    /// Calls the first public overload of that name whose parameters the words convert to (the
+    /// missing ones optional), runs a frame and prints what it returns as JSON.
+    /// </summary>
+    private static string Invoke(object target, Type type, string name, string[] args)
+    {
+        foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(m => m.Name == name))
+        {
+            ParameterInfo[] parameters = method.GetParameters();
+            if (args.Length > parameters.Length || parameters.Skip(args.Length).Any(p => !p.IsOptional) || target == null && !method.IsStatic)
+            {
+                continue;
+            }
+            object[] values = parameters.Select((p, i) => i < args.Length ? ConvertArg(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+            if (values.Contains(NoValue))
+            {
+                continue;
+            }
+            object result = method.Invoke(method.IsStatic ? null : target, values);
+            Engine.Step();
+            return method.ReturnType == typeof(void) ? "" : JsonConvert.SerializeObject(result);
+        }
+        return "no " + type.Name + "." + name + " takes " + string.Join(" ", args);
+    }
+
+    private static readonly object NoValue = new object();
+
+    /// <summary>
+    /// A word as a value of that type: int, float, bool, enum name, string, or an array or list
+    /// of them separated by commas; NoValue when it is none.
+    /// </summary>
+    private static object ConvertArg(string word, Type type)
+    {
+        if (type == typeof(string))
+        {
+            return word;
+        }
+        if (type == typeof(int))
+        {
+            return int.TryParse(word, out int number) ? number : NoValue;
+        }
+        if (type == typeof(float))
+        {
+            return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out float real) ? real : NoValue;
+        }
+        if (type == typeof(bool))
+        {
+            return bool.TryParse(word, out bool flag) ? flag : NoValue;
+        }
+        if (type.IsEnum)
+        {
+            return Enum.TryParse(type, word, out object named) ? named : NoValue;
+        }
+        Type item = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>) ? type.GetGenericArguments()[0] : null;
+        if (item == null)
+        {
+            return NoValue;
+        }
+        object[] items = word.Split(',').Select(w => ConvertArg(w, item)).ToArray();
+        if (items.Contains(NoValue))
+        {
+            return NoValue;
+        }
+        Array values = Array.CreateInstance(item, items.Length);
+        Array.Copy(items, values, items.Length);
+        return type.IsArray ? values : Activator.CreateInstance(type, values);
+    }
+
+    /// <summary>
+    /// The signal of that name in the login, idiom or UI signal manager or in one of their sets.
+    /// </summary>
+    private static object FindSignal(string name)
+    {
+        object[] managers = { Singleton<LoginSignalManager>.Instance, Singleton<IdiomSignalManager>.Instance, Singleton<UISignalManager>.Instance };
+        foreach (object manager in managers)
+        {
+            foreach (FieldInfo field in manager.GetType().GetFields())
+            {
+                object value = field.GetValue(manager);
+                if (value is BaseSignal)
+                {
+                    if (field.Name == name)
+                    {
+                        return value;
+                    }
+                }
+                else if (field.FieldType.GetField(name)?.GetValue(value) is BaseSignal signal)
+                {
+                    return signal;
+                }
+            }
+        }
+        return null;
+    }
+
     private static string Show(string path)
     {
         StringBuilder text = new StringBuilder();
@@ -181,7 +339,8 @@ public static class GameScene
     }
 
     /// <summary>
-    /// One line per node: name, [inactive], its text, sprite and Spine animation.
+    /// One line per node: name, [inactive], its text, sprite, Spine or legacy animation playing and
+    /// its rotation.
     /// </summary>
     private static void Print(Transform node, int depth, StringBuilder text)
     {
@@ -209,6 +368,15 @@ public static class GameScene
         if (skeleton != null && skeleton.state.GetCurrent(0) != null)
         {
             text.Append(" anim=").Append(skeleton.state.GetCurrent(0));
+        }
+        Animation animation = node.GetComponent<Animation>();
+        if (animation != null && animation.isPlaying)
+        {
+            text.Append(" anim=").Append(animation.clip.name);
+        }
+        if (node.localEulerAngles.z != 0)
+        {
+            text.Append(" rot=").Append(node.localEulerAngles.z.ToString(CultureInfo.InvariantCulture));
         }
         text.Append('\n');
         foreach (Transform child in node)

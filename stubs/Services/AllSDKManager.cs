@@ -1,5 +1,6 @@
 // Stand-in for the channel SDK (store channel init, logout, analytics reports, vibration):
-// every call is recorded.
+// every call is recorded; once it is initialised, so is the red-packet cash service.
+using com.bribevex.SDK.RedPacket;
 using Stubs;
 
 namespace com.bribevex.ChannelSDK
@@ -7,7 +8,12 @@ namespace com.bribevex.ChannelSDK
     /// <summary>The channel SDK facade.</summary>
     public static class AllSDKManager
     {
-        public static void InitSDK() => ServiceLog.Record("AllSDKManager.InitSDK");
+        /// <summary>Initialises the channel; the red-packet cash service starts with it.</summary>
+        public static void InitSDK()
+        {
+            ServiceLog.Record("AllSDKManager.InitSDK");
+            RedPacketManager.IsInitSuccess = true;
+        }
 
         public static void Logout() => ServiceLog.Record("AllSDKManager.Logout");
 

@@ -1,6 +1,6 @@
-// Stand-in for the red-packet cash service: it starts uninitialised with no cash (a test or the
-// program may set IsInitSuccess, isHaveRedCash and cashNum's text); its handlers record the call
-// and pay nothing.
+// Stand-in for the red-packet cash service: it starts uninitialised with no cash and is
+// initialised by the channel SDK's InitSDK (a test may set IsInitSuccess, isHaveRedCash and
+// cashNum's text); its handlers record the call and pay nothing.
 using Stubs;
 using UnityEngine.UI;
 

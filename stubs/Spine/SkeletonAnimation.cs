@@ -1,5 +1,5 @@
 // Stand-in for spine-unity's SkeletonAnimation (Spine.Unity): the component that plays a Spine
-// skeleton; here it only keeps its AnimationState.
+// skeleton; here it only keeps its AnimationState and plays its starting animation.
 using System;
 using UnityEngine;
 
@@ -14,6 +14,22 @@ namespace Spine.Unity
         [NonSerialized]
         private AnimationState animationState;
 
+        /// <summary>
+        /// The starting animation (set in the inspector, here in the prefab description), played
+        /// on track 0 when the component wakes.
+        /// </summary>
+        public string AnimationName;
+
+        public bool loop;
+
         public AnimationState state => animationState ??= new AnimationState();
+
+        private void Awake()
+        {
+            if (!string.IsNullOrEmpty(AnimationName))
+            {
+                state.SetAnimation(0, AnimationName, loop);
+            }
+        }
     }
 }

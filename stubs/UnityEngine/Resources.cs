@@ -181,7 +181,7 @@ namespace UnityEngine
 
         static float F(string s) { return float.Parse(s.Trim(), CultureInfo.InvariantCulture); }
 
-        /// <summary>Text to a member value. Object references: a node path inside the prefab ("." is the root) for
+        /// <summary>Text to a member value; an array takes its items separated by commas. Object references: a node path inside the prefab ("." is the root) for
         /// GameObject/components (a GameObject falls back to a prefab path), a Shader name, or a Resources path for other assets.</summary>
         static object Convert(string v, Type t, Transform root)
         {
@@ -191,6 +191,12 @@ namespace UnityEngine
             if (t == typeof(bool)) return bool.Parse(v);
             if (t.IsEnum) return Enum.Parse(t, v, true);
             string[] parts = v.Split(',');
+            if (t.IsArray)
+            {
+                Array items = Array.CreateInstance(t.GetElementType(), parts.Length);
+                for (int i = 0; i < parts.Length; i++) items.SetValue(Convert(parts[i].Trim(), t.GetElementType(), root), i);
+                return items;
+            }
             if (t == typeof(Vector2)) return new Vector2(F(parts[0]), F(parts[1]));
             if (t == typeof(Vector3)) return new Vector3(F(parts[0]), F(parts[1]), parts.Length > 2 ? F(parts[2]) : 0f);
             if (t == typeof(Color)) return new Color(F(parts[0]), F(parts[1]), F(parts[2]), parts.Length > 3 ? F(parts[3]) : 1f);

@@ -17,7 +17,7 @@ public class WorkScrollViewTests
         view.Refresh();
         WorkElement[] first = list.GetComponentsInChildren<WorkElement>(true);
         Assert.Equal(new[] { 1, 2, 3, 4, 5 }, first.Select(e => e.Index));
-        Assert.Equal("工作3", first[2].transform.Find("Title").GetComponent<Text>().text);
+        Assert.Equal("3", first[2].transform.Find("Index").GetComponent<Text>().text);
 
         view.Refresh();
         Engine.Step();

@@ -22,6 +22,7 @@ namespace com.bribevex.Context.Game.Idiom
             // model and signal manager.
             this.MapBindings<IdiomSignalManager,IdiomModel, IdiomStartCommand>(
                 Singleton<IdiomSignalManager>.Instance, Singleton<IdiomModel>.Instance);
+            CommandBinder.Bind(Singleton<IdiomSignalManager>.Instance.CommandSignalManager.GetStarSignal).To<GetStarCommand>();
 
             // Any idiom screen opened by name needs a binding here, or its mediator will never be
             // created.

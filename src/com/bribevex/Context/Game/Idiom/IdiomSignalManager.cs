@@ -8,7 +8,21 @@ namespace com.bribevex.Context.Game.Idiom
     /// </summary>
     public class IdiomSignalManager : Singleton<IdiomSignalManager>
     {
+        public readonly CommandManager CommandSignalManager = new CommandManager();
         public readonly ViewManager ViewSignalManager = new ViewManager();
+
+        #region Command
+        /// <summary>
+        /// Signals bound to commands in IdiomContext.
+        /// </summary>
+        public class CommandManager
+        {
+            /// <summary>
+            /// Carries the star count into GetStarCommand.
+            /// </summary>
+            public readonly Signal<int> GetStarSignal = new Signal<int>();
+        }
+        #endregion
 
         #region View
         /// <summary>

@@ -1,3 +1,5 @@
+using com.bribevex.Context.Game.NewerRedCoin;
+
 namespace com.bribevex.Context.Game.Idiom
 {
     /// <summary>
@@ -5,5 +7,16 @@ namespace com.bribevex.Context.Game.Idiom
     /// </summary>
     public class RedPacketTiXianUIView : IdiomBaseUIView
     {
+        /// <summary>
+        /// The work list on the Work node, built when the screen shows.
+        /// </summary>
+        private WorkScrollView workScrollView;
+
+        protected override void InitAfterShow()
+        {
+            base.InitAfterShow();
+            workScrollView = new WorkScrollView(transform.Find("Work"), null);
+            workScrollView.Refresh();
+        }
     }
 }

@@ -5,15 +5,12 @@ using UnityEngine.UI;
 namespace com.bribevex.Context.Game.NewerRedCoin
 {
     /// <summary>
-    /// One entry of the work list: its number and title.
+    /// One entry of the work list: its number.
     /// </summary>
     public class WorkElement : MonoBehaviour
     {
         [AutoUIInject("Index")]
         public Text IndexText;
-
-        [AutoUIInject("Title")]
-        public Text TitleText;
 
         /// <summary>
         /// Entry shown, from 1; 0 while hidden.
@@ -24,7 +21,6 @@ namespace com.bribevex.Context.Game.NewerRedCoin
         {
             Index = index;
             IndexText.text = index.ToString();
-            TitleText.text = "工作" + index;
         }
 
         /// <summary>
@@ -34,7 +30,6 @@ namespace com.bribevex.Context.Game.NewerRedCoin
         {
             Index = 0;
             IndexText.text = "";
-            TitleText.text = "";
         }
     }
 }
