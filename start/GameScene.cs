@@ -227,7 +227,8 @@ public static class GameScene
     /// </summary>
     private static string Invoke(object target, Type type, string name, string[] args)
     {
-        foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(m => m.Name == name))
+        MethodInfo[] methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(m => m.Name == name).ToArray();
+        foreach (MethodInfo method in methods)
         {
             ParameterInfo[] parameters = method.GetParameters();
             if (args.Length > parameters.Length || parameters.Skip(args.Length).Any(p => !p.IsOptional) || target == null && !method.IsStatic)
@@ -243,7 +244,7 @@ public static class GameScene
             Engine.Step();
             return method.ReturnType == typeof(void) ? "" : JsonConvert.SerializeObject(result);
         }
-        return "no " + type.Name + "." + name + " takes " + string.Join(" ", args);
+        return (methods.Length == 0 ? "unknown method: " : "no overload fits: ") + type.Name + "." + name + " " + string.Join(" ", args);
     }
 
     private static readonly object NoValue = new object();
@@ -339,8 +340,8 @@ public static class GameScene
     }
 
     /// <summary>
-    /// One line per node: name, [inactive], its text, sprite, Spine or legacy animation playing and
-    /// its rotation.
+    /// One line per node: name, [inactive], its text, sprite, its own canvas sorting layer, Spine or
+    /// legacy animation playing and its rotation.
     /// </summary>
     private static void Print(Transform node, int depth, StringBuilder text)
     {
@@ -368,6 +369,11 @@ public static class GameScene
         if (skeleton != null && skeleton.state.GetCurrent(0) != null)
         {
             text.Append(" anim=").Append(skeleton.state.GetCurrent(0));
+        }
+        Canvas canvas = node.GetComponent<Canvas>();
+        if (canvas != null && canvas.overrideSorting)
+        {
+            text.Append(" sorting=").Append(canvas.sortingLayerName);
         }
         Animation animation = node.GetComponent<Animation>();
         if (animation != null && animation.isPlaying)
