@@ -1,7 +1,6 @@
 using System.Linq;
 using com.bribevex.Context.Game.NewerRedCoin;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Job 24: the work list built from the work element prefab.</summary>
@@ -16,13 +15,12 @@ public class WorkScrollViewTests
         var view = new WorkScrollView(list, null);
         view.Refresh();
         WorkElement[] first = list.GetComponentsInChildren<WorkElement>(true);
-        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, first.Select(e => e.Index));
-        Assert.Equal("3", first[2].transform.Find("Index").GetComponent<Text>().text);
+        Assert.Equal(new[] { "1", "2", "3", "4", "5" }, first.Select(e => e.IndexText.text));
 
         view.Refresh();
         Engine.Step();
-        Assert.All(first, e => Assert.Equal(0, e.Index));
+        Assert.All(first, e => Assert.Equal("", e.IndexText.text));
         Assert.True(first.All(e => e == null));
-        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, list.GetComponentsInChildren<WorkElement>(true).Select(e => e.Index));
+        Assert.Equal(new[] { "1", "2", "3", "4", "5" }, list.GetComponentsInChildren<WorkElement>(true).Select(e => e.IndexText.text));
     }
 }

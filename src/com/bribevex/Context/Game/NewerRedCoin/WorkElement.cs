@@ -12,14 +12,8 @@ namespace com.bribevex.Context.Game.NewerRedCoin
         [AutoUIInject("Index")]
         public Text IndexText;
 
-        /// <summary>
-        /// Entry shown, from 1; 0 while hidden.
-        /// </summary>
-        public int Index { get; private set; }
-
         public void Refresh(int index)
         {
-            Index = index;
             IndexText.text = index.ToString();
         }
 
@@ -28,7 +22,6 @@ namespace com.bribevex.Context.Game.NewerRedCoin
         /// </summary>
         public void OnHide()
         {
-            Index = 0;
             IndexText.text = "";
         }
     }
