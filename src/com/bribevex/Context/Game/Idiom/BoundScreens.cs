@@ -72,9 +72,6 @@ namespace com.bribevex.Context.Game.Idiom
     public class IdiomGiftUIView : IdiomBaseUIView { }
     public class IdiomGiftUIMediator : IdiomBaseUIMediator { }
 
-    /// <summary>Watch-a-video-for-energy-or-items screen.</summary>
-    public class VideoForItemUIMediator : IdiomBaseUIMediator { }
-
     /// <summary>Achievements screen.</summary>
     public class AchievementUIView : IdiomBaseUIView { }
     public class AchievementUIMediator : IdiomBaseUIMediator { }

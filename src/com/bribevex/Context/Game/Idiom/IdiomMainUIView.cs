@@ -1,3 +1,6 @@
+using com.bribevex.Common;
+using com.bribevex.Context.UI;
+
 namespace com.bribevex.Context.Game.Idiom
 {
     /// <summary>
@@ -5,5 +8,26 @@ namespace com.bribevex.Context.Game.Idiom
     /// </summary>
     public class IdiomMainUIView : IdiomBaseUIView
     {
+        protected override void InitAfterShow()
+        {
+            base.InitAfterShow();
+            CloseLevelScreens();
+        }
+
+        /// <summary>
+        /// Shown with true, the main screen is the return from a level: the screens of that level
+        /// close (the win and fail flows open their own loading screen after this).
+        /// </summary>
+        private void CloseLevelScreens()
+        {
+            if (!ShowParams.GetParam(0, false))
+            {
+                return;
+            }
+            foreach (string uiName in new[] { UIDefine.Name.IdiomFillInTheBlank, UIDefine.Name.GameWin, UIDefine.Name.GameFail, UIDefine.Name.Plot, UIDefine.Name.IdiomLoading })
+            {
+                Singleton<UISignalManager>.Instance.CloseUISignal.Dispatch(uiName);
+            }
+        }
     }
 }

@@ -465,10 +465,12 @@ namespace com.bribevex.Context.Game.Idiom
         public void DialogEnd()
         {
             // Also called from ForwardEvent. recordPlot and lastPlot are updated before the
-            // counter moves, so CheckSideChange and CheckRoleEmpty see this line.
+            // counter moves, so CheckSideChange and CheckRoleEmpty see this line; Forward is
+            // hidden until DialogEndWait moves the counter.
             plotBusy = false;
             lastPlot = currentPlot;
             recordPlot[currentPlot.Side] = currentPlot;
+            ForwardGo.SetActiveSilent(false);
             StartCoroutine(DialogEndWait(currentPlot.Side));
         }
 
@@ -502,8 +504,7 @@ namespace com.bribevex.Context.Game.Idiom
 
         private IEnumerator DialogEndWait(int side)
         {
-            // plotCount moves only after this delay. A Forward pressed in between replays the same
-            // index.
+            // plotCount moves only after this delay; Forward stays hidden until then.
             yield return new WaitForSeconds(0.5f);
             plotCount++;
             Debug.Log("DialogEndWait plotCount = " + plotCount);
