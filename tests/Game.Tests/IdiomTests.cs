@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using com.bribevex.Common;
 using com.bribevex.Context.Event;
 using com.bribevex.Context.Game.Idiom;
@@ -149,6 +150,7 @@ public class IdiomTests
         Run("click UIRoot/GameWin/BG/Exit");
         Engine.Run(5);
         Assert.NotNull(At("IdiomMain"));
+        Assert.Null(At("GameWin"));
         Assert.NotNull(At("Plot"));
         Assert.Equal(new object[] { 1, 1 }, At("Plot").GetComponent<PlotUIView>().ShowParams);
     }
@@ -191,6 +193,47 @@ public class IdiomTests
         Engine.Run(5);
         Assert.NotNull(At("IdiomMain"));
         Assert.Null(At("IdiomLoading"));
+    }
+
+    [Fact]
+    public void ReturnFromALevelLeavesOnlyTheMainScreen()
+    {
+        Start();
+        Run("open GameFail 0");
+        Run("click UIRoot/GameFail/BG/Exit");
+        Engine.Run(7);
+        Run("open GameFail 1");
+        Run("click UIRoot/GameFail/FailBG/Close");
+        Engine.Run(5);
+        Assert.Equal(new[] { "LoginRoot", "IdiomMain" }, GameScene.Find("UIRoot").Cast<Transform>().Select(t => t.name));
+    }
+
+    [Fact]
+    public void PlayScreenShowsTheMovesAndGoalsLeft()
+    {
+        Start();
+        Run("open GameFail 0");
+        Run("click UIRoot/GameFail/BG/Exit");
+        Engine.Run(7);
+        Assert.Equal("Target_Brick_Red", At("IdiomFillInTheBlank/Target/Item0/Icon").GetComponent<Image>().sprite.name);
+        Assert.False(Shown("IdiomFillInTheBlank/Target/Item2"));
+        Game3DTests.Tap(0, 0);
+        Engine.Run(3);
+        Assert.Equal("19", TextAt("IdiomFillInTheBlank/Step"));
+        Assert.Equal("3", TextAt("IdiomFillInTheBlank/Target/Item0/Value"));
+        Assert.Equal("6", TextAt("IdiomFillInTheBlank/Target/Item1/Value"));
+    }
+
+    [Fact]
+    public void EnergyVideoGivesTheEnergyOfOneStart()
+    {
+        Start();
+        Model.Energy = 0;
+        Run("open VideoForItem 2");
+        Run("click UIRoot/VideoForItem/BG/Video");
+        Assert.Equal(6, Model.Energy);
+        Assert.False(Model.CheckEnergyLack());
+        Assert.Null(At("VideoForItem"));
     }
 
     [Fact]
