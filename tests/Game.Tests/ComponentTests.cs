@@ -7,9 +7,6 @@ using com.bribevex.Context;
 using com.bribevex.Context.Game.Idiom;
 using com.bribevex.ManagerMediator;
 using Spine.Unity;
-using strange.extensions.command.impl;
-using strange.extensions.injector.impl;
-using strange.extensions.signal.impl;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -224,9 +221,7 @@ public class ComponentTests
     public void CommandsLog()
     {
         Engine.Reset();
-        var signal = new Signal<int>();
-        new CommandBinder(new InjectionBinder()).Bind(signal).To<GetStarCommand>();
-        Assert.Contains(">>>7<<<", Log(() => signal.Dispatch(7)));
         Assert.Contains("Idiom Start Command", Log(() => Node("IdiomRoot").AddComponent<IdiomRoot>()));
+        Assert.Contains(">>>7<<<", Log(() => IdiomSignalManager.Instance.CommandSignalManager.GetStarSignal.Dispatch(7)));
     }
 }

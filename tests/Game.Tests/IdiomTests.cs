@@ -308,10 +308,4 @@ public class IdiomTests
         Assert.Null(At("Plot"));
         Assert.NotNull(At("IdiomMain"));
     }
-
-    [Fact]
-    public void IdiomContextStartsWithItsStartCommand()
-    {
-        Assert.Contains("Idiom Start Command", Start());
-    }
 }
