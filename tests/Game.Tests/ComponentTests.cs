@@ -5,7 +5,6 @@ using System.Linq;
 using com.bribevex.Common;
 using com.bribevex.Context;
 using com.bribevex.Context.Game.Idiom;
-using com.bribevex.ManagerMediator;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
