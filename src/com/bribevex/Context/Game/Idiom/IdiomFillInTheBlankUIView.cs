@@ -40,7 +40,11 @@ namespace com.bribevex.Context.Game.Idiom
                 {
                     Items4_Icon[i].SetSprite(ManagerMediator.DataManager.GetTableData<TableTemplateTarget>(stageInfo.TargetId[i]).TextureName, false);
                     Items4_Text[i].text = "" + targetLeft[i];
-                    Items4[i].transform.position = Utils.GetFlyPositionByTargetId(stageInfo.TargetId[i]);
+                    // Opened before any board was built, the counters keep their prefab places.
+                    if (SingletonMonoBehaviour<Game3D.GameController>.Instance.stageInfo != null)
+                    {
+                        Items4[i].transform.position = Utils.GetFlyPositionByTargetId(stageInfo.TargetId[i]);
+                    }
                 }
                 else
                 {
