@@ -15,7 +15,6 @@ namespace DG.Tweening
 
     public enum LoopType
     {
-        Restart,
         Yoyo
     }
 

@@ -8,8 +8,6 @@ namespace strange.extensions.signal.impl
     {
         public void AddListener(Action callback) => Listen(callback);
 
-        public void RemoveListener(Action callback) => Unlisten(callback);
-
         public void Dispatch() => Send<Action>(c => c());
     }
 

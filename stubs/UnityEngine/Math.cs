@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's math types (Vector2/3, Quaternion, Color, Mathf, Rect, Ray, AnimationCurve, LayerMask).
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 
 namespace UnityEngine
@@ -50,8 +49,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-        public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
-        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
         public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
@@ -157,34 +154,11 @@ namespace UnityEngine
         public Vector3 direction { get; set; }
     }
 
-    [Serializable]
-    public struct Keyframe
-    {
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
-
-        public float time { get; set; }
-        public float value { get; set; }
-    }
-
-    /// <summary>A curve through its keys, linear between them and flat outside them.</summary>
+    /// <summary>A curve; the game never gives one keys, and a curve without keys evaluates to 0.</summary>
     [Serializable]
     public class AnimationCurve
     {
-        readonly List<Keyframe> keys = new List<Keyframe>();
-
-        public AnimationCurve(params Keyframe[] keys) { this.keys.AddRange(keys); this.keys.Sort((a, b) => a.time.CompareTo(b.time)); }
-
-        public float Evaluate(float time)
-        {
-            if (keys.Count == 0) return 0f;
-            if (time <= keys[0].time) return keys[0].value;
-            for (int i = 1; i < keys.Count; i++)
-            {
-                Keyframe a = keys[i - 1], b = keys[i];
-                if (time <= b.time) return b.time == a.time ? b.value : a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
-            }
-            return keys[keys.Count - 1].value;
-        }
+        public float Evaluate(float time) => 0f;
     }
 
     /// <summary>Unity's built-in layer names (Default is 0).</summary>

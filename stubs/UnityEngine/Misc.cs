@@ -18,12 +18,11 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
     }
 
-    /// <summary>Random numbers; InitState makes a run repeatable.</summary>
+    /// <summary>Random numbers.</summary>
     public sealed class Random
     {
         static System.Random rnd = new System.Random();
 
-        public static void InitState(int seed) { rnd = new System.Random(seed); }
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)rnd.NextDouble() * (maxInclusive - minInclusive);
         public static int Range(int minInclusive, int maxExclusive) => maxExclusive > minInclusive ? rnd.Next(minInclusive, maxExclusive) : minInclusive;
     }
@@ -65,6 +64,5 @@ namespace UnityEngine
 
         public override bool keepWaiting => !task.IsCompleted;
         public string error => task.IsFaulted ? task.Exception.GetBaseException().Message : null;
-        public string text => task.IsCompleted && !task.IsFaulted ? System.Text.Encoding.UTF8.GetString(task.Result) : "";
     }
 }

@@ -24,7 +24,6 @@ public class Game3DTests
     {
         TestData.Use("game3d");
         Engine.Reset();
-        UnityEngine.Random.InitState(stage);
         GameScene.Build();
         Engine.Run(0.5f);
         GameScene.Execute("click UIRoot/LoginRoot/Login/WeiXinLogin");

@@ -135,19 +135,11 @@ public class LoginTests
         Start(com.bribevex.Common.Version.GetVersionNum());
         var commands = Singleton<LoginSignalManager>.Instance.CommandSignalManager;
         int relogins = 0;
-        Action onRelogin = () => relogins++;
-        commands.ReloginSignal.AddListener(onRelogin);
-        try
-        {
-            ReloginCommand.IsCanUse = false;
-            commands.LoginQuitGameSignal.Dispatch();
-            Assert.True(ReloginCommand.IsCanUse);
-            Assert.Equal(1, relogins);
-            Assert.Contains("AllSDKManager.Logout", ServiceLog.Calls);
-        }
-        finally
-        {
-            commands.ReloginSignal.RemoveListener(onRelogin);
-        }
+        commands.ReloginSignal.AddListener(() => relogins++);
+        ReloginCommand.IsCanUse = false;
+        commands.LoginQuitGameSignal.Dispatch();
+        Assert.True(ReloginCommand.IsCanUse);
+        Assert.Equal(1, relogins);
+        Assert.Contains("AllSDKManager.Logout", ServiceLog.Calls);
     }
 }
