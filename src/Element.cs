@@ -256,7 +256,8 @@ public class Element : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts the piece for its goal: it flies to the counter first when NeedFly says so.
+    /// Counts the piece for its goal: it flies to the counter first when NeedFly says so, from the
+    /// next frame, so that whoever took it off the board can still use its cell (Id).
     /// </summary>
     public void TryFlyToTarget(Action callback)
     {
@@ -264,13 +265,19 @@ public class Element : MonoBehaviour
         Status |= ElementStatus.UpdateTarget;
         if (NeedFly())
         {
-            StartCoroutine(FlyToTarget(targetId, callback));
+            StartCoroutine(FlyNextFrame(targetId, callback));
         }
         else
         {
             Singleton<IdiomSignalManager>.Instance.ViewSignalManager.UpdateTargetIdNum.Dispatch(targetId);
             callback();
         }
+    }
+
+    private IEnumerator FlyNextFrame(int targetId, Action callback)
+    {
+        yield return null;
+        yield return FlyToTarget(targetId, callback);
     }
 
     /// <summary>

@@ -177,6 +177,21 @@ public class SkillTests
     }
 
     [Fact]
+    public void ColourBallWithABombTurnsTheGoalBricksOfItsColourIntoBombs()
+    {
+        Play(1);
+        int reds = Board.elements.Values.Count(e => e.Color == ElementColor.Red), most = 0;   // red is a goal
+        Controller.SkillTrigger((int)SkillEffect.SphereBomb, Vector3.zero, ElementColor.Red);
+        for (int i = 0; i < 300; i++)
+        {
+            Engine.Step();
+            most = System.Math.Max(most, Board.elements.Values.Count(e => e is ExplodeAbleElement));
+        }
+        Assert.Equal(reds, most);
+        Assert.True(Settled());
+    }
+
+    [Fact]
     public void ColourBallStrikesItsColourAndCanHurtFollowsTheSkill()
     {
         Play(1);
