@@ -346,7 +346,8 @@ public class GameData : Singleton<GameData>
 
     /// <summary>
     /// Pieces fall into the empty cells below them (a caged piece stays locked in its cell), new
-    /// bricks drop into the columns' empty tops, and the groups are rebuilt.
+    /// bricks drop from above into every cell still empty (also under a piece that cannot fall),
+    /// and the groups are rebuilt.
     /// </summary>
     public void ReBuildData()
     {
@@ -409,15 +410,15 @@ public class GameData : Singleton<GameData>
     {
         for (int x = 0; x < width; x++)
         {
-            int empty = 0;
-            while (empty < height && elements[CoordToId(x, height - 1 - empty)] == null)
+            int fresh = 0;
+            for (int y = 0; y < height; y++)
             {
-                empty++;
-            }
-            for (int y = height - empty; y < height; y++)
-            {
+                if (elements[CoordToId(x, y)] != null)
+                {
+                    continue;
+                }
                 Element brick = ElementFactory.Create(ElementType.Brick, CoordToId(x, y), ElementColor.Random, 0);
-                brick.transform.position += Vector3.up * empty * Utils.CellSize;
+                brick.transform.position += Vector3.up * (height + fresh++ - y) * Utils.CellSize;
                 ((IDropAble)brick).DropTo(GetPosition(brick), true);
             }
         }

@@ -283,4 +283,14 @@ public class Game3DTests
         Assert.True(Settled());
         Assert.Equal(Board.GetPosition(Board.CoordToId(5, 5), 1), At(5, 5).transform.position);
     }
+
+    [Fact]
+    public void CellsUnderAPieceThatCannotFallAreFilledToo()
+    {
+        Play(5);
+        Board.HurtElements(new Set<Element> { At(4, 0), At(4, 1) }, null);   // the chicken (4,3) stays: (5,2) holds it
+        Board.ReBuildData();
+        Engine.Run(1.5f);
+        Assert.True(Settled());
+    }
 }
