@@ -23,6 +23,33 @@ public class ExplodeAbleElement : Brick, ITapAble
         }
     }
 
+    /// <summary>
+    /// Bombs and missiles have no colour (Unknow), so a colour ball never strikes them; a colour
+    /// ball keeps its own.
+    /// </summary>
+    public override void SetUpColor(ElementColor elementColor)
+    {
+        if (GetElementType() == ElementType.Sphere)
+        {
+            base.SetUpColor(elementColor);
+        }
+        else
+        {
+            Color = ElementColor.Unknow;
+        }
+    }
+
+    /// <summary>
+    /// A colourless piece has no shatter effect: its skill is its effect.
+    /// </summary>
+    protected override void PlayExplodeEffect()
+    {
+        if (Color != ElementColor.Unknow)
+        {
+            base.PlayExplodeEffect();
+        }
+    }
+
     public override bool CanEliminate()
     {
         return true;

@@ -208,6 +208,9 @@ public class SkillTests
         Assert.True(collider.CanHurt(At(0, 0)));                 // red brick
         Assert.False(collider.CanHurt(At(0, 1)));                // blue brick
         Assert.False(collider.CanHurt(At(2, 1)));                // bulb
+        Element bomb = ElementFactory.Create(ElementType.Bomb, 4, ElementColor.Random, 0);
+        Assert.All(new[] { ElementColor.Red, ElementColor.Orange, ElementColor.Yellow, ElementColor.Green, ElementColor.Blue, ElementColor.Purple },
+            c => { collider.Color = c; Assert.False(collider.CanHurt(bomb)); });   // no ball strikes a bomb
         collider.skill = SkillEffect.Bomb;
         collider.Color = ElementColor.None;
         Assert.True(collider.MatchedColor(At(0, 1)));
