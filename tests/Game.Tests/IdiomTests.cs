@@ -28,6 +28,7 @@ public class IdiomTests
         try
         {
             Engine.Reset();
+            GameData.Instance.GameState = GameStates.None;   // a new run has no board yet: none is left from an earlier test
             GameScene.Build();
             Engine.Step();
         }
