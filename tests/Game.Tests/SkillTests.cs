@@ -177,6 +177,21 @@ public class SkillTests
     }
 
     [Fact]
+    public void ColourBallWithABombTurnsTheGoalBricksOfItsColourIntoBombs()
+    {
+        Play(1);
+        int reds = Board.elements.Values.Count(e => e.Color == ElementColor.Red), most = 0;   // red is a goal
+        Controller.SkillTrigger((int)SkillEffect.SphereBomb, Vector3.zero, ElementColor.Red);
+        for (int i = 0; i < 300; i++)
+        {
+            Engine.Step();
+            most = System.Math.Max(most, Board.elements.Values.Count(e => e is ExplodeAbleElement));
+        }
+        Assert.Equal(reds, most);
+        Assert.True(Settled());
+    }
+
+    [Fact]
     public void ColourBallStrikesItsColourAndCanHurtFollowsTheSkill()
     {
         Play(1);
@@ -193,6 +208,9 @@ public class SkillTests
         Assert.True(collider.CanHurt(At(0, 0)));                 // red brick
         Assert.False(collider.CanHurt(At(0, 1)));                // blue brick
         Assert.False(collider.CanHurt(At(2, 1)));                // bulb
+        Element bomb = ElementFactory.Create(ElementType.Bomb, 4, ElementColor.Random, 0);
+        Assert.All(new[] { ElementColor.Red, ElementColor.Orange, ElementColor.Yellow, ElementColor.Green, ElementColor.Blue, ElementColor.Purple },
+            c => { collider.Color = c; Assert.False(collider.CanHurt(bomb)); });   // no ball strikes a bomb
         collider.skill = SkillEffect.Bomb;
         collider.Color = ElementColor.None;
         Assert.True(collider.MatchedColor(At(0, 1)));
