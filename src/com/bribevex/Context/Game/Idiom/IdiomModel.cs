@@ -51,7 +51,7 @@ namespace com.bribevex.Context.Game.Idiom
         /// Energy a player starts with; one level costs 6.
         /// </summary>
         private const int StartEnergy = 30;
-        private const int LevelEnergy = 6;
+        public const int LevelEnergy = 6;
 
         /// <summary>
         /// Highest level the player may start; it goes up by one when that level is won.

@@ -13,11 +13,6 @@ namespace com.bribevex.Context.Game.Idiom
     /// </summary>
     public class VideoForItemUIView : IdiomBaseUIView
     {
-        /// <summary>
-        /// Energy one start costs, which a video gives back.
-        /// </summary>
-        private const int VideoEnergy = 6;
-
         [AutoUIInject("BG/Text")]
         public Text txt_Hint;
 
@@ -52,7 +47,7 @@ namespace com.bribevex.Context.Game.Idiom
 
         private void ShowVideoSuccess()
         {
-            Model.AddEnergy(VideoEnergy);
+            Model.AddEnergy(IdiomModel.LevelEnergy);
             Singleton<UISignalManager>.Instance.ShowPromptSignal.Dispatch(ManagerMediator.TextDict.GetString(TextDictType.GetTiLi));
             Singleton<IdiomSignalManager>.Instance.ViewSignalManager.IdiomMainUIRefreshSignal.Dispatch();
             Singleton<UISignalManager>.Instance.CloseUISignal.Dispatch(UIName);
