@@ -119,7 +119,6 @@ public class ComponentTests
         GameObject cat = Node("Cat");
         var skeleton = cat.AddComponent<SkeletonAnimation>();
         var kc = cat.AddComponent<KC>();
-        var lone = Node("NoSkeleton").AddComponent<KC>();
         Engine.Step();
         string Current() => skeleton.state.GetCurrent(0).ToString();
         kc.Right();
