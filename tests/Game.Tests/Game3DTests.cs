@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using com.bribevex.Common;
 using com.bribevex.Context.Event;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using com.bribevex.Common;
 using com.bribevex.Context.Event;
 using com.bribevex.Context.Game.Idiom;

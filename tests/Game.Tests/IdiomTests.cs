@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Linq;
 using com.bribevex.Common;
 using com.bribevex.Context.Event;
@@ -20,21 +19,13 @@ public class IdiomTests
     static IdiomSignalManager.ViewManager Signals => IdiomSignalManager.Instance.ViewSignalManager;
 
     /// <summary>A fresh scene and save folder: level 1, 30 energy, no items.</summary>
-    static string Start()
+    static void Start()
     {
         TestData.Use("idiom-" + Guid.NewGuid());
-        var log = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(log);
-        try
-        {
-            Engine.Reset();
-            GameData.Instance.GameState = GameStates.None;   // a new run has no board yet: none is left from an earlier test
-            GameScene.Build();
-            Engine.Step();
-        }
-        finally { Console.SetOut(old); }
-        return log.ToString();
+        Engine.Reset();
+        GameData.Instance.GameState = GameStates.None;   // a new run has no board yet: none is left from an earlier test
+        GameScene.Build();
+        Engine.Step();
     }
 
     static void Run(string line) => GameScene.Execute(line);
