@@ -610,6 +610,7 @@ public class GameData : Singleton<GameData>
         foreach (KeyValuePair<int, int> target in savedTargets)
         {
             targets[target.Key] = target.Value;
+            Singleton<IdiomSignalManager>.Instance.ViewSignalManager.ResetTargetIdNum.Dispatch(target.Key, target.Value);
         }
         IdiomModel.Instance.StepLeft = savedSteps;
         IdiomModel.Instance.CurScore = savedScore;

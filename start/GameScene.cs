@@ -240,9 +240,18 @@ public static class GameScene
             {
                 continue;
             }
-            object result = method.Invoke(method.IsStatic ? null : target, values);
-            Engine.Step();
-            return method.ReturnType == typeof(void) ? "" : JsonConvert.SerializeObject(result);
+            try
+            {
+                object result = method.Invoke(method.IsStatic ? null : target, values);
+                Engine.Step();
+                return method.ReturnType == typeof(void) ? "" : JsonConvert.SerializeObject(result);
+            }
+            catch (Exception e)
+            {
+                // As the engine does with a script's exception: one line, then the next command.
+                Exception cause = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+                return cause.GetType().Name + ": " + cause.Message;
+            }
         }
         return (methods.Length == 0 ? "unknown method: " : "no overload fits: ") + type.Name + "." + name + " " + string.Join(" ", args);
     }
@@ -340,8 +349,8 @@ public static class GameScene
     }
 
     /// <summary>
-    /// One line per node: name, [inactive], its text, sprite, its own canvas sorting layer, Spine or
-    /// legacy animation playing and its rotation.
+    /// One line per node: name, [inactive], its text, sprite, the sorting layer and order of its own
+    /// canvas or of its mesh or sprite renderer, Spine or legacy animation playing and its rotation.
     /// </summary>
     private static void Print(Transform node, int depth, StringBuilder text)
     {
@@ -373,7 +382,12 @@ public static class GameScene
         Canvas canvas = node.GetComponent<Canvas>();
         if (canvas != null && canvas.overrideSorting)
         {
-            text.Append(" sorting=").Append(canvas.sortingLayerName);
+            text.Append(" sorting=").Append(canvas.sortingLayerName).Append(' ').Append(canvas.sortingOrder);
+        }
+        Renderer renderer = node.GetComponent<Renderer>();
+        if (renderer is MeshRenderer || renderer is SpriteRenderer)
+        {
+            text.Append(" sorting=").Append(renderer.sortingLayerName).Append(' ').Append(renderer.sortingOrder);
         }
         Animation animation = node.GetComponent<Animation>();
         if (animation != null && animation.isPlaying)

@@ -3,7 +3,8 @@
 namespace DG.Tweening
 {
     /// <summary>
-    /// A timed animation: delay, loops (Restart or Yoyo), play/pause and a completion callback.
+    /// A timed animation: delay, loops (Yoyo plays every second pass backwards), play/pause and a
+    /// completion callback.
     /// </summary>
     public abstract class Tween
     {

@@ -68,5 +68,11 @@ namespace UnityEngine
         {
             Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, due = Time.now + time, frame = Time.frameCount + 1 });
         }
+
+        /// <summary>Drops this behaviour's pending Invoke calls of that name.</summary>
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(p => p.owner == this && p.method == methodName);
+        }
     }
 }

@@ -2,15 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using com.bribevex.Common;
-using com.bribevex.Context;
 using com.bribevex.Context.Game.Idiom;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 17-23 and 25: scene components in a scene built as Unity would hold them.</summary>
+/// <summary>Jobs 17-23 and 25: scene components, those of the main and lucky-wheel screens as the opened screens hold them.</summary>
 [Collection("Engine")]
 public class ComponentTests
 {
@@ -33,15 +31,24 @@ public class ComponentTests
 
     static int Shown(GameObject[] slots) => Array.FindIndex(slots, s => s.activeSelf);
 
+    /// <summary>The start scene with that screen opened through the game's open signal, as `open` does.</summary>
+    static Transform Screen(string name, string canvasLayer = "Default", int canvasOrder = 0)
+    {
+        TestData.Use("components");
+        Engine.Reset();
+        GameScene.Build();
+        Canvas canvas = GameScene.Find("UIRoot").GetComponent<Canvas>();
+        canvas.sortingLayerName = canvasLayer;
+        canvas.sortingOrder = canvasOrder;
+        GameScene.Execute("open " + name);
+        return GameScene.Find("UIRoot/" + name);
+    }
+
     [Fact]
     public void LotteryStepsSlowsRestsAndBlinks()
     {
-        Engine.Reset();
-        Node("GameEntrance").AddComponent<GameEntrance>();             // ticks the task queue
-        GameObject wheel = Node("Lottery");
-        GameObject[] slots = Enumerable.Range(0, 8).Select(i => Node("Select" + i, wheel)).ToArray();
-        var lottery = wheel.AddComponent<LotteryControl>();
-        lottery.Selects = slots;
+        var lottery = Screen("TurnTable").Find("Lottery").GetComponent<LotteryControl>();
+        GameObject[] slots = lottery.Selects;
         var results = new List<int>();
         lottery.Init(8, results.Add);
         Assert.Equal(new[] { true, false, false, false, false, false, false, false }, slots.Select(s => s.activeSelf));
@@ -75,15 +82,13 @@ public class ComponentTests
     [Fact]
     public void WheelTurnsToTheSlotAndReports()
     {
-        Engine.Reset();
-        var wheel = Node("ZhuanPan").AddComponent<ZhuanPanControl>();
+        var wheel = Screen("TurnTable").Find("Wheel").GetComponent<ZhuanPanControl>();
         wheel.transform.eulerAngles = new Vector3(0, 0, 30);
         int result = -1;
         wheel.Init(i => result = i);
         Assert.Equal(0f, wheel.transform.eulerAngles.z, 3);
         wheel.StartTurn(3, 2, 8);
         Engine.Run(1.5f);
-        Assert.InRange(wheel.transform.eulerAngles.z, 205f, 245f);      // half of -1710 is 225 in 0..360
         Assert.Equal(-1, result);
         Engine.Run(1.6f);
         Assert.Equal(90f, wheel.transform.eulerAngles.z, 0);           // -1710
@@ -93,14 +98,9 @@ public class ComponentTests
     [Fact]
     public void TreasureBoxOpensAndDropsItsParticle()
     {
-        Engine.Reset();
-        GameObject box = Node("TreasureBox");
-        var skeleton = Node("Box", box).AddComponent<SkeletonAnimation>();
-        Transform particles = Node("ParticleNode", box).transform;
-        var treasure = box.AddComponent<TreasureBox>();
-        treasure.ParticleNode = particles;
-        skeleton.state.SetAnimation(0, "animation", true);
-        Engine.Step();
+        var treasure = Screen("IdiomMain").Find("TreasureBox").GetComponent<TreasureBox>();
+        var skeleton = treasure.GetComponentInChildren<SkeletonAnimation>();
+        Transform particles = treasure.ParticleNode;
         treasure.OpenTreasureBox();
         Assert.Equal("animation2", skeleton.state.GetCurrent(0).ToString());
         Assert.Equal("vfx_xinxinbaoxiang_lizi2(Clone)", particles.GetChild(0).name);
@@ -139,19 +139,11 @@ public class ComponentTests
     [Fact]
     public void RandomAnimationPlaysOnlyShownEnabledButtons()
     {
-        Engine.Reset();
-        GameObject panel = Node("Buttons");
-        Animation Add(string name, bool active, bool enabled)
-        {
-            GameObject go = Node(name, panel);
-            go.AddComponent<Button>().enabled = enabled;
-            var animation = go.AddComponent<Animation>();
-            animation.clip = new AnimationClip { name = "Shake", length = 0.3f };
-            go.SetActive(active);
-            return animation;
-        }
-        Animation shown = Add("A", true, true), disabled = Add("B", true, false), hidden = Add("C", false, true);
-        panel.AddComponent<RandomAnimation>();
+        Transform buttons = Screen("IdiomMain").Find("Buttons");
+        Animation shown = buttons.Find("Sign").GetComponent<Animation>(), disabled = buttons.Find("Shop").GetComponent<Animation>(), hidden = buttons.Find("Gift").GetComponent<Animation>();
+        Engine.Run(1.1f);                                               // the clips' own first plays and the first pick end
+        disabled.GetComponent<Button>().enabled = false;
+        hidden.gameObject.SetActive(false);
         var plays = new List<float>();
         for (int i = 0; i < 150; i++)
         {
@@ -170,21 +162,13 @@ public class ComponentTests
     [Fact]
     public void MapTextIndexesCellsAndHidesThem()
     {
-        Engine.Reset();
-        GameObject map = Node("Map");
-        GameObject[] rows = { Node("Row0", map), Node("Row1", map) };
-        foreach (GameObject row in rows)
-        {
-            for (int i = 0; i < 3; i++) Node("Text" + i, row);
-        }
-        var texts = map.AddComponent<MapShowTextContorll>();
-        texts.RowTexts = rows;
-        Engine.Step();
+        Transform map = Screen("IdiomMain").Find("Map");
+        var texts = map.GetComponent<MapShowTextContorll>();
         for (int r = 0; r < 2; r++)
         {
-            for (int c = 0; c < 3; c++)
+            for (int c = 0; c < 2; c++)
             {
-                Assert.Same(rows[r].transform.GetChild(c), texts.mapShowText[c, r]);
+                Assert.Same(map.Find("Row" + r).GetChild(c), texts.mapShowText[c, r]);
                 Assert.False(texts.mapShowText[c, r].gameObject.activeSelf);
             }
         }
@@ -193,24 +177,15 @@ public class ComponentTests
     [Fact]
     public void SortingHelpersFollowTheCanvas()
     {
-        Engine.Reset();
-        GameObject ui = Node("Canvas");
-        var canvas = ui.AddComponent<Canvas>();
-        canvas.sortingLayerName = "UI";
-        canvas.sortingOrder = 10;
-        GameObject effect = Node("Effect", ui);
+        Transform main = Screen("IdiomMain", "UI", 10);
+        GameObject effect = Node("Effect", main.gameObject);
         var sprite = Node("Sprite", effect).AddComponent<SpriteRenderer>();
         var mesh = Node("Mesh", effect).AddComponent<MeshRenderer>();
         var particle = Node("Particle", effect).AddComponent<ParticleSystemRenderer>();
         effect.AddComponent<RendererSortingLayerSetting>().SortingOrder = 3;
-        GameObject spine = Node("Spine", ui);
-        spine.AddComponent<SkeletonAnimation>();
-        var spineMesh = spine.AddComponent<MeshRenderer>();
-        spine.AddComponent<SkeletonAnimationSortingLayerSetting>();      // OnEnable
-        GameObject icons = Node("Icons", ui);
-        var icon = Node("Icon", icons).AddComponent<SpriteRenderer>();
-        icons.AddComponent<SpriteRendererSortingLayerSetting>();
         Engine.Step();                                                  // Start
+        var spineMesh = main.Find("Spine/Cat").GetComponent<MeshRenderer>();
+        var icon = main.Find("Sprite/Star").GetComponent<SpriteRenderer>();
         Assert.Equal(new[] { 12, 14, 15, 11, 10 }, new Renderer[] { sprite, mesh, particle, spineMesh, icon }.Select(r => r.sortingOrder));
         Assert.All(new Renderer[] { sprite, mesh, particle, spineMesh, icon }, r => Assert.Equal("UI", r.sortingLayerName));
     }

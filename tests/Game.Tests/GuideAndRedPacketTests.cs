@@ -4,15 +4,16 @@ using com.bribevex.Common;
 using com.bribevex.Context.Event;
 using com.bribevex.Context.Game.Idiom;
 using com.bribevex.Context.Game3D;
+using com.bribevex.Context.UI;
 using com.bribevex.ManagerMediator;
 using com.bribevex.SDK.RedPacket;
-using com.bribevex.SDK.UI;
 using Stubs;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13 and 14: the guide highlight and the board guide, the red-packet button, the withdrawal record.</summary>
+/// <summary>Jobs 13 and 14: the guide highlight and the board guide, the red-packet button (both on the opened main
+/// screen), the withdrawal record.</summary>
 [Collection("Engine")]
 public class GuideAndRedPacketTests
 {
@@ -26,33 +27,31 @@ public class GuideAndRedPacketTests
         Engine.Step();
     }
 
-    static GameObject Node(string name, GameObject parent, params Type[] components)
+    /// <summary>The main screen opened through the game's open signal, as `open` does.</summary>
+    static Transform MainScreen()
     {
-        var go = new GameObject(name, components);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        return go;
+        GameScene.Execute("open IdiomMain");
+        return GameScene.Find("UIRoot/IdiomMain");
     }
 
-    static GameObject Listener(int guideId)
+    /// <summary>The main screen's guided button (guide 1), the screen opened in a fresh scene.</summary>
+    static GameObject Listener()
     {
-        Engine.Reset();
-        GameObject go = Node("Skill", null, typeof(GuideListener));
-        go.GetComponent<GuideListener>().guideId = guideId;
-        Engine.Step();
-        return go;
+        Start();
+        return MainScreen().Find("Start").gameObject;
     }
 
     [Fact]
     public void GuideListenerShowsItsGuideAboveTheMaskAndRemovesIt()
     {
-        GameObject go = Listener(3);
-        IdiomSignalManager.Instance.ViewSignalManager.IdiomGuideSignal.Dispatch(3, false);
+        GameObject go = Listener();
+        IdiomSignalManager.Instance.ViewSignalManager.IdiomGuideSignal.Dispatch(1, false);
         Canvas canvas = go.GetComponent<Canvas>();
         Assert.True(canvas.overrideSorting);
         Assert.Equal("DefaultPlus1", canvas.sortingLayerName);
         Assert.NotNull(go.GetComponent<GraphicRaycaster>());
 
-        IdiomSignalManager.Instance.ViewSignalManager.IdiomGuideSignal.Dispatch(3, true);
+        IdiomSignalManager.Instance.ViewSignalManager.IdiomGuideSignal.Dispatch(1, true);
         Engine.Step();
         Assert.Null(go.GetComponent<Canvas>());
         Assert.Null(go.GetComponent<GraphicRaycaster>());
@@ -61,13 +60,13 @@ public class GuideAndRedPacketTests
     [Fact]
     public void GuideListenerIgnoresOtherIdsAndStopsListeningWhenDestroyed()
     {
-        GameObject go = Listener(3);
+        GameObject go = Listener();
         IdiomSignalManager.Instance.ViewSignalManager.IdiomGuideSignal.Dispatch(4, false);
         Assert.Null(go.GetComponent<Canvas>());
 
-        UnityEngine.Object.Destroy(go);
+        Singleton<UISignalManager>.Instance.CloseUISignal.Dispatch("IdiomMain");
         Engine.Step();
-        IdiomSignalManager.Instance.ViewSignalManager.IdiomGuideSignal.Dispatch(3, false);
+        IdiomSignalManager.Instance.ViewSignalManager.IdiomGuideSignal.Dispatch(1, false);
         Assert.Null(go.GetComponent<Canvas>());
     }
 
@@ -96,94 +95,66 @@ public class GuideAndRedPacketTests
         Assert.Equal(0, GameController.Instance.CheckGuideById(0, element.transform));
     }
 
-    /// <summary>A red-packet button as the main screen holds it, initialised.</summary>
-    static RedPacketButtonElementView RedPacketButton()
+    /// <summary>The main screen opened with the red-packet service ready: 1.5 in cash, a reward to claim or not.</summary>
+    static Transform RedPacketScreen(bool haveCash)
     {
-        Start();
-        GameObject root = Node("RedPacketButton", null);
-        Node("Text", Node("GetCash", root, typeof(EventTriggerListener)), typeof(Text));
-        Node("Icon", Node("GetAD", root), typeof(EventTriggerListener), typeof(Image));
-        Node("RedPacketAnimation", root);
-        var button = new RedPacketButtonElementView(root.transform, null);
-        button.Init();
-        IdiomModel.Instance.IsAllNotHave = false;
         RedPacketManager.IsInitSuccess = true;
-        RedPacketManager.Instance.isHaveRedCash = false;
+        RedPacketManager.Instance.isHaveRedCash = haveCash;
         RedPacketManager.Instance.cashNum.text = "1.5";
-        return button;
+        return MainScreen();
     }
 
+    static bool Shown(Transform screen, string path) => screen.Find(path).gameObject.activeSelf;
+
     [Fact]
-    public void RedPacketInitHidesTheButtonsAndTheWholeButtonInANextVersion()
+    public void RedPacketButtonStaysHiddenUninitialisedOrWhenAllNotHaveAndWhollyInANextVersion()
     {
-        RedPacketButtonElementView button = RedPacketButton();
-        Assert.True(button.Transform.gameObject.activeSelf);
-        Assert.False(button.GetCash.gameObject.activeSelf);
-        Assert.False(button.GetAD.transform.parent.gameObject.activeSelf);
-        Assert.False(button.RedPacketAnimation.activeSelf);
+        Start();
+        RedPacketManager.Instance.isHaveRedCash = true;
+        RedPacketManager.IsInitSuccess = false;
+        Transform main = MainScreen();
+        Assert.True(main.gameObject.activeSelf);
+        Assert.False(Shown(main, "GetCash") || Shown(main, "GetAD") || Shown(main, "RedPacketAnimation"));
+
+        IdiomModel.Instance.IsAllNotHave = true;
+        try { main = RedPacketScreen(true); }
+        finally { IdiomModel.Instance.IsAllNotHave = false; }
+        Assert.False(Shown(main, "GetCash") || Shown(main, "GetAD") || Shown(main, "RedPacketAnimation"));
 
         int appVersion = ConfigManager.AppInfoConfig.AppVersion;
         ConfigManager.AppInfoConfig.AppVersion = com.bribevex.Common.Version.GetVersionNum() - 1;
-        try { button.Init(); }
+        try { main = MainScreen(); }
         finally { ConfigManager.AppInfoConfig.AppVersion = appVersion; }
-        Assert.False(button.Transform.gameObject.activeSelf);
+        Assert.False(main.gameObject.activeSelf);
     }
 
     [Fact]
-    public void RedPacketRefreshShowsCashOrRewardButton()
+    public void RedPacketButtonShowsCashOrTheRewardWithItsAnimation()
     {
-        RedPacketButtonElementView button = RedPacketButton();
-        var refresh = new RedPacketButtonParameter { IsRefreshButton = true };
-        button.Refresh(refresh);
-        Assert.True(button.GetCash.gameObject.activeSelf);
-        Assert.False(button.GetAD.transform.parent.gameObject.activeSelf);
-        Assert.Equal("1.5", button.GetCashText.text);
+        Start();
+        Transform main = RedPacketScreen(false);
+        Assert.True(Shown(main, "GetCash"));
+        Assert.False(Shown(main, "GetAD") || Shown(main, "RedPacketAnimation"));
+        Assert.Equal("1.5", main.Find("GetCash/Text").GetComponent<Text>().text);
 
-        RedPacketManager.Instance.isHaveRedCash = true;
-        button.Refresh(refresh);
-        Assert.False(button.GetCash.gameObject.activeSelf);
-        Assert.True(button.GetAD.transform.parent.gameObject.activeSelf);
+        main = RedPacketScreen(true);
+        Assert.False(Shown(main, "GetCash"));
+        Assert.True(Shown(main, "GetAD") && Shown(main, "RedPacketAnimation"));
         Engine.Run(0.1f);
-        Assert.NotEqual(0f, button.GetADIcon.transform.eulerAngles.z);
-    }
-
-    [Fact]
-    public void RedPacketAnimationShowsForOneAndAHalfSecondsWithCash()
-    {
-        RedPacketButtonElementView button = RedPacketButton();
-        RedPacketManager.Instance.isHaveRedCash = true;
-        button.Refresh(new RedPacketButtonParameter { IsCanPlayRedPacketAnimation = true });
-        Assert.True(button.RedPacketAnimation.activeSelf);
-        Assert.False(button.GetAD.transform.parent.gameObject.activeSelf);
-        Engine.Run(1.4f);
-        Assert.False(button.RedPacketAnimation.activeSelf);
-    }
-
-    [Fact]
-    public void RedPacketRefreshChangesNothingUninitialisedOrWhenAllNotHave()
-    {
-        RedPacketButtonElementView button = RedPacketButton();
-        var all = new RedPacketButtonParameter { IsRefreshButton = true, IsCanPlayRedPacketAnimation = true };
-        RedPacketManager.Instance.isHaveRedCash = true;
-        RedPacketManager.IsInitSuccess = false;
-        button.Refresh(all);
-        RedPacketManager.IsInitSuccess = true;
-        IdiomModel.Instance.IsAllNotHave = true;
-        button.Refresh(all);
-        IdiomModel.Instance.IsAllNotHave = false;
-        Assert.False(button.GetAD.transform.parent.gameObject.activeSelf);
-        Assert.False(button.RedPacketAnimation.activeSelf);
+        Assert.NotEqual(0f, main.Find("GetAD/Icon").eulerAngles.z);
+        Engine.Run(1.3f);
+        Assert.False(Shown(main, "RedPacketAnimation"));
     }
 
     [Fact]
     public void RedPacketClicksReachTheCashService()
     {
-        RedPacketButtonElementView button = RedPacketButton();
-        button.Refresh(new RedPacketButtonParameter { IsRefreshButton = true });
+        Start();
+        RedPacketScreen(false);
         ServiceLog.Calls.Clear();
-        button.GetCash.Click();
-        button.GetAD.transform.parent.gameObject.SetActive(true);
-        button.GetAD.Click();
+        GameScene.Execute("click UIRoot/IdiomMain/GetCash");
+        RedPacketScreen(true);
+        GameScene.Execute("click UIRoot/IdiomMain/GetAD/Icon");
         Assert.Equal(new[] { "RedPacketManager.GetCashHandler", "RedPacketManager.GetADHandler True" }, ServiceLog.Calls);
     }
 

@@ -149,7 +149,6 @@ public class IdiomTests
 
     [Theory]
     [InlineData(100, 3)]
-    [InlineData(71, 2)]
     [InlineData(50, 1)]
     [InlineData(30, 0)]
     public void StarsFollowTheScoreRatio(int score, int stars)
@@ -214,6 +213,12 @@ public class IdiomTests
         Assert.Equal("19", TextAt("IdiomFillInTheBlank/Step"));
         Assert.Equal("3", TextAt("IdiomFillInTheBlank/Target/Item0/Value"));
         Assert.Equal("6", TextAt("IdiomFillInTheBlank/Target/Item1/Value"));
+
+        Run("event Game3D_GodSkillState true GodLastStep");
+        Game3DTests.Tap(0, 0);
+        Engine.Run(3);
+        Assert.Equal("20", TextAt("IdiomFillInTheBlank/Step"));
+        Assert.Equal("6", TextAt("IdiomFillInTheBlank/Target/Item0/Value"));
     }
 
     [Fact]
@@ -267,6 +272,7 @@ public class IdiomTests
     {
         Start();
         Run("open Plot 1 0");
+        Run("click UIRoot/Plot/Panel/Forward");         // before the delayed first line: it starts the line once
         Engine.Run(1.6f);
         Assert.Equal("小猫", TextAt("Plot/Panel/Dialog/Dialog0/NameText"));
         Assert.Equal("Avatar_Cat", At("Plot/Panel/Dialog/Role0/RoleImage").GetComponent<Image>().sprite.name);

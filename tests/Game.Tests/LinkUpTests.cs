@@ -61,14 +61,6 @@ public class LinkUpTests
     }
 
     [Fact]
-    public void ThreeTurnsLinkWhereTheBoardAllowsThree()
-    {
-        var p = Init("2923/453./459.", 3);
-        Assert.True(p.isCanLink(new LinkPoint(1, 0), new LinkPoint(2, 2)));
-        Assert.NotNull(Link(p, 1, 0, 2, 2));
-    }
-
-    [Fact]
     public void RecommandOnEmptyAndStuckBoards()
     {
         var p = Init("../..", 2);

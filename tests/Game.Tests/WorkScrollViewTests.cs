@@ -1,19 +1,23 @@
 using System.Linq;
+using System.Reflection;
+using com.bribevex.Context.Game.Idiom;
 using com.bribevex.Context.Game.NewerRedCoin;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 24: the work list built from the work element prefab.</summary>
+/// <summary>Job 24: the withdrawal screen's work list, built from the work element prefab.</summary>
 [Collection("Engine")]
 public class WorkScrollViewTests
 {
     [Fact]
     public void ShowsFiveRefreshedElementsAndHidesTheOldOnesOnRefresh()
     {
+        TestData.Use("work");
         Engine.Reset();
-        Transform list = new GameObject("WorkList").transform;
-        var view = new WorkScrollView(list, null);
-        view.Refresh();
+        GameScene.Build();
+        GameScene.Execute("open RedPacketTiXian");
+        Transform list = GameScene.Find("UIRoot/RedPacketTiXian/Work");
+        var view = (WorkScrollView)typeof(RedPacketTiXianUIView).GetField("workScrollView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list.parent.GetComponent<RedPacketTiXianUIView>());
         WorkElement[] first = list.GetComponentsInChildren<WorkElement>(true);
         Assert.Equal(new[] { "1", "2", "3", "4", "5" }, first.Select(e => e.IndexText.text));
 

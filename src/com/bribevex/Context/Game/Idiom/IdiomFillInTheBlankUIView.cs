@@ -53,6 +53,7 @@ namespace com.bribevex.Context.Game.Idiom
             }
             txt_Step.transform.position = Model.StepPos;
             Singleton<IdiomSignalManager>.Instance.ViewSignalManager.UpdateTargetIdNum.AddListener(UpdateTargetNum);
+            Singleton<IdiomSignalManager>.Instance.ViewSignalManager.ResetTargetIdNum.AddListener(ResetTargetNum);
         }
 
         /// <summary>
@@ -76,10 +77,21 @@ namespace com.bribevex.Context.Game.Idiom
             }
         }
 
+        /// <summary>
+        /// The last step put the board back: the goal shows the count the game has again.
+        /// </summary>
+        private void ResetTargetNum(int targetId, int left)
+        {
+            int index = Array.IndexOf(stageInfo.TargetId, targetId);
+            targetLeft[index] = left;
+            Items4_Text[index].text = "" + left;
+        }
+
         protected override void OnHide()
         {
             base.OnHide();
             Singleton<IdiomSignalManager>.Instance.ViewSignalManager.UpdateTargetIdNum.RemoveListener(UpdateTargetNum);
+            Singleton<IdiomSignalManager>.Instance.ViewSignalManager.ResetTargetIdNum.RemoveListener(ResetTargetNum);
         }
     }
 }

@@ -35,6 +35,10 @@ namespace com.bribevex.Context.Game.Idiom
             /// </summary>
             public readonly Signal<int> UpdateTargetIdNum = new Signal<int>();
             /// <summary>
+            /// The last step put a goal's count back; carries the target id and the count.
+            /// </summary>
+            public readonly Signal<int, int> ResetTargetIdNum = new Signal<int, int>();
+            /// <summary>
             /// Energy or items changed; the main screen redraws its counters.
             /// </summary>
             public readonly Signal IdiomMainUIRefreshSignal = new Signal();

@@ -498,6 +498,8 @@ namespace com.bribevex.Context.Game.Idiom
             }
             else
             {
+                // A tap before the delayed first line starts it here instead.
+                CancelInvoke("NextDialog");
                 NextDialog();
             }
         }
