@@ -178,14 +178,6 @@ public class SkillCollider : MonoBehaviour {
 			obj.transform.position = transform.position;
 			Destroy(obj,1f);
 
-			// Each non-null element starts its own run of DelayElementTrigger, which hurts every
-			// brick again on every run. The awaited call below runs it once more.
-			for (int i = 0; i < elements.Count; i++) {
-				if (elements[i] != null) {
-					StartCoroutine(DelayElementTrigger());
-				}
-			}
-
 			if (skill == SkillEffect.Sphere) {
 				// 普通Sphere，没有触发元素的消除的。全部单个Element消除
 				SingletonMonoBehaviour<GameController>.Instance.StartCoroutine(

@@ -40,7 +40,7 @@ public class ZhuanPanControl : MonoBehaviour
         // index 2 and 8 slots gives -360*5 + 90 = -1710 degrees.
         var angle = -360 * (randomTime + 2) + index * _everyAngle;
         AudioManager.PlayAudio(AudioId.Truntable, false);
-        transform.DORotate(new Vector3(0, 0, angle), randomTime).SetEase(Ease.InOutCubic).OnComplete(() =>
+        transform.DORotate(new Vector3(0, 0, angle), randomTime, RotateMode.FastBeyond360).SetEase(Ease.InOutCubic).OnComplete(() =>
         {
             _endAction?.Invoke(_index);
         });

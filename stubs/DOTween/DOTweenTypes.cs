@@ -13,6 +13,12 @@ namespace DG.Tweening
         InOutCubic
     }
 
+    public enum RotateMode
+    {
+        Fast,
+        FastBeyond360
+    }
+
     public enum LoopType
     {
         Yoyo

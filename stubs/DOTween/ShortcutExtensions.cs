@@ -61,13 +61,28 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
+        /// <summary>
+        /// Fast turns each axis the shortest way to the end angle; FastBeyond360 turns the whole
+        /// difference, full turns included.
+        /// </summary>
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             return new Tweener(target, duration, () =>
             {
                 Vector3 from = target.eulerAngles;
-                return f => target.eulerAngles = from + (endValue - from) * f;
+                Vector3 turn = endValue - from;
+                if (mode == RotateMode.Fast)
+                {
+                    turn = new Vector3(Shortest(turn.x), Shortest(turn.y), Shortest(turn.z));
+                }
+                return f => target.eulerAngles = from + turn * f;
             });
+        }
+
+        private static float Shortest(float angle)
+        {
+            angle %= 360;
+            return angle > 180 ? angle - 360 : angle <= -180 ? angle + 360 : angle;
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration) => target.DOScale(new Vector3(endValue, endValue, endValue), duration);

@@ -88,7 +88,14 @@ public class ComponentTests
         wheel.Init(i => result = i);
         Assert.Equal(0f, wheel.transform.eulerAngles.z, 3);
         wheel.StartTurn(3, 2, 8);
-        Engine.Run(1.5f);
+        float turned = 0, last = 0;
+        for (int frame = 0; frame < 45; frame++)                         // 1.5 s, summing each frame's turn
+        {
+            Engine.Step();
+            turned += ((wheel.transform.eulerAngles.z - last) % 360 + 540) % 360 - 180;
+            last = wheel.transform.eulerAngles.z;
+        }
+        Assert.True(turned < -720, "turned " + turned);                // the full turns are taken
         Assert.Equal(-1, result);
         Engine.Run(1.6f);
         Assert.Equal(90f, wheel.transform.eulerAngles.z, 0);           // -1710

@@ -201,6 +201,13 @@ public class SkillTests
         Assert.All(blue, e => Assert.DoesNotContain(e, Board.elements.Values));
         Assert.True(Settled());
 
+        Play(3);
+        Element shielded = At(0, 0);                             // a red brick under a bubble
+        Controller.SkillTrigger((int)SkillEffect.Sphere, Vector3.zero, ElementColor.Red);
+        Engine.Run(5f);
+        Assert.Same(shielded, At(0, 0));                         // struck once: the bubble takes it
+        Assert.False(Board._bubbles.ContainsKey(shielded.Id));
+
         Play(4);
         var collider = new GameObject("Skill").AddComponent<SkillCollider>();
         collider.skill = SkillEffect.Sphere;
