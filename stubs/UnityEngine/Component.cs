@@ -56,12 +56,20 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             var m = Engine.FindMethod(GetType(), methodName, 0);
-            if (m != null) return Coroutines.Start(this, (IEnumerator)m.Invoke(this, null));
-            Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-            return null;
+            if (m == null)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            Coroutine c = Coroutines.Start(this, (IEnumerator)m.Invoke(this, null));
+            if (c != null) c.name = methodName;
+            return c;
         }
 
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(c => c.owner == this && c.root == routine); }
+
+        /// <summary>Stops the coroutines this behaviour started by that method name.</summary>
+        public void StopCoroutine(string methodName) { Coroutines.Stop(c => c.owner == this && c.name == methodName); }
 
         /// <summary>Calls the named method after time seconds of loop time.</summary>
         public void Invoke(string methodName, float time)

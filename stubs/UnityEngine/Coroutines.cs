@@ -43,6 +43,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator root;
+        internal string name;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal object wait;

@@ -19,7 +19,7 @@ public class ComponentTests
         return go;
     }
 
-    static string Log(Action action)
+    internal static string Log(Action action)
     {
         TextWriter old = Console.Out;
         var log = new StringWriter();

@@ -277,9 +277,12 @@ public class IdiomTests
         Assert.Equal("小猫", TextAt("Plot/Panel/Dialog/Dialog0/NameText"));
         Assert.Equal("Avatar_Cat", At("Plot/Panel/Dialog/Role0/RoleImage").GetComponent<Image>().sprite.name);
         Assert.False(Shown("Plot/Panel/Dialog/Dialog1"));
+        Run("click UIRoot/Plot/Panel/Forward");         // within half a second of the line's end: Forward is hidden
 
         Engine.Run(1);
         Run("click UIRoot/Plot/Panel/Forward");
+        Engine.Run(0.3f);
+        Assert.DoesNotContain("头像进入对话", ComponentTests.Log(() => Run("click UIRoot/Plot/Panel/Forward")));  // finishes the entry, plays it not again
         Engine.Run(3);
         Assert.False(Shown("Plot/Panel/Dialog/Dialog0"));
         Assert.True(Shown("Plot/Panel/Dialog/Dialog1"));

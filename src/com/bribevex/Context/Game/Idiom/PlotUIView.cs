@@ -168,11 +168,10 @@ namespace com.bribevex.Context.Game.Idiom
 
                 NextGo[currentPlot.Side].SetActiveSilent(false);
 
-                // Reads plotList[plotCount] when the entry animation ends, not when DoDialog
-                // started. plotCount does not change while a line is busy.
+                // Plays the text of the line whose entry just ended.
                 completeDelegate complete = delegate (int side)
                 {
-                    TrendsText[side].Play(plotList[plotCount], delegate
+                    TrendsText[side].Play(plot, delegate
                     {
                         DialogEnd();
                     });
@@ -479,9 +478,8 @@ namespace com.bribevex.Context.Game.Idiom
         {
             if (plotBusy)
             {
-                // Restarts DoDialog while busy. plotCount has not moved yet, so this runs the
-                // current line's entry again before the tweens are forced to finish.
-                StartCoroutine("DoDialog");
+                // Stops DoDialog while busy, so the current line's entry is finished, not run again.
+                StopCoroutine("DoDialog");
 
                 // Completes every running DOTween tween, with callbacks, including tweens from
                 // other views.
