@@ -49,7 +49,7 @@ public static class LinkUpUtil
         }
         //消除路径超过退化路径的里边，长度小的小
         if(path1.lowDegree<path1.degree&&path2.lowDegree<path2.degree){
-            return path2.lowDegree-path1.lowDegree;
+            return path1.lowDegree-path2.lowDegree;
         }
 
         return path1.lowDegree-path2.lowDegree;

@@ -90,7 +90,7 @@ public class LinkUpTests
         Assert.Equal(2, LinkUpUtil.compareLinkPath(P(true, 3, 0), P(true, 5, 0)));   // longer first
         Assert.Equal(-1, LinkUpUtil.compareLinkPath(P(false, 1, 2), P(false, 3, 2)));
         Assert.Equal(1, LinkUpUtil.compareLinkPath(P(false, 3, 2), P(false, 1, 2)));
-        Assert.Equal(1, LinkUpUtil.compareLinkPath(P(false, 1, 3), P(false, 2, 3)));  // both below degree
+        Assert.Equal(-1, LinkUpUtil.compareLinkPath(P(false, 1, 3), P(false, 2, 3))); // both below degree: shorter first
         Assert.Equal(-1, LinkUpUtil.compareLinkPath(P(false, 3, 2), P(false, 4, 2))); // otherwise
     }
 
