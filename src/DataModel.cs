@@ -9,7 +9,7 @@ public class DataModel
     /// <summary>
     /// Built once, when the class is first used, under Unity's persistent data folder.
     /// </summary>
-    public static readonly string dataPath = Application.persistentDataPath + "\\" + "data.bin";
+    public static readonly string dataPath = Path.Combine(Application.persistentDataPath, "data.bin");
 
     public static void SaveData()
     {

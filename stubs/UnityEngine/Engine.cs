@@ -266,8 +266,10 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
 
-        /// <summary>The mouse as touch index, also with no touch down (so code asking for touch 0 on a click goes on).</summary>
-        public static Touch GetTouch(int index) => new Touch { fingerId = index };
+        /// <summary>The host presses the mouse, so no touch is ever down.</summary>
+        public static int touchCount => 0;
+
+        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
     }
 
     /// <summary>A portrait phone screen of 1080x1920 pixels.</summary>

@@ -46,9 +46,10 @@ namespace UnityEngine
     }
 
     /// <summary>Download of a file:// or loopback http URL; other hosts fail with an error, as offline.</summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly Task<byte[]> task;
+        readonly HttpClient client;
 
         public WWW(string url)
         {
@@ -56,7 +57,7 @@ namespace UnityEngine
             {
                 var uri = new Uri(url);
                 if (uri.IsFile) task = Task.FromResult(File.ReadAllBytes(uri.LocalPath));
-                else if (uri.IsLoopback) task = new HttpClient().GetByteArrayAsync(uri);
+                else if (uri.IsLoopback) task = (client = new HttpClient()).GetByteArrayAsync(uri);
                 else task = Task.FromException<byte[]>(new IOException("Cannot resolve destination host"));
             }
             catch (Exception e) { task = Task.FromException<byte[]>(e); }
@@ -64,5 +65,8 @@ namespace UnityEngine
 
         public override bool keepWaiting => !task.IsCompleted;
         public string error => task.IsFaulted ? task.Exception.GetBaseException().Message : null;
+
+        /// <summary>Releases the download's HTTP client.</summary>
+        public void Dispose() => client?.Dispose();
     }
 }

@@ -34,6 +34,8 @@ namespace UnityEngine.EventSystems
         }
 
         public bool IsPointerOverGameObject(int pointerId) => false;
+
+        public bool IsPointerOverGameObject() => false;
     }
 }
 

@@ -120,7 +120,6 @@ namespace com.bribevex.Context.Game3D
                         Shape
                     });
 
-                    ManagerMediator.AudioManager.PlayAudio(AudioId.Combine);
                     // The group is eliminated inside the callback, after the special piece exists.
                     // Eliminating earlier would remove the bricks before the merge animation ends.
                     Group.Eliminate();

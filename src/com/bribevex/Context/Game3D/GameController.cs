@@ -279,7 +279,7 @@ namespace com.bribevex.Context.Game3D
         #region 成员方法
         private bool ClickOnUI()
         {
-            return  EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
+            return  Input.touchCount > 0 ? EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) : EventSystem.current.IsPointerOverGameObject();
 
         }
         private void ScreenReslution()

@@ -232,6 +232,7 @@ namespace com.bribevex.Context.Game.Login
             {
                 IsGuangBoShow = false;
             }
+            www.Dispose();
         }
 
 
