@@ -30,9 +30,9 @@ public class ZhuanPanControl : MonoBehaviour
 
     public void StartTurn(int randomTime, int index, int count)
     {
+        if (Spinning) return;
         _index = index;
         _count = count;
-        if (Spinning) return;
         // For example, 8 slots gives 45 degrees per slot.
         _everyAngle = 360f / count;
 
@@ -40,8 +40,10 @@ public class ZhuanPanControl : MonoBehaviour
         // index 2 and 8 slots gives -360*5 + 90 = -1710 degrees.
         var angle = -360 * (randomTime + 2) + index * _everyAngle;
         AudioManager.PlayAudio(AudioId.Truntable, false);
+        Spinning = true;
         transform.DORotate(new Vector3(0, 0, angle), randomTime, RotateMode.FastBeyond360).SetEase(Ease.InOutCubic).OnComplete(() =>
         {
+            Spinning = false;
             _endAction?.Invoke(_index);
         });
     }

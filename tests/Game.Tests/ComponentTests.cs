@@ -84,8 +84,8 @@ public class ComponentTests
     {
         var wheel = Screen("TurnTable").Find("Wheel").GetComponent<ZhuanPanControl>();
         wheel.transform.eulerAngles = new Vector3(0, 0, 30);
-        int result = -1;
-        wheel.Init(i => result = i);
+        var results = new List<int>();
+        wheel.Init(results.Add);
         Assert.Equal(0f, wheel.transform.eulerAngles.z, 3);
         wheel.StartTurn(3, 2, 8);
         float turned = 0, last = 0;
@@ -96,10 +96,11 @@ public class ComponentTests
             last = wheel.transform.eulerAngles.z;
         }
         Assert.True(turned < -720, "turned " + turned);                // the full turns are taken
-        Assert.Equal(-1, result);
+        wheel.StartTurn(3, 5, 8);                                       // ignored while spinning
+        Assert.Empty(results);
         Engine.Run(1.6f);
         Assert.Equal(90f, wheel.transform.eulerAngles.z, 0);           // -1710
-        Assert.Equal(2, result);
+        Assert.Equal(new[] { 2 }, results);
     }
 
     [Fact]
