@@ -56,14 +56,9 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             var m = Engine.FindMethod(GetType(), methodName, 0);
-            if (m == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            Coroutine c = Coroutines.Start(this, (IEnumerator)m.Invoke(this, null));
-            if (c != null) c.name = methodName;
-            return c;
+            if (m != null) return Coroutines.Start(this, (IEnumerator)m.Invoke(this, null), methodName);
+            Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+            return null;
         }
 
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(c => c.owner == this && c.root == routine); }

@@ -58,14 +58,14 @@ namespace UnityEngine
     {
         internal static readonly List<Coroutine> running = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string name = null)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, root = routine };
+            var c = new Coroutine { owner = owner, root = routine, name = name };
             c.stack.Push(routine);
             running.Add(c);
             Advance(c);
