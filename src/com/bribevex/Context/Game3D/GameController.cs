@@ -33,9 +33,9 @@ namespace com.bribevex.Context.Game3D
         public float strength = 2f;
         public Vector3 up = new Vector3(0, 1, 0);
         public ElementColor tapElementColor = ElementColor.Basic; //当前点击的Element颜色
-        float LastTapTime = 0f;
+        float idleTime = 0f;
         private bool isTargetClearWait = false;
-        private bool isFirst = false;
+        private bool assetsLoaded = false;
         private bool canTap;
         #endregion
 
@@ -83,13 +83,12 @@ namespace com.bribevex.Context.Game3D
             {
                 return;
             }
-            Vector3 mouseP = Input.mousePosition;
-            // LastTapTime counts idle time. Any press resets it, and after 5 idle seconds in
+            // idleTime counts the seconds since the last press, and after 5 idle seconds in
             // Normal state a brick group is shown as a hint.
-            LastTapTime += Time.deltaTime;
+            idleTime += Time.deltaTime;
             if (Input.GetMouseButtonDown(0))
             {
-                LastTapTime = 0f;
+                idleTime = 0f;
                 if (ClickOnUI())
                 {
                     Debug.Log("点到了UI上面");
@@ -106,7 +105,6 @@ namespace com.bribevex.Context.Game3D
                     {
                         return;
                     }
-                    Ray ray = Camera.main.ScreenPointToRay(mouseP);
                     // A zero-direction 2D raycast picks the collider under the pointer on the
                     // Default layer.
                     RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("Default"));
@@ -168,8 +166,8 @@ namespace com.bribevex.Context.Game3D
                         }
                         else if (tClickElement.CanEliminate())
                         {
-                            ITapAble itapablele = tClickElement as ITapAble;
-                            if (itapablele != null)
+                            ITapAble tapAble = tClickElement as ITapAble;
+                            if (tapAble != null)
                             {
                                 // Taps on elements drawn at sorting order 3 advance the guide
                                 // step. The argument to CheckGuideStep differs by element kind.
@@ -205,7 +203,7 @@ namespace com.bribevex.Context.Game3D
 
                                 }
 
-                                itapablele.OnTap();
+                                tapAble.OnTap();
                                
                                 // canTap stays false until CanTap reports no skill colliders, no
                                 // special state and no elements in a non-normal state.
@@ -226,10 +224,10 @@ namespace com.bribevex.Context.Game3D
                     }
                 }
             }
-            if (LastTapTime >= 5f && GameData.Instance.GameState == GameStates.Normal && canTap)
+            if (idleTime >= 5f && GameData.Instance.GameState == GameStates.Normal && canTap)
             {
                 GameData.Instance.RandomBrickGroup();
-                LastTapTime = 0f;
+                idleTime = 0f;
             }
             // Polling every 10th frame keeps the GetComponentInChildren searches in CanTap off
             // most frames.
@@ -337,7 +335,7 @@ namespace com.bribevex.Context.Game3D
                 // becomes (1 % 70) + 131 = 132, and 270 becomes (70 % 70) + 131 = 131.
                 stageId = (stageId - 200) % 70 + 131;
             }
-            stageInfo = (TableTemplateStage)ManagerMediator.DataManager.GetTableData<TableTemplateStage>(stageId);
+            stageInfo = ManagerMediator.DataManager.GetTableData<TableTemplateStage>(stageId);
             if (stageInfo == null)
             {
                 throw new System.ArgumentException();
@@ -362,13 +360,13 @@ namespace com.bribevex.Context.Game3D
             isTargetClearWait = false;
         }
         /// <summary>
-        /// isFirst is set only when the last prefab in LoadAhead has loaded. Until then every clear
+        /// assetsLoaded is set only when the last prefab in LoadAhead has loaded. Until then every clear
         /// or new game goes through LoadAhead, so the shared Utils assets exist before the board is
         /// rebuilt.
         /// </summary>
         private void ClearOldData(bool Reset = false, ArrayList arrayList = null)
         {
-            if(isFirst){
+            if(assetsLoaded){
                 RealClearOldData(Reset, arrayList);
                 return;
             }
@@ -808,28 +806,28 @@ namespace com.bribevex.Context.Game3D
             // Phase two turns random uncaged bricks into missiles, one per leftover move. The
             // count is capped by the number of such bricks, so for example 12 moves with 5 bricks
             // gives 5 missiles.
-            List<Element> tempList = new List<Element>();
+            List<Element> uncagedBricks = new List<Element>();
             foreach (var item in GameData.Instance.elements.Values)
             {
                 if (item is Brick)
                 {
                     if (!((item as Brick).HaveCage()))
-                        tempList.Add(item);
+                        uncagedBricks.Add(item);
                 }
             }
-            if (count > tempList.Count)
+            if (count > uncagedBricks.Count)
             {
-                count = tempList.Count;
+                count = uncagedBricks.Count;
             }
-            List<Element> Bombs = new List<Element>();
+            List<Element> missileBricks = new List<Element>();
             for (int i = 0; i < count; i++)
             {
                 // Picked entries are removed, so no brick is chosen twice.
-                int t = Random.Range(0,tempList.Count);
-                Bombs.Add(tempList[t]);
-                tempList.RemoveAt(t);
+                int t = Random.Range(0,uncagedBricks.Count);
+                missileBricks.Add(uncagedBricks[t]);
+                uncagedBricks.RemoveAt(t);
             }
-            for (int i = 0; i < Bombs.Count; i++){
+            for (int i = 0; i < missileBricks.Count; i++){
                 // The sound plays on every second launch only.
                 if(i % 2 == 1){
                     ManagerMediator.AudioManager.PlayAudio(AudioId.LastStep, true);
@@ -847,28 +845,28 @@ namespace com.bribevex.Context.Game3D
                        // The loop counter is copied when the callback runs, and the tween
                        // completion uses that copy.
                        int index = i;
-                       g.transform.DOMove(Bombs[index].transform.position, 0.8f)
+                       g.transform.DOMove(missileBricks[index].transform.position, 0.8f)
                            .OnComplete(() =>
                            {
-                               GameData.Instance.HurtElements(new Set<Element>{ Bombs[index]}, this.gameObject);
-                               Element bomb = ElementFactory.CreateRandomMissile(Bombs[index].Id, Bombs[index].transform.position, this.root);
+                               GameData.Instance.HurtElements(new Set<Element>{ missileBricks[index]}, this.gameObject);
+                               Element missile = ElementFactory.CreateRandomMissile(missileBricks[index].Id, missileBricks[index].transform.position, this.root);
                                // The new missile gets an empty Group of its own and joins the
                                // delayed set, which is fired in phase three.
-                               bomb.Group = new Group();
-                               DelayElementAdd(bomb);
-                               bomb.transform.DOScale(Utils.BrickScale * 1.8f, 0.06f);
-                               bomb.transform.DOScale(Utils.BrickScale, 0.12f).SetDelay(0.18f);
+                               missile.Group = new Group();
+                               DelayElementAdd(missile);
+                               missile.transform.DOScale(Utils.BrickScale * 1.8f, 0.06f);
+                               missile.transform.DOScale(Utils.BrickScale, 0.12f).SetDelay(0.18f);
                                RInstancePrefabLoader.Load("Prefabs/Effects/prefab/vfx_hecheng_daodan.prefab", true, SingletonMonoBehaviour<GameController>.Instance.EffectsLayer, (bool ok1, Object go1) =>
                                {
                                    if (ok1)
                                    {
                                        GameObject g1 = (GameObject)go1;
                                        g1.transform.eulerAngles = transform.eulerAngles;
-                                       g1.transform.position = bomb.transform.position;
+                                       g1.transform.position = missile.transform.position;
                                        Destroy(g1,1f);
                                    }
                                });
-                                Debug.Log("2 "+bomb.transform.parent);
+                                Debug.Log("2 "+missile.transform.parent);
                            });
                        Destroy(g,0.85f);
                    }
@@ -879,24 +877,24 @@ namespace com.bribevex.Context.Game3D
             IdiomModel.Instance.StepLeft = 0;
             // This waits out the 0.8 s flight plus the 0.08 s stagger per launch. For 5 launches
             // that is 1.2 s.
-            yield return new WaitForSeconds(0.8f + Bombs.Count * 0.08f);
+            yield return new WaitForSeconds(0.8f + missileBricks.Count * 0.08f);
             Debug.Log("2结束流程delayTriggerElements.Count"+delayTriggerElements.Count);
             if (delayTriggerElements.Count > 0)
             {
-                Element[] elements1 = delayTriggerElements.ToArray();
-                for (int i = 0; i < elements1.Length; i++)
+                Element[] missiles = delayTriggerElements.ToArray();
+                for (int i = 0; i < missiles.Length; i++)
                 {
-                    if (elements1[i] != null)
+                    if (missiles[i] != null)
                     {
                         // Phase three fires the created missiles 0.5 s apart. The win is reported
                         // only after the board settles again.
-                        elements1[i].DelayTrigger();
+                        missiles[i].DelayTrigger();
                         yield return new WaitForSeconds(0.5f);
                     }
                 }
                 EventRouterSingle.Instance.Trigger(EventName.Game3D_ReBuild_Data);
                 delayTriggerElements.Clear();
-                elements1 = null;
+                missiles = null;
             }
 
             
@@ -933,21 +931,21 @@ namespace com.bribevex.Context.Game3D
         /// <param name="rgb">0:随机 1,2,3 123  4:无</param>
         private void ReplaceBrickWithItemHandler(ArrayList arrayList){
             // Arguments: bool flags for missile, bomb and sphere, a start position, and a color
-            // code (0 random, 1 to 3, or 4 none).
-            bool[] rocketPowerNums = (bool[])arrayList[0];
+            // code (1 to 3 picks that color, any other a random one).
+            bool[] selectedItems = (bool[])arrayList[0];
             int position = (int)arrayList[1];
             int rgb = (int)arrayList[2];
-            if(rocketPowerNums[0] == true){
+            if(selectedItems[0] == true){
                 GameData.Instance.RandomReplaceBrickTo(ElementType.MissileHorizon,position,rgb);
             }
-            if(rocketPowerNums[1] == true){
+            if(selectedItems[1] == true){
                 GameData.Instance.RandomReplaceBrickTo(ElementType.Bomb,position,rgb);
             }
-            if(rocketPowerNums[2] == true){
+            if(selectedItems[2] == true){
                 GameData.Instance.RandomReplaceBrickTo(ElementType.Sphere,position,rgb);
             }
             // Groups are rebuilt once, after all replacements, and only if any flag was set.
-            if(rocketPowerNums[0] == true || rocketPowerNums[1] == true || rocketPowerNums[2] == true){
+            if(selectedItems[0] == true || selectedItems[1] == true || selectedItems[2] == true){
                 EventRouterSingle.Instance.Trigger(EventName.Medal_UpdateMission,new ArrayList {MissionType.Use_Item_Before_Game});
                 GameData.Instance.ReGroup();
             }
@@ -959,16 +957,15 @@ namespace com.bribevex.Context.Game3D
                 if (ok)
                 {
                     Utils.Frame = go as GameObject;
-                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Materials/Element.mat", (bool ok2, Material go2) =>
+                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Materials/Element.mat", (bool ok2, Material material) =>
                     {
                         if (ok2)
                         {
-                            Material ma = go2;
                             // The shared element material is switched to Sprites/Default before it
                             // is handed to the frame and element prefabs.
-                            ma.shader = Shader.Find("Sprites/Default");
-                            Utils.EleMatl = ma;
-                            Utils.Frame.transform.GetComponent<SpriteRenderer>().material = ma;
+                            material.shader = Shader.Find("Sprites/Default");
+                            Utils.EleMatl = material;
+                            Utils.Frame.transform.GetComponent<SpriteRenderer>().material = material;
                         }
                     });
                 }
@@ -979,13 +976,12 @@ namespace com.bribevex.Context.Game3D
                 if (ok)
                 {
                     Utils.PrototypeElement = go as GameObject;
-                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Materials/Element.mat", (bool ok2, Material go2) =>
+                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Materials/Element.mat", (bool ok2, Material material) =>
                     {
                         if (ok2)
                         {
-                            Material ma = go2;
-                            ma.shader = Shader.Find("Sprites/Default");
-                            Utils.PrototypeElement.transform.GetChild(0).GetComponent<SpriteRenderer>().material = ma;
+                            material.shader = Shader.Find("Sprites/Default");
+                            Utils.PrototypeElement.transform.GetChild(0).GetComponent<SpriteRenderer>().material = material;
                         }
                     });
                 }
@@ -1106,13 +1102,12 @@ namespace com.bribevex.Context.Game3D
                 {
                     Debug.LogError("LoadOtherSpines  ");
                     Utils.RecultCat = go as GameObject;
-                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/jiesuan_Material.mat", (bool ok2, Material go2) =>
+                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/jiesuan_Material.mat", (bool ok2, Material material) =>
                     {
                         if (ok2)
                         {
-                            Material ma = go2;
-                            ma.shader = Shader.Find("Spine/Skeleton");
-                            Utils.RecultCat.transform.GetChild(0).GetComponent<MeshRenderer>().material = ma;
+                            material.shader = Shader.Find("Spine/Skeleton");
+                            Utils.RecultCat.transform.GetChild(0).GetComponent<MeshRenderer>().material = material;
                         }
                     });
                 }
@@ -1404,15 +1399,15 @@ namespace com.bribevex.Context.Game3D
                 if (ok)
                 {
                     Utils.MumaVFX = go as GameObject;
-                    // This is the last load in the chain. Setting isFirst here releases the
+                    // This is the last load in the chain. Setting assetsLoaded here releases the
                     // WaitUntil below and sends later clears straight to RealClearOldData.
-                    isFirst = true;
+                    assetsLoaded = true;
                 }
             },
             false,
             LoaderMode.Sync);
             // The board is built only after the flag is set and one more second has passed.
-            yield return new WaitUntil(()=>isFirst);
+            yield return new WaitUntil(()=>assetsLoaded);
             yield return new WaitForSeconds(1f);
             RealClearOldData(Reset, arrayList);
             yield break;
