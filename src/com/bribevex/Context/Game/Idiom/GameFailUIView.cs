@@ -130,10 +130,10 @@ namespace com.bribevex.Context.Game.Idiom
         protected override void InitAfterShow()
         {
             base.InitAfterShow();
-            GameWinInit();
+            GameFailInit();
         }
 
-        private void GameWinInit()
+        private void GameFailInit()
         {
             // Show parameter 0 picks the panel: 0 keeps BG with its target list, anything else
             // (including a missing value, -1) shows the FailBG panel and marks the view as failed.
@@ -151,13 +151,12 @@ namespace com.bribevex.Context.Game.Idiom
                 // The Spine material is loaded asynchronously and given the Spine/Skeleton shader
                 // before being put on the fail animation's first child; on a failed load the
                 // animation keeps its current material.
-                RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/cg_shibai_Material.mat", (ok, go) =>
+                RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/cg_shibai_Material.mat", (ok, material) =>
                 {
                     if (ok)
                     {
-                        var m = go;
-                        m.shader = Shader.Find("Spine/Skeleton");
-                        FailAni.GetChild(0).GetComponent<MeshRenderer>().material = m;
+                        material.shader = Shader.Find("Spine/Skeleton");
+                        FailAni.GetChild(0).GetComponent<MeshRenderer>().material = material;
                     }
                 });
             }
@@ -193,22 +192,22 @@ namespace com.bribevex.Context.Game.Idiom
             }
             txt_Level.text = "第"+Model.Level+"关";
             FailBGtxt_Level.text = "第" + Model.Level + "关";
-            int newLevel = Model.Level;
-            if (newLevel > 200)
+            int realLevel = Model.Level;
+            if (realLevel > 200)
             {
                 // Levels above 200 wrap into the stage table range 131..200, e.g. level 201 maps
                 // to (1 % 70) + 131 = 132 and level 270 maps to 131 again; StartGame repeats this
                 // formula, so the two must stay in step.
-                newLevel = (newLevel - 200) % 70 + 131;
+                realLevel = (realLevel - 200) % 70 + 131;
             }
-            Model.RealLevel = newLevel;
+            Model.RealLevel = realLevel;
             stageInfo = ManagerMediator.DataManager.GetTableData<TableTemplateStage>(Model.RealLevel);
             var length = stageInfo.TargetId.Length;
             for (int i = 0; i < length; i++)
             {
-                var rect = ManagerMediator.DataManager.GetTableData<TableTemplateTarget>(stageInfo.TargetId[i]);
+                var targetInfo = ManagerMediator.DataManager.GetTableData<TableTemplateTarget>(stageInfo.TargetId[i]);
                 Items4_Text[i].text = "" + stageInfo.TargetNum[i];
-                var sprite = rect.TextureName;
+                var sprite = targetInfo.TextureName;
                 // Keeps the icon's on-screen width fixed after SetNativeSize changes its size:
                 // with scale 1 and width 100, a native width of 50 gives a new scale of 100 / 50 =
                 // 2.
@@ -225,10 +224,10 @@ namespace com.bribevex.Context.Game.Idiom
             }
             for (int i = 0; i < ids.Length; i++)
             {
-                var rect = ManagerMediator.DataManager.GetTableData<TableTemplateItem>(ids[i]);
+                var itemInfo = ManagerMediator.DataManager.GetTableData<TableTemplateItem>(ids[i]);
                 Items3_Text[i].text = "" + Model.GetItemsNumById(ids[i]);
                 FailBGItems3_Text[i].text = "" + Model.GetItemsNumById(ids[i]);
-                var sprite = rect.SpriteId;
+                var sprite = itemInfo.SpriteId;
                 var scale = Items3_Icon[i].transform.localScale.x * Items3_Icon[i].GetComponent<RectTransform>().sizeDelta.x;
                 Items3_Icon[i].SetSprite(sprite, false);
                 Items3_Icon[i].SetNativeSize();
@@ -493,7 +492,7 @@ namespace com.bribevex.Context.Game.Idiom
             // reached EnergyInfinityTime, so an unlimited-energy window makes the start free.
             if (ManagerMediator.SystemTimeManager.ServerTime / 1000 >= Model.EnergyInfinityTime)
             {
-                Singleton<IdiomModel>.Instance.AddEnergy(-6);
+                Singleton<IdiomModel>.Instance.AddEnergy(-IdiomModel.LevelEnergy);
             }
             Singleton<IdiomSignalManager>.Instance.ViewSignalManager.IdiomMainUIRefreshSignal.Dispatch();
         }

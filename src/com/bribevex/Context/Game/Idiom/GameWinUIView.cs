@@ -95,13 +95,12 @@ namespace com.bribevex.Context.Game.Idiom
             {
                 starCount = 1;
             }
-            RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/cg_chenggong_Material.mat", (ok, go) =>
+            RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/cg_chenggong_Material.mat", (ok, material) =>
             {
                 if (ok)
                 {
-                    var m = go;
-                    m.shader = Shader.Find("Spine/Skeleton");
-                    CatAni.GetComponent<MeshRenderer>().material = m;
+                    material.shader = Shader.Find("Spine/Skeleton");
+                    CatAni.GetComponent<MeshRenderer>().material = material;
                     // The animation name carries the star count, so animations cg_chenggong0 to
                     // cg_chenggong3 must exist; the callback reads starCount when it runs.
                     CatAni.GetComponent<Spine.Unity.SkeletonAnimation>().state.SetAnimation(0, "cg_chenggong" + starCount, true);

@@ -279,7 +279,7 @@ namespace com.bribevex.Context.Game.Idiom
         }
 
         /// <summary>
-        /// Called when a level ends; nothing in this fragment reads the red-packet check period.
+        /// Called when a level ends; nothing reads the red-packet check period.
         /// </summary>
         public void RestartCheckRedPackageTime()
         {

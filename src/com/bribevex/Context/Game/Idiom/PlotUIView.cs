@@ -87,7 +87,7 @@ namespace com.bribevex.Context.Game.Idiom
         /// </summary>
         TableTemplatePlot[] recordPlot = new TableTemplatePlot[2];
 
-        float dalayTime = 0.5f;
+        float tweenTime = 0.5f;
 
         Color fontColor = new Color(0.3f, 0, 0, 1);
         
@@ -315,22 +315,22 @@ namespace com.bribevex.Context.Game.Idiom
             Sequence se = DOTween.Sequence();
 
             //头像淡入
-            se.Append(RoleImage[plot.Side].DOFade(1, dalayTime));
+            se.Append(RoleImage[plot.Side].DOFade(1, tweenTime));
             // Slides the portrait from its parked ±210 to 0 at the same time as the fade-in.
-            se.Join(RoleTf[plot.Side].DOAnchorPosX(0, dalayTime));
+            se.Join(RoleTf[plot.Side].DOAnchorPosX(0, tweenTime));
 
             //对话框出现
-            se.Append(DialogBGTf[plot.Side].GetComponent<Image>().DOFade(1, dalayTime));
-            se.Join(RoleImage[plot.Side].DOColor(Color.white, dalayTime));
+            se.Append(DialogBGTf[plot.Side].GetComponent<Image>().DOFade(1, tweenTime));
+            se.Join(RoleImage[plot.Side].DOColor(Color.white, tweenTime));
 
-            se.Join(RoleText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), dalayTime));
+            se.Join(RoleText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), tweenTime));
 
-            se.Join(NameBGImage[plot.Side].GetComponent<Image>().DOFade(1, dalayTime));
-            se.Join(NameText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), dalayTime));
+            se.Join(NameBGImage[plot.Side].GetComponent<Image>().DOFade(1, tweenTime));
+            se.Join(NameText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), tweenTime));
 
             // The line's text starts only after the box has scaled to full size. The whole entry
-            // takes 2 × dalayTime.
-            se.Join(DialogBGTf[plot.Side].DOScale(Vector3.one, dalayTime).OnComplete(delegate
+            // takes 2 × tweenTime.
+            se.Join(DialogBGTf[plot.Side].DOScale(Vector3.one, tweenTime).OnComplete(delegate
             {
                 completeAction();
             }));
@@ -353,18 +353,18 @@ namespace com.bribevex.Context.Game.Idiom
 
             Sequence se = DOTween.Sequence();
 
-            se.Append(RoleImage[plot.Side].DOColor(Color.white, dalayTime));
+            se.Append(RoleImage[plot.Side].DOColor(Color.white, tweenTime));
             //灰色方块显现
-            se.Append(DialogBGTf[plot.Side].GetComponent<Image>().DOFade(1, dalayTime));
+            se.Append(DialogBGTf[plot.Side].GetComponent<Image>().DOFade(1, tweenTime));
 
-            se.Join(RoleImage[plot.Side].DOColor(Color.white, dalayTime));
+            se.Join(RoleImage[plot.Side].DOColor(Color.white, tweenTime));
 
-            se.Join(RoleText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), dalayTime));
+            se.Join(RoleText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), tweenTime));
 
-            se.Join(NameBGImage[plot.Side].GetComponent<Image>().DOFade(1, dalayTime));
-            se.Join(NameText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), dalayTime));
+            se.Join(NameBGImage[plot.Side].GetComponent<Image>().DOFade(1, tweenTime));
+            se.Join(NameText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), tweenTime));
 
-            se.Join(DialogBGTf[plot.Side].DOScale(Vector3.one, dalayTime).OnComplete(delegate
+            se.Join(DialogBGTf[plot.Side].DOScale(Vector3.one, tweenTime).OnComplete(delegate
             {
                 completeAction();
             }));
@@ -389,10 +389,10 @@ namespace com.bribevex.Context.Game.Idiom
             Sequence se = DOTween.Sequence();
 
             //头像图标淡化
-            se.Append(RoleImage[plot.Side].DOFade(0, dalayTime));
+            se.Append(RoleImage[plot.Side].DOFade(0, tweenTime));
             // At the off-screen point the sprite and name are swapped, then the portrait slides
             // back in.
-            se.Join(RoleTf[plot.Side].DOAnchorPosX(plot.Side > 0 ? 210 : -210, dalayTime).OnComplete(delegate
+            se.Join(RoleTf[plot.Side].DOAnchorPosX(plot.Side > 0 ? 210 : -210, tweenTime).OnComplete(delegate
             {
                 //改变图片
                 RSpriteLoader.SetSprite(RoleImage[plot.Side],plot.AvatarImage);
@@ -402,21 +402,21 @@ namespace com.bribevex.Context.Game.Idiom
 
 
             //头像图标显现
-            se.Append(RoleImage[plot.Side].DOFade(1, dalayTime));
+            se.Append(RoleImage[plot.Side].DOFade(1, tweenTime));
 
             //方块移动
-            se.Join(RoleTf[plot.Side].DOAnchorPosX(0, dalayTime));
+            se.Join(RoleTf[plot.Side].DOAnchorPosX(0, tweenTime));
             //头像变亮
-            se.Append(DialogBGTf[plot.Side].GetComponent<Image>().DOFade(1, dalayTime));
+            se.Append(DialogBGTf[plot.Side].GetComponent<Image>().DOFade(1, tweenTime));
 
-            se.Join(RoleImage[plot.Side].DOColor(Color.white, dalayTime));
+            se.Join(RoleImage[plot.Side].DOColor(Color.white, tweenTime));
 
-            se.Join(RoleText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), dalayTime));
+            se.Join(RoleText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), tweenTime));
 
-            se.Join(NameBGImage[plot.Side].GetComponent<Image>().DOFade(1, dalayTime));
-            se.Join(NameText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), dalayTime));
+            se.Join(NameBGImage[plot.Side].GetComponent<Image>().DOFade(1, tweenTime));
+            se.Join(NameText[plot.Side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, 1), tweenTime));
 
-            se.Join(DialogBGTf[plot.Side].DOScale(Vector3.one, dalayTime).OnComplete(delegate
+            se.Join(DialogBGTf[plot.Side].DOScale(Vector3.one, tweenTime).OnComplete(delegate
              {
                  completeAction();
              }));
@@ -442,9 +442,9 @@ namespace com.bribevex.Context.Game.Idiom
                 DialogBoxFade(side, false, false);
 
 
-                RoleTf[side].DOAnchorPosX(side > 0 ? 210 : -210, dalayTime);
+                RoleTf[side].DOAnchorPosX(side > 0 ? 210 : -210, tweenTime);
 
-                DialogBGTf[side].DOScale(Vector3.zero, dalayTime).OnComplete(delegate
+                DialogBGTf[side].DOScale(Vector3.zero, tweenTime).OnComplete(delegate
                 {
                     DialogTf[side].gameObject.SetActiveSilent(false);
                     // completeAction has no null check on this path, so callers using the animated
@@ -522,7 +522,7 @@ namespace com.bribevex.Context.Game.Idiom
             // grey.
             RoleText[side].text = "";
             DialogBoxFade(side, false, true);
-            RoleImage[side].DOColor(Color.grey, dalayTime);
+            RoleImage[side].DOColor(Color.grey, tweenTime);
             NextGo[side].SetActiveSilent(false);
             DialogBGTf[side].localScale = Vector3.zero;
         }
@@ -536,7 +536,7 @@ namespace com.bribevex.Context.Game.Idiom
         private void DialogBoxFade(int side,bool show=true,bool Immediate=false)
         {
             //显示状态
-            Color showImage = show ? new Color(1, 1, 1, 1) : new Color(1, 1, 1, 0);
+            Color boxColor = show ? new Color(1, 1, 1, 1) : new Color(1, 1, 1, 0);
 
 
 
@@ -546,24 +546,24 @@ namespace com.bribevex.Context.Game.Idiom
 
             if (Immediate)
             {
-                DialogBGTf[side].GetComponent<Image>().color = showImage;
+                DialogBGTf[side].GetComponent<Image>().color = boxColor;
 
                 // The text keeps fontColor and only takes the box's alpha.
-                RoleText[side].color = new Color(fontColor.r, fontColor.g, fontColor.b, showImage.a);
+                RoleText[side].color = new Color(fontColor.r, fontColor.g, fontColor.b, boxColor.a);
 
-                NameBGImage[side].GetComponent<Image>().color=showImage;
-                NameText[side].color = new Color(fontColor.r, fontColor.g, fontColor.b, showImage.a);
+                NameBGImage[side].GetComponent<Image>().color=boxColor;
+                NameText[side].color = new Color(fontColor.r, fontColor.g, fontColor.b, boxColor.a);
             }
             else
             {
                 //显示框体
-                DialogBGTf[side].GetComponent<Image>().DOColor(showImage, dalayTime);
+                DialogBGTf[side].GetComponent<Image>().DOColor(boxColor, tweenTime);
 
                 //文字响应颜色
-                RoleText[side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, showImage.a), dalayTime);
+                RoleText[side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, boxColor.a), tweenTime);
                 //名字
-                NameBGImage[side].GetComponent<Image>().DOColor(showImage, dalayTime);
-                NameText[side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, showImage.a), dalayTime);
+                NameBGImage[side].GetComponent<Image>().DOColor(boxColor, tweenTime);
+                NameText[side].DOColor(new Color(fontColor.r, fontColor.g, fontColor.b, boxColor.a), tweenTime);
             }
         }
 
@@ -579,12 +579,12 @@ namespace com.bribevex.Context.Game.Idiom
 
             Sequence se = DOTween.Sequence();
 
-            se.Append(RoleImage[0].DOFade(0, dalayTime));
-            se.Join(RoleTf[0].DOAnchorPosX(-210, dalayTime));
+            se.Append(RoleImage[0].DOFade(0, tweenTime));
+            se.Join(RoleTf[0].DOAnchorPosX(-210, tweenTime));
 
-            se.Join(RoleImage[1].DOFade(0, dalayTime));
+            se.Join(RoleImage[1].DOFade(0, tweenTime));
 
-            se.Join(RoleTf[1].DOAnchorPosX(210, dalayTime).OnComplete(delegate
+            se.Join(RoleTf[1].DOAnchorPosX(210, tweenTime).OnComplete(delegate
             {
 
 
