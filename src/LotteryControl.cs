@@ -46,11 +46,10 @@ public class LotteryControl : MonoBehaviour {
 
     IEnumerator SpinTheWheel(float randomTime, int maxIndex) {
         Spinning = true;
-        float time = randomTime;
         float timer = 0.0f;
 
         var lastSelectTime = SystemTimeManager.ServerTime;
-        while (timer < time) {
+        while (timer < randomTime) {
 
             // The next step waits longer than the current timer, and timer grows with each step,
             // so the highlight slows down.
@@ -63,7 +62,7 @@ public class LotteryControl : MonoBehaviour {
             }
             // timer is randomTime * steps / maxIndex, so the loop ends once maxIndex steps are
             // taken.
-            timer = ((float)randomTime) / maxIndex * _currentIndex;
+            timer = randomTime / maxIndex * _currentIndex;
             yield return null;
         }
 
@@ -77,17 +76,17 @@ public class LotteryControl : MonoBehaviour {
 
     private void SetSelectActive()
     {
-        var index = 0;
+        var toggleCount = 0;
         var active = true;
         TaskQueueManager.StopGroup("SelectActive");
         // Stopping the group first cancels any earlier blink. Spinning clears and endAction fires
         // only on the fifth 0.2 s toggle.
         TaskQueueManager.LoopAction(() =>
         {
-            index++;
+            toggleCount++;
             active = !active;
             GameObjectHelper.SetActiveSilent(Selects[_index], active);
-            if (index == 5)
+            if (toggleCount == 5)
             {
                 Spinning = false;
                 TaskQueueManager.StopGroup("SelectActive");

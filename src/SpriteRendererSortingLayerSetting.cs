@@ -8,12 +8,12 @@ public class SpriteRendererSortingLayerSetting : MonoBehaviour {
 	/// </summary>
 	void OnEnable()
 	{
-		var skAs = GetComponentsInChildren<SpriteRenderer>();
+		var spriteRenderers = GetComponentsInChildren<SpriteRenderer>();
 		var canvas = GetComponentInParent<Canvas>();
-		for (var i = 0; i < skAs.Length; i++)
+		for (var i = 0; i < spriteRenderers.Length; i++)
 		{
-			skAs[i].sortingLayerName = canvas.sortingLayerName;
-			skAs[i].sortingOrder = canvas.sortingOrder;
+			spriteRenderers[i].sortingLayerName = canvas.sortingLayerName;
+			spriteRenderers[i].sortingOrder = canvas.sortingOrder;
 		}
 	}
 }

@@ -105,10 +105,8 @@ namespace com.bribevex.Context.Game.Login
         {
             // The per-group server dictionary is preferred; the other dictionary is used only when
             // it is null.
-            var qdata = ManagerMediator.ConfigManager.ServerListConfig.AllGroupServerInfoDic;
-            var data = qdata ?? ManagerMediator.ConfigManager.ServerListConfig.AllGroupServerDic;
-
-            return data;
+            var serverGroups = ManagerMediator.ConfigManager.ServerListConfig.AllGroupServerInfoDic;
+            return serverGroups ?? ManagerMediator.ConfigManager.ServerListConfig.AllGroupServerDic;
         }
 
         public ServerListConfig.GroupInfo GetLoginChooseGroupData(int index)
@@ -185,26 +183,24 @@ namespace com.bribevex.Context.Game.Login
             // "0".
             if (!ManagerMediator.GameRecord.System.AccountServerInfoList.ContainsKey(serverId))
             {
-                var data = new LoginChooseServerData()
+                return new LoginChooseServerData()
                 {
                     ServerInfo = info,
                     IsHaveData = false,
                     PlayerName = string.Empty,
                     PlayerLevel = 0.ToString()
                 };
-                return data;
             }
 
             // A saved record supplies the role name and level shown beside the server.
             var accountServerData = ManagerMediator.GameRecord.System.AccountServerInfoList[serverId];
-            var dataHavePlayer = new LoginChooseServerData()
+            return new LoginChooseServerData()
             {
                 ServerInfo = info,
                 IsHaveData = true,
                 PlayerName = accountServerData.RoleName,
                 PlayerLevel = accountServerData.RoleLevel
             };
-            return dataHavePlayer;
         }
         #endregion
         
@@ -279,7 +275,7 @@ namespace com.bribevex.Context.Game.Login
         }
 
         /// <summary>
-        /// Loads Skill prefabs from id down to 0; only a successful load of Skill0 sets isFirst,
+        /// Loads Skill prefabs from id down to 0; only a successful load of Skill0 sets skillsLoaded,
         /// which LoadAhead waits on.
         /// </summary>
         private void LoadSkills(int id)
@@ -296,7 +292,7 @@ namespace com.bribevex.Context.Game.Login
                         LoadSkills(id - 1);
                     }else if (id == 0)
                     {
-                        isFirst = true;
+                        skillsLoaded = true;
                     }
                 }
             },false,LoaderMode.Sync);
@@ -315,11 +311,10 @@ namespace com.bribevex.Context.Game.Login
                     Debug.LogError("BGSkins  " + id);
                     Utils.BGSkins[id] = go as GameObject;
                     
-                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/"+(Utils.BGNames[id])+".mat", (ok2, go2) =>
+                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/"+(Utils.BGNames[id])+".mat", (ok2, mat) =>
                     {
                         if (ok2)
                         {
-                            Material mat = go2 as Material;
                             // Each loaded material is given the Spine/Skeleton shader before it is
                             // placed on the renderer.
                             mat.shader = Shader.Find("Spine/Skeleton");
@@ -350,11 +345,10 @@ namespace com.bribevex.Context.Game.Login
                     Debug.LogError("CatSkins  " + id);
                     Utils.CatSkins[id] = go as GameObject;
                     
-                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/"+(Utils.CatNames[id])+".mat", (ok2, go2) =>
+                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/"+(Utils.CatNames[id])+".mat", (ok2, mat) =>
                     {
                         if (ok2)
                         {
-                            Material mat = go2 as Material;
                             mat.shader = Shader.Find("Spine/Skeleton");
                             Utils.CatSkins[id].transform.GetChild(0).GetComponent<MeshRenderer>().material = mat;
 
@@ -381,11 +375,10 @@ namespace com.bribevex.Context.Game.Login
                     Debug.LogError("LoadCatHeadSkins  " + id);
                     Utils.CatHeadSkins[id] = go as GameObject;
                     
-                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/"+(Utils.CatHeadNames[id])+".mat", (ok2, go2) =>
+                    RSimpleResourceLoader<RMaterialLoader, Material>.Load("Spine/KC/"+(Utils.CatHeadNames[id])+".mat", (ok2, mat) =>
                     {
                         if (ok2)
                         {
-                            Material mat = go2 as Material;
                             mat.shader = Shader.Find("Spine/Skeleton");
                             Utils.CatHeadSkins[id].transform.GetChild(0).GetComponent<MeshRenderer>().material = mat;
 
@@ -423,10 +416,10 @@ namespace com.bribevex.Context.Game.Login
         /// <summary>
         /// Set only when Skill0 finishes loading; LoadAhead holds until then.
         /// </summary>
-        private bool isFirst=false;
+        private bool skillsLoaded=false;
         /// <summary>
         /// Starts every preload, waits for the skills chain plus one second, opens the idiom main
-        /// screen, and checks the version two units later.
+        /// screen, and checks the version two seconds later.
         /// </summary>
         private IEnumerator LoadAhead( bool Reset = false, ArrayList arrayList = null)
         {
@@ -441,8 +434,8 @@ namespace com.bribevex.Context.Game.Login
             LoadCatHeadSkins(5);
             LoadSkills(9);
             
-            // If any skill load fails, isFirst never turns true and the main screen never opens.
-            yield return new WaitUntil(() => isFirst);
+            // If any skill load fails, skillsLoaded never turns true and the main screen never opens.
+            yield return new WaitUntil(() => skillsLoaded);
             yield return new WaitForSeconds(1f);
             
             Singleton<UISignalManager>.Instance.OpenUISignal.Dispatch(new OpenUICommand.CommandParam()
