@@ -18,10 +18,10 @@ namespace com.bribevex.ChannelSDK
         public static void Logout() => ServiceLog.Record("AllSDKManager.Logout");
 
         /// <summary>Analytics report of a rewarded video.</summary>
-        public static void RewardReport(string a, string b) => ServiceLog.Record("AllSDKManager.RewardReport " + a + " " + b);
+        public static void RewardReport(string action, string source) => ServiceLog.Record("AllSDKManager.RewardReport " + action + " " + source);
 
         /// <summary>Analytics report of a full-screen (interstitial) ad.</summary>
-        public static void FullScreenReport(string a, string b) => ServiceLog.Record("AllSDKManager.FullScreenReport " + a + " " + b);
+        public static void FullScreenReport(string action, string source) => ServiceLog.Record("AllSDKManager.FullScreenReport " + action + " " + source);
 
         public static void Vibrate() => ServiceLog.Record("AllSDKManager.Vibrate");
     }

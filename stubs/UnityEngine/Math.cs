@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's math types (Vector2/3, Quaternion, Color, Mathf, Rect, Ray, AnimationCurve, LayerMask).
+// Stand-in for the Unity engine's math types (Vector2/3, Quaternion, Color, Mathf, Rect, AnimationCurve, LayerMask).
 using System;
 using System.Globalization;
 
@@ -144,14 +144,6 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
         public Vector2 size => new Vector2(width, height);
-    }
-
-    public struct Ray
-    {
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get; set; }
     }
 
     /// <summary>A curve; the game never gives one keys, and a curve without keys evaluates to 0.</summary>

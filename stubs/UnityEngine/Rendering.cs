@@ -26,8 +26,6 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3((position.x - c.x) * PixelsPerUnit + Screen.width / 2f, (position.y - c.y) * PixelsPerUnit + Screen.height / 2f, position.z - c.z);
         }
-
-        public Ray ScreenPointToRay(Vector3 pos) => new Ray(ScreenToWorldPoint(new Vector3(pos.x, pos.y, 0f)), Vector3.forward);
     }
 
     /// <summary>Draw order and material of something visible.</summary>

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 17-23 and 25: scene components, those of the main and lucky-wheel screens as the opened screens hold them.</summary>
+/// <summary>Scene components, those of the main and lucky-wheel screens as the opened screens hold them.</summary>
 [Collection("Engine")]
 public class ComponentTests
 {

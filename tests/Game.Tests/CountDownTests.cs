@@ -5,7 +5,7 @@ using com.bribevex.Context;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 15: countdowns ticked by the entrance every frame.</summary>
+/// <summary>Countdowns ticked by the entrance every frame.</summary>
 [Collection("Engine")]
 public class CountDownTests
 {

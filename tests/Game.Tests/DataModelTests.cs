@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-/// <summary>Job 27: DataModel.LoadData.</summary>
+/// <summary>DataModel.LoadData.</summary>
 [Collection("Engine")]
 public class DataModelTests
 {

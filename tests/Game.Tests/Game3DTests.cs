@@ -11,7 +11,7 @@ using UnityEngine;
 using Wintellect.PowerCollections;
 using Xunit;
 
-/// <summary>Jobs 5, 7, 26 and the board side of 13: stages played through GameController as the start program runs it.</summary>
+/// <summary>Stages played through GameController as the start program runs it, the board guide included.</summary>
 [Collection("Engine")]
 public class Game3DTests
 {

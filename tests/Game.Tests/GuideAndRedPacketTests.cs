@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13 and 14: the guide highlight and the board guide, the red-packet button (both on the opened main
+/// <summary>The guide highlight and the board guide, the red-packet button (both on the opened main
 /// screen), the withdrawal record.</summary>
 [Collection("Engine")]
 public class GuideAndRedPacketTests

@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 4, 10, 11, 12 and the Idiom context: the idiom screens run from the start scene.</summary>
+/// <summary>The idiom screens run from the start scene, and the Idiom context.</summary>
 [Collection("Engine")]
 public class IdiomTests
 {

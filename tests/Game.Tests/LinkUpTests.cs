@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 16: the link-up board through LinkUpProcessor, and LinkUpUtil.</summary>
+/// <summary>The link-up board through LinkUpProcessor, and LinkUpUtil.</summary>
 [Collection("Engine")]
 public class LinkUpTests
 {
@@ -39,7 +39,7 @@ public class LinkUpTests
         p.link(new LinkPoint(x1, y1), new LinkPoint(x2, y2));
 
     [Fact]
-    public void IssueRun()
+    public void LinksByTurnsAndRecommendsUntilNoPairIsLeft()
     {
         var p = Init("2923/453./459.", 2);
         Assert.Null(Link(p, 0, 0, 0, 1));                          // different items

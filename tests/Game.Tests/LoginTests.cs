@@ -10,7 +10,7 @@ using Stubs;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1-3: start and sign-in, server choice data, quit and relogin.</summary>
+/// <summary>Start and sign-in, server choice data, quit and relogin.</summary>
 [Collection("Engine")]
 public class LoginTests
 {
@@ -70,7 +70,7 @@ public class LoginTests
     [Theory]
     [InlineData(-1)]
     [InlineData(1)]
-    public void VersionCheckOlderEqualNewer(int offset)
+    public void VersionCheckOlderAndNewer(int offset)
     {
         int installed = com.bribevex.Common.Version.GetVersionNum();
         bool newer = offset > 0;

@@ -10,7 +10,7 @@ using Wintellect.PowerCollections;
 using Xunit;
 using static Game3DTests;
 
-/// <summary>Jobs 6, 8 and 9: special pieces and their combinations, god skills, pre-game items.</summary>
+/// <summary>Special pieces and their combinations, god skills, pre-game items.</summary>
 [Collection("Engine")]
 public class SkillTests
 {

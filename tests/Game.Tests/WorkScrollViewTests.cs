@@ -5,7 +5,7 @@ using com.bribevex.Context.Game.NewerRedCoin;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 24: the withdrawal screen's work list, built from the work element prefab.</summary>
+/// <summary>The withdrawal screen's work list, built from the work element prefab.</summary>
 [Collection("Engine")]
 public class WorkScrollViewTests
 {
