@@ -165,7 +165,7 @@ public class CountDownTimeManager : com.bribevex.Common.Singleton<CountDownTimeM
     /// <summary>
     /// Called with the remaining seconds
     /// </summary>
-    public delegate void TimeCalcIntDelegate(int x);
+    public delegate void TimeCalcIntDelegate(int secondsLeft);
 
     /// <summary>
     /// TimeCalc entry

@@ -10,40 +10,40 @@ using Type = System.Type;
 /// </summary>
 public static class ElementFactory
 {
-    public static Element CreateBomb(int id, Vector3 position, Transform parent, bool flag = true)
+    public static Element CreateBomb(int id, Vector3 position, Transform parent, bool playChangeEffect = true)
     {
-        return CreateAt(ElementType.Bomb, id, ElementColor.Random, position, flag);
+        return CreateAt(ElementType.Bomb, id, ElementColor.Random, position, playChangeEffect);
     }
 
     /// <summary>
     /// A horizontal or a vertical missile, at random.
     /// </summary>
-    public static Element CreateRandomMissile(int id, Vector3 position, Transform parent, bool flag = true)
+    public static Element CreateRandomMissile(int id, Vector3 position, Transform parent, bool playChangeEffect = true)
     {
         ElementType type = Random.Range(0, 2) == 0 ? ElementType.MissileHorizon : ElementType.MissileVertical;
-        return CreateAt(type, id, ElementColor.Random, position, flag);
+        return CreateAt(type, id, ElementColor.Random, position, playChangeEffect);
     }
 
-    public static Element CreateHorizonMissile(int id, Vector3 position, Transform parent, bool flag = true)
+    public static Element CreateHorizonMissile(int id, Vector3 position, Transform parent, bool playChangeEffect = true)
     {
-        return CreateAt(ElementType.MissileHorizon, id, ElementColor.Random, position, flag);
+        return CreateAt(ElementType.MissileHorizon, id, ElementColor.Random, position, playChangeEffect);
     }
 
-    public static Element CreateSphere(int id, ElementColor color, Vector3 position, Transform parent, bool flag = true)
+    public static Element CreateSphere(int id, ElementColor color, Vector3 position, Transform parent, bool playChangeEffect = true)
     {
-        return CreateAt(ElementType.Sphere, id, color, position, flag);
+        return CreateAt(ElementType.Sphere, id, color, position, playChangeEffect);
     }
 
     /// <summary>
-    /// A special piece for cell id, shown at position (where the piece it replaces stood); flag
-    /// plays the change effect there. The piece always joins the controller's brick layer, so
-    /// clearing the board removes it whatever parent the caller names.
+    /// A special piece for cell id, shown at position (where the piece it replaces stood), with the
+    /// change effect there when playChangeEffect is set. The piece always joins the controller's
+    /// brick layer, so clearing the board removes it whatever parent the caller names.
     /// </summary>
-    private static Element CreateAt(ElementType type, int id, ElementColor color, Vector3 position, bool flag)
+    private static Element CreateAt(ElementType type, int id, ElementColor color, Vector3 position, bool playChangeEffect)
     {
         Element element = Create(type, id, color, 0);
         element.transform.position = position;
-        if (flag)
+        if (playChangeEffect)
         {
             GameObject go = Object.Instantiate(Utils.Tongyong_huantuVFX, SingletonMonoBehaviour<GameController>.Instance.EffectsLayer);
             go.transform.position = position;

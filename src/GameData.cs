@@ -15,7 +15,7 @@ using Wintellect.PowerCollections;
 /// </summary>
 public class GameData : Singleton<GameData>
 {
-    private const int Score = 10;
+    private const int ScorePerClear = 10;
 
     public Dictionary<int, Element> elements = new Dictionary<int, Element>();
     public Dictionary<int, Element> _bubbles = new Dictionary<int, Element>();
@@ -282,7 +282,7 @@ public class GameData : Singleton<GameData>
             controller.StartCoroutine(controller.SkillTrigger(element.Id, false));
         }
         RemoveFromBoard(element);
-        IdiomModel.Instance.CurScore += Score;
+        IdiomModel.Instance.CurScore += ScorePerClear;
         element.Leave(DestroyFade);
     }
 
@@ -321,7 +321,7 @@ public class GameData : Singleton<GameData>
         }
         _bubbles.Remove(id);
         Object.Destroy(cover.GetComponent<BoxCollider2D>());
-        IdiomModel.Instance.CurScore += Score;
+        IdiomModel.Instance.CurScore += ScorePerClear;
         cover.Leave(false);
     }
 

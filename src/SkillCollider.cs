@@ -21,7 +21,7 @@ public class SkillCollider : MonoBehaviour {
 	public  SkillEffect        skill    = SkillEffect.None;
 	public  ElementColor    Color = ElementColor.None;
 	private List<Element> elements = new List<Element>();
-	private List<Element> skills = new List<Element>();
+	private List<Element> spawnedPieces = new List<Element>();
 	private Animation    animation;
 
 	private void Start() {
@@ -90,20 +90,20 @@ public class SkillCollider : MonoBehaviour {
 						SingletonMonoBehaviour<GameController>.Instance.EffectsLayer,(ok,go)=>
 						{
 						    if (ok) {
-						        GameObject obj1 = (GameObject) go;
-						        obj1.transform.position = transform.position;
-						        obj1.transform.parent = transform;
-						        obj1.transform.LookAt(element.transform.position);
-						        obj1.AddComponent<RendererSortingLayerSetting>().SortingOrder = 3;
-						        ParticleSystemRenderer renderer= obj1.transform.Find("shandian").GetComponent<ParticleSystemRenderer>();
+						        GameObject bolt = (GameObject) go;
+						        bolt.transform.position = transform.position;
+						        bolt.transform.parent = transform;
+						        bolt.transform.LookAt(element.transform.position);
+						        bolt.AddComponent<RendererSortingLayerSetting>().SortingOrder = 3;
+						        ParticleSystemRenderer renderer= bolt.transform.Find("shandian").GetComponent<ParticleSystemRenderer>();
 						        // The bolt starts with zero length and is tweened to the negative
 						        // distance to the target over 0.5 s. A target 3 units away ends at
 						        // lengthScale -3.
 						        renderer.lengthScale = 0;
 						        DOTween.To(
-							        () => { return obj1.transform.Find("shandian").GetComponent<ParticleSystemRenderer>().lengthScale; },
-							        x => { obj1.transform.Find("shandian").GetComponent<ParticleSystemRenderer>().lengthScale = x; },
-							        (element.transform.position - obj1.transform.position).magnitude*-1, 0.5f
+							        () => { return bolt.transform.Find("shandian").GetComponent<ParticleSystemRenderer>().lengthScale; },
+							        x => { bolt.transform.Find("shandian").GetComponent<ParticleSystemRenderer>().lengthScale = x; },
+							        (element.transform.position - bolt.transform.position).magnitude*-1, 0.5f
 						        ).OnComplete(() => {
 							        RInstancePrefabLoader.Load("Prefabs/Effects/prefab/vfx_xinxin_mingzhong.prefab", true,
 								        SingletonMonoBehaviour<GameController>.Instance.EffectsLayer,(ok1,go1)=>
@@ -131,7 +131,7 @@ public class SkillCollider : MonoBehaviour {
 											        GameData.Instance.elements[element.Id]
 										        }
 										        , gameObject);
-									        Destroy(obj1);
+									        Destroy(bolt);
 									        return;
 								        }
 
@@ -141,25 +141,25 @@ public class SkillCollider : MonoBehaviour {
 									        }
 									        , gameObject);
 
-								        Element de = null;
+								        Element spawned = null;
 								        if (skill == SkillEffect.SphereBomb)
 								        {
-									        de = ElementFactory.CreateBomb(element.Id, element.transform.position,
+									        spawned = ElementFactory.CreateBomb(element.Id, element.transform.position,
 										        SingletonMonoBehaviour<GameController>.Instance.root, false);
 								        }else
 								        {
-									        de = ElementFactory.CreateRandomMissile(element.Id, element.transform.position,
+									        spawned = ElementFactory.CreateRandomMissile(element.Id, element.transform.position,
 										        SingletonMonoBehaviour<GameController>.Instance.root, false);
 								        }
 								        // The replacement starts in its own new Group. It pops to
 								        // 1.8x brick scale in 0.06 s and settles back to normal
 								        // scale from 0.18 s to 0.30 s.
-								        de.Group = new Group();
-								        de.gameObject.AddComponent<RendererSortingLayerSetting>()
+								        spawned.Group = new Group();
+								        spawned.gameObject.AddComponent<RendererSortingLayerSetting>()
 									        .SortingOrder = 5;
-								        de.transform.DOScale(Utils.BrickScale* 1.8f, 0.06f);
-								        de.transform.DOScale(Utils.BrickScale, 0.12f).SetDelay(0.18f);
-								        skills.Add(de);
+								        spawned.transform.DOScale(Utils.BrickScale* 1.8f, 0.06f);
+								        spawned.transform.DOScale(Utils.BrickScale, 0.12f).SetDelay(0.18f);
+								        spawnedPieces.Add(spawned);
 							        }
 						        });
 						    }
@@ -264,10 +264,10 @@ public class SkillCollider : MonoBehaviour {
 				}
 			}
 		} else if (skill == SkillEffect.SphereBomb || skill == SkillEffect.SphereMissile) {
-			if (skills.Count > 0) {
-				for (int i = 0; i < skills.Count; i++) {
-					if (skills[i] != null) {
-						skills[i].DelayTrigger();
+			if (spawnedPieces.Count > 0) {
+				for (int i = 0; i < spawnedPieces.Count; i++) {
+					if (spawnedPieces[i] != null) {
+						spawnedPieces[i].DelayTrigger();
 						yield return new WaitForSeconds(0.5f);
 					}
 				}
