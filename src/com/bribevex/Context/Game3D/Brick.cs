@@ -168,7 +168,7 @@ namespace com.bribevex.Context.Game3D
                 factor = -1;
             }
 
-            var list = new Vector3[]
+            var waypoints = new Vector3[]
             {
                 new Vector3(transform.position.x + 0.35f * factor, transform.position.y - 2f),
                 targetPos
@@ -177,7 +177,7 @@ namespace com.bribevex.Context.Game3D
             Sequence sequence = DOTween.Sequence();
             // This is a 1.5s Catmull-Rom path through a point 2 units below the start. Shrinking
             // and fading start at 0.5s and end with the path at 1.5s.
-            sequence.Append(transform.DOPath(list, 1.5f, PathType.CatmullRom, PathMode.Full3D, 10));
+            sequence.Append(transform.DOPath(waypoints, 1.5f, PathType.CatmullRom, PathMode.Full3D, 10));
             
             sequence.Insert(0.5f, transform.DOScale(Utils.BrickScale * 0.7f, 1f));
             sequence.Insert(0.5f, GetComponentInChildren<SpriteRenderer>().DOFade(.5f, 1f));

@@ -714,8 +714,8 @@ namespace com.bribevex.Context.Game3D
                 {
                     if (id == GuideInfo.TIds[IdiomModel.Instance.GuideStep] && gids[i] == id)
                     {
-                        Vector3 delta = Camera.main.WorldToScreenPoint(transp.position);
-                        IdiomModel.Instance.SetFingerPos(delta);
+                        Vector3 screenPos = Camera.main.WorldToScreenPoint(transp.position);
+                        IdiomModel.Instance.SetFingerPos(screenPos);
                         result = 2;//正确手指光效
                         return result;
                     }
